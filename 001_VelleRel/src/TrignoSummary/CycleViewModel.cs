@@ -256,8 +256,8 @@ namespace VelleRel.TrignoSummary
 
                             ProcessData(tempData);
 
-                            //clear the buffer
-                            _DataBuffer.Clear();
+                            // drop the finished cycle; later samples of the batch stay
+                            _DataBuffer.RemoveAll(t => (double)t.XValue <= _Stop);
 
                         }
                     }

@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evrelix.Transducer.Cycles;
 using VelleRel.TrignoSummaryEvent;
-using SPLab.ViewModel;
 using VelleRel.Util;
 
 namespace VelleRel.TrignoSummary
@@ -111,7 +109,7 @@ namespace VelleRel.TrignoSummary
                             {
                                 _LastTimeStamp = _CurrentTimeStamp;
                                 _Offset = 0;
-                                _DataBuffer.Clear();
+                                _DataBuffer.RemoveAll(t => (double)t.XValue < _CurrentTimeStamp);
                             }
                             else
                             {
@@ -120,7 +118,7 @@ namespace VelleRel.TrignoSummary
                                 List<SummaryDataPoint> buffer = _DataBuffer.Where(t => (double)t.XValue >= _LastTimeStamp && (double)t.XValue <= _CurrentTimeStamp).ToList();
                                 List<SummaryDataPoint> downsamplelist = FileUtils.DownSampleListFixedSize(buffer, _NormWindowSize);
                                 ProcessData(downsamplelist);
-                                _DataBuffer.Clear();
+                                _DataBuffer.RemoveAll(t => (double)t.XValue < _CurrentTimeStamp);
                                 _LastTimeStamp = _CurrentTimeStamp;
                             }
                         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using VelleRel.Util;
-using Evrelix.Transducer.Cycles;
 
 namespace VelleRel.TrignoSummary
 {

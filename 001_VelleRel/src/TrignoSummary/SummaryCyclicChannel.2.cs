@@ -381,8 +381,6 @@ namespace VelleRel.TrignoSummary
 
         protected override void ProcessData(List<SummaryDataPoint> list)
         {
-            _CycleRangeList.Add(new OnCycleRange(_Start, _Stop));
-
             double maxdata = list.Select(t => t.YValue).Max();
 
             // x spans [_NormalMin-based 0, _NormalMax) in list.Count steps. Example: 0..1 with 200
@@ -418,6 +416,7 @@ namespace VelleRel.TrignoSummary
                 }
             }
 
+            _CycleRangeList.Add(new OnCycleRange(_Start, _Stop));
             _PlotQueue.Add(templist);
             _RepeatIndex++;
         }
@@ -555,7 +554,7 @@ namespace VelleRel.TrignoSummary
             {
                 templist.Add(new SummaryDataPoint(i * interval, list[i].YValue));
             }
-            if (_RepeatIndex == 1)
+            if (_RepeatIndex == 0)
             {
                 _AverageData.Clear();
                 for (int i = 0; i < list.Count; i++)
@@ -567,9 +566,8 @@ namespace VelleRel.TrignoSummary
             {
                 for (int i = 0; i < list.Count; i++)
                 {
-                    // _RepeatIndex starts at 1 in Reset, so after the first cycle the second one
-                    // is weighted as if two cycles were already averaged. Every list here has
-                    // _NormWindowSize points, so the index always matches _AverageData.
+                    // Every list here has _NormWindowSize points, so the index always matches
+                    // _AverageData.
                     _AverageData[i] = new SummaryDataPoint(i * interval, (_AverageData[i].YValue * _RepeatIndex + list[i].YValue) / (_RepeatIndex + 1));
                 }
             }
@@ -578,14 +576,13 @@ namespace VelleRel.TrignoSummary
             _RepeatIndex++;
         }
         /// <summary>
-        /// The run count starts at 1 here, unlike the on/off channel where the first-cycle test is
-        /// against 0. _Start at MaxValue marks that no rising edge has been seen yet.
+        /// _Start at MaxValue marks that no rising edge has been seen yet.
         /// </summary>
         public override void Reset()
         {
             _AverageData = new List<SummaryDataPoint>();
             _PlotQueue = new List<List<SummaryDataPoint>>();
-            _RepeatIndex = 1;
+            _RepeatIndex = 0;
             _CycleRangeList = new List<OnCycleRange>();
             _DataBuffer = new List<SummaryDataPoint>();
             _Start = DateTime.MaxValue;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Evrelix.Transducer.Cycles;
 using VelleRel.Util;
 using MathNet.Numerics.Statistics;
 

@@ -25,16 +25,20 @@ namespace VelleRel.TrignoTrigger
         /// </summary>
         [QuattroAttribute]
         [DoubleMiniAttribute]
+        [RmsAttribute]
         [Description("EMG.A RMS")]
         RMS_1,
         [QuattroAttribute]
         [DoubleMiniAttribute]
+        [RmsAttribute]
         [Description("EMG.B RMS")]
         RMS_2,
         [QuattroAttribute]
+        [RmsAttribute]
         [Description("EMG.C RMS")]
         RMS_3,
         [QuattroAttribute]
+        [RmsAttribute]
         [Description("EMG.D RMS")]
         RMS_4,
         [FSRAttribute]

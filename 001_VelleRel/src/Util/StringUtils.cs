@@ -368,7 +368,7 @@ namespace VelleRel.Util
         /// Java Calendar months start at 0, hence Month - 1. Milliseconds are not set, so they keep
         /// the current instant's value.
         /// </summary>
-        public static Calendar ConvertToCalendar(DateTime date)
+        public static Calendar ConvertToCalendar(this DateTime date)
         {
             Calendar calendar = Calendar.Instance;
             calendar.Set(date.Year, date.Month - 1, date.Day, date.Hour, date.Minute, date.Second);
