@@ -4,6 +4,63 @@ namespace NorroVia
 {
 	public partial class Resource
 	{
+		public class Color
+		{
+			public const int highlight_check = 2130968576;
+			public const int highlight_uncheck = 2130968577;
+			public const int primaryColorDark = 2130968578;
+		}
+
+		public class Drawable
+		{
+			public const int button_presets = 2131099648;
+			public const int ch = 2131099649;
+			public const int check = 2131099650;
+			public const int coactivation_icon = 2131099651;
+			public const int customize_icon = 2131099652;
+			public const int datalogo = 2131099653;
+			public const int Delete = 2131099654;
+			public const int divider = 2131099655;
+			public const int edge = 2131099656;
+			public const int emg_icon_64px = 2131099657;
+			public const int emg_icon_blue_64px = 2131099658;
+			public const int emg_icon_brown_64px = 2131099659;
+			public const int emg_icon_green_64px = 2131099660;
+			public const int emg_icon_lighgreen_64px = 2131099661;
+			public const int emg_icon_lightgray_64px = 2131099662;
+			public const int emg_icon_white_64px = 2131099663;
+			public const int emg_icon_yellow_64px = 2131099664;
+			public const int EmgLogo = 2131099665;
+			public const int Evrorex_Logo_2023_192px = 2131099666;
+			public const int excel = 2131099667;
+			public const int Favourite = 2131099668;
+			public const int FavouriteNow = 2131099669;
+			public const int file_blue = 2131099670;
+			public const int file_yellow = 2131099671;
+			public const int folder = 2131099672;
+			public const int folder4 = 2131099673;
+			public const int graych = 2131099674;
+			public const int grip_synergy_icon = 2131099675;
+			public const int hand_balance_icon = 2131099676;
+			public const int homepage_card_border = 2131099677;
+			public const int icoem = 2131099678;
+			public const int info = 2131099679;
+			public const int line_vertical_cell = 2131099680;
+			public const int myologo = 2131099681;
+			public const int pdf = 2131099682;
+			public const int pdf2 = 2131099683;
+			public const int q7logo = 2131099684;
+			public const int sensorX16_filled_512 = 2131099685;
+			public const int sensorX1_outline_512 = 2131099686;
+			public const int sensorX2_filled_512 = 2131099687;
+			public const int sensorX4_filled_512 = 2131099688;
+			public const int sensorX8_filled_512 = 2131099689;
+			public const int shpf2 = 2131099690;
+			public const int syncdiglogo = 2131099691;
+			public const int ticked24 = 2131099692;
+			public const int trignologo = 2131099693;
+		}
+
 		public class Id
 		{
 			static Id()
@@ -1068,6 +1125,143 @@ namespace NorroVia
 			public const int wrap_content = 2131231245;
 
 			public const int zoomingTarget = 2131231246;
+
+			public const int aliasNameEditText = 2131231247;
+			public const int anterior_body_map_container = 2131231248;
+			public const int audioOff = 2131231249;
+			public const int audioOn = 2131231250;
+			public const int barplot_button = 2131231251;
+			public const int Battery = 2131231252;
+			public const int btn_minus = 2131231253;
+			public const int btn_plus = 2131231254;
+			public const int btn_reset_app_clean_cache = 2131231255;
+			public const int btn_reset_app_clean_data = 2131231256;
+			public const int btn_sensordetail = 2131231257;
+			public const int btn_speakeroff = 2131231258;
+			public const int btn_speakeron = 2131231259;
+			public const int busy_indecator_container = 2131231260;
+			public const int cancelSettingButton = 2131231261;
+			public const int cell1_1 = 2131231262;
+			public const int cell1_2 = 2131231263;
+			public const int cell1_3 = 2131231264;
+			public const int cell1_4 = 2131231265;
+			public const int cell1_5 = 2131231266;
+			public const int cell2_1 = 2131231267;
+			public const int cell2_2 = 2131231268;
+			public const int cell2_3 = 2131231269;
+			public const int cell2_4 = 2131231270;
+			public const int cell2_5 = 2131231271;
+			public const int cell3_1 = 2131231272;
+			public const int cell3_2 = 2131231273;
+			public const int cell3_3 = 2131231274;
+			public const int cell3_4 = 2131231275;
+			public const int cell3_5 = 2131231276;
+			public const int cell4_1 = 2131231277;
+			public const int cell4_2 = 2131231278;
+			public const int cell4_3 = 2131231279;
+			public const int cell4_4 = 2131231280;
+			public const int cell4_5 = 2131231281;
+			public const int channel_container = 2131231282;
+			public const int check_img = 2131231283;
+			public const int CheckButton = 2131231284;
+			public const int circle_gauge_container = 2131231285;
+			public const int countdownmin = 2131231286;
+			public const int countdownsec = 2131231287;
+			public const int current_folder_tx = 2131231288;
+			public const int custom_button = 2131231289;
+			public const int expandable_listview = 2131231290;
+			public const int expanded_identify_btn = 2131231291;
+			public const int expanded_info_btn = 2131231292;
+			public const int extraInformation = 2131231293;
+			public const int favourite_button = 2131231294;
+			public const int filebrowse_newfolder = 2131231295;
+			public const int fileDetails = 2131231296;
+			public const int FileImage = 2131231297;
+			public const int fileName = 2131231298;
+			public const int filename_ed = 2131231299;
+			public const int files_listview = 2131231300;
+			public const int fileSize = 2131231301;
+			public const int filter_spinner = 2131231302;
+			public const int forceprogress = 2131231303;
+			public const int imageView_check = 2131231304;
+			public const int imgbtn_play = 2131231305;
+			public const int imgbtn_stop = 2131231306;
+			public const int leftRightSwitch = 2131231307;
+			public const int leftTextView = 2131231308;
+			public const int level_img = 2131231309;
+			public const int list_btn_layout = 2131231310;
+			public const int MacAddress = 2131231311;
+			public const int mExpandableListView = 2131231312;
+			public const int mForceSensorsExpandListView = 2131231313;
+			public const int muscle_grid_container = 2131231314;
+			public const int mvcRatioEditText = 2131231315;
+			public const int mvcValueEditText = 2131231316;
+			public const int playbutton = 2131231317;
+			public const int plotcontainer1 = 2131231318;
+			public const int plotcontainer2 = 2131231319;
+			public const int plotFormat = 2131231320;
+			public const int plotview_containter = 2131231321;
+			public const int posterior_body_map_container = 2131231322;
+			public const int pretrial_trigno_ageedittext = 2131231323;
+			public const int pretrial_trigno_cancelbutton = 2131231324;
+			public const int pretrial_trigno_fivebutton = 2131231325;
+			public const int pretrial_trigno_fourbutton = 2131231326;
+			public const int pretrial_trigno_minutesedittext = 2131231327;
+			public const int pretrial_trigno_numoftrials = 2131231328;
+			public const int pretrial_trigno_onebutton = 2131231329;
+			public const int pretrial_trigno_savebutton = 2131231330;
+			public const int pretrial_trigno_secondsedittext = 2131231331;
+			public const int pretrial_trigno_subjectIDedittext = 2131231332;
+			public const int pretrial_trigno_threebutton = 2131231333;
+			public const int pretrial_trigno_twobutton = 2131231334;
+			public const int primaryInformation = 2131231335;
+			public const int PullToRefresh = 2131231336;
+			public const int RangeViewerRootLayout = 2131231337;
+			public const int refresh_layout = 2131231338;
+			public const int rename_file_tx = 2131231339;
+			public const int right_left_spinner = 2131231340;
+			public const int rightTextView = 2131231341;
+			public const int root_layout = 2131231342;
+			public const int rootObjectLayout = 2131231343;
+			public const int saveSettingButton = 2131231344;
+			public const int scan_button = 2131231345;
+			public const int ScanButton = 2131231346;
+			public const int secondaryInformation = 2131231347;
+			public const int secondChart = 2131231348;
+			public const int selection_root_container = 2131231349;
+			public const int sensor_identify_video_view = 2131231350;
+			public const int sensor_mode_text = 2131231351;
+			public const int Sensor_Name = 2131231352;
+			public const int sensor_name_text = 2131231353;
+			public const int sensorgrid_container = 2131231354;
+			public const int sensorIcon = 2131231355;
+			public const int sensorPhoto = 2131231356;
+			public const int sfdateTimeRangeNavigator = 2131231357;
+			public const int signalstrength_img = 2131231358;
+			public const int Status = 2131231359;
+			public const int stopbutton = 2131231360;
+			public const int sw_lr_switch = 2131231361;
+			public const int switch_normalize = 2131231362;
+			public const int swtVisibility = 2131231363;
+			public const int tablelayout = 2131231364;
+			public const int tablelayout_container = 2131231365;
+			public const int text_app_version = 2131231366;
+			public const int text_delsysAPI_version = 2131231367;
+			public const int text_storage = 2131231368;
+			public const int textview_sensorname = 2131231369;
+			public const int trialNumberText = 2131231370;
+			public const int trigmico = 2131231371;
+			public const int trignoprogress = 2131231372;
+			public const int tv_left_text = 2131231373;
+			public const int tv_right_text = 2131231374;
+			public const int tv_trial_number = 2131231375;
+			public const int txt_normalize_status = 2131231376;
+			public const int unstructured_button = 2131231377;
+			public const int upload_cancel_button = 2131231378;
+			public const int upload_filename = 2131231379;
+			public const int upload_progress_bar = 2131231380;
+			public const int upload_progress_text = 2131231381;
+			public const int upload_upload_button = 2131231382;
 		}
 
 		public class Integer
@@ -1310,6 +1504,32 @@ namespace NorroVia
 			public const int UnstructuredBarPlotLayout = 2131361889;
 
 			public const int user_input_dialog_box = 2131361890;
+
+			public const int activity_range_viewer = 2131361891;
+			public const int app_setting_activity = 2131361892;
+			public const int BarPlotFragment = 2131361893;
+			public const int ExpandableListChildLayout = 2131361894;
+			public const int ExpandableListGroupLayout = 2131361895;
+			public const int file_exporting_popup = 2131361896;
+			public const int file_list_item = 2131361897;
+			public const int file_packaging_popup = 2131361898;
+			public const int fragment_home_page = 2131361899;
+			public const int fragment_home_page2 = 2131361900;
+			public const int fragment_sensor_list = 2131361901;
+			public const int fragment_sensorlist2 = 2131361902;
+			public const int fragment_unstructured_bar = 2131361903;
+			public const int list_view_sensor = 2131361904;
+			public const int main_filebrowser = 2131361905;
+			public const int MVC = 2131361906;
+			public const int mvc_list_dialog = 2131361907;
+			public const int new_file = 2131361908;
+			public const int pre_trial_settings_popup = 2131361909;
+			public const int rename_file_dialog = 2131361910;
+			public const int searching_sensor_dialog_layout = 2131361911;
+			public const int sensor_channel_object_layout = 2131361912;
+			public const int sensorplacementcustomized_workflow_layout = 2131361913;
+			public const int timepicker = 2131361914;
+			public const int trigno_sensor_Identify_dialog_layout = 2131361915;
 		}
 
 		public class Menu
@@ -1328,6 +1548,9 @@ namespace NorroVia
 			public const int directory_popup_menu = 2131427329;
 
 			public const int file_popup_menu = 2131427330;
+
+			public const int file_browser_folder = 2131427331;
+			public const int shpffile_browser_file = 2131427332;
 		}
 		
 		public class Mipmap
@@ -1360,6 +1583,14 @@ namespace NorroVia
 			}
 
 			public const int SensorScanning = 2131558400;
+
+			public const int emg_sensor_onoff_demo = 2131558401;
+		}
+
+		public class Style
+		{
+			public const int style_for_tableLayout_text = 2131689472;
+			public const int TableTextStyle = 2131689473;
 		}
 	}
 }

@@ -12,7 +12,6 @@ using NorroVia.TrignoSensor;
 using DelsysAPI.Components.TrignoBT;
 using Plugin.BLE.Abstractions.EventArgs;
 using Plugin.BLE.Abstractions.Contracts;
-using NorroVia.TrignoUtil;
 using System.Threading.Tasks;
 using DelsysAPI.Pipelines;
 using static DelsysAPI.Pipelines.Pipeline;

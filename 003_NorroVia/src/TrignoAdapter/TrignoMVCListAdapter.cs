@@ -7,7 +7,6 @@ using Android.Support.V4.Content;
 using Android.Text;
 using Android.Views;
 using Android.Widget;
-using CommomLib.Commom;
 using DelsysAPI.Components;
 using DelsysAPI.Contracts;
 using DelsysAPI.Events;

@@ -903,8 +903,8 @@ namespace NorroVia.TrignoFragment
             }
 
             //add the last column Header , Grip(kg)
-            TextView textview3 = GetTextView(tabeRowRatio2, "Grip(kg)", Color.LightGray, isHeader: true);
-            tableRow.AddView(textview3);
+            TextView textviewGrip = GetTextView(tabeRowRatio2, "Grip(kg)", Color.LightGray, isHeader: true);
+            tableRow.AddView(textviewGrip);
             TableLayOut.AddView(tableRow);
 
             //add the datas for each row

@@ -38,15 +38,11 @@ using VelleRel;
 
 using Shpf;
 
-using NorroVia.fragment;
-using NorroVia.DataTransmission;
 using NorroVia.TrignoActivity;
-using NorroVia.TrignoDelsys;
 using NorroVia.TrignoFileBrowser;
 using NorroVia.TrignoGlobal;
 using NorroVia.TrignoInterface;
 using NorroVia.TrignoLayout;
-using NorroVia.TrignoTools;
 using NorroVia.TrignoEvent;
 using NorroVia.Util;
 
@@ -364,7 +360,7 @@ namespace NorroVia.TrignoFragment
                             {
                                 PackageFile(_Cts.Token, inputfilename);
                             }));
-                        _FilePackageThread.Priority = ThreadPriority.Highest;
+                        _FilePackageThread.Priority = System.Threading.ThreadPriority.Highest;
                         _FilePackageThread.Start();
                     }
                 }
@@ -1051,7 +1047,7 @@ namespace NorroVia.TrignoFragment
                 {
                     ExportFile(_Cts.Token, path + "/", outputname,filepath);
                 }));
-            _FileExportThread.Priority = ThreadPriority.Highest;
+            _FileExportThread.Priority = System.Threading.ThreadPriority.Highest;
             _FileExportThread.Start();
         }
         /// <summary>

@@ -13,7 +13,6 @@ using Android.Support.V4.Widget;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Com.Shawnlin.Numberpicker;
 using NorroVia.TrignoInterface;
 using Java.Util;
 using Android.Support.V4.Text;

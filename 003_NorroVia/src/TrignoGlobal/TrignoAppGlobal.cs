@@ -1,9 +1,7 @@
 using Android.App;
 using Android.Support.V4.App;
-using NorroVia.AnalysisLayout;
 using NorroVia.TrignoActivity;
 using NorroVia.TrignoFragment;
-using NorroVia.TrignoFragment.TrignoPlacement;
 using NorroVia.TrignoLayout;
 using NorroVia.TrignoSensor;
 

@@ -7,24 +7,16 @@ using Android.OS;
 using Syncfusion.XlsIO.Implementation;
 using NorroVia.TrignoEvent;
 using NorroVia.TrignoSensor;
-using NorroVia.TrignoChart;
 
 
-using ExportAAR.Mat;
 using VelleRel;
-using ExportAAR.ExportPlot;
 using DelsysAPI.Pipelines;
-using NorroVia.TrignoDialogFragmentEvent;
 using DelsysAPI.Collections;
-using NorroVia.TrignoData;
 using Application = Android.App.Application;
 using DelsysAPI.ExportTypes;
-using static DelsysAPI.ExportTypes.WaveformExports;
-using ExportAAR.Negotiation;
 using Android.Support.Design.Internal;
 using Android.Util;
 using Android.Views;
-using static Android.Support.V4.Widget.NestedScrollView;
 
 namespace NorroVia.TrignoInterface
 {

@@ -10,8 +10,6 @@ using static Android.Resource;
 
 using NorroVia.TrignoSensor;
 using DelsysAPI.Sensors;
-using NorroVia.TrignoIMU;
-using NorroVia.TrignoChart;
 
 using Android.App;
 using Android.Views.InputMethods;

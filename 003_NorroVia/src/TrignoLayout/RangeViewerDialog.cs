@@ -221,7 +221,7 @@ namespace NorroVia.TrignoLayout
             btn_unfocus = btn[0];
             groupType = ButtonText[0];
 
-            SummaryModel smm = new SummaryModel(_DataFile, false, 1000, ButtonText[0]);
+            SummaryModel smm = new SummaryModel(_DataFile, false, 1000, ButtonText[0], TimeRangeType.Absolute);
             // The axis labels use the 12-hour "hh" format, so the offset is folded to 12-hour too.
             // For example, a start of 14:05:30 gives 02:05:30, and a label of 02:05:40 then shows
             // as 10 s.
@@ -282,7 +282,7 @@ namespace NorroVia.TrignoLayout
 
             groupType = ButtonText[tag];
 
-            SummaryModel smm = new SummaryModel(_DataFile, false, 1000, groupType);
+            SummaryModel smm = new SummaryModel(_DataFile, false, 1000, groupType, TimeRangeType.Absolute);
             _OffsetDateTime = new DateTime(
                 DateTime.Today.Year,
                 DateTime.Today.Month,
@@ -423,7 +423,7 @@ namespace NorroVia.TrignoLayout
             // The x-axis type follows the model's time type. Sfdtrv_RangeChanged casts the primary
             // axis to DateTimeAxis and is subscribed only in the DateTime branch of
             // UPdateRangeNavigator.
-            if (model.TimeType == TimeRangeType.DateTime)
+            if (model.TimeType == TimeRangeType.Absolute)
             {
                 DateTimeAxis xaxis = new DateTimeAxis();
                 xaxis.Visibility = Com.Syncfusion.Charts.Visibility.Visible;
@@ -434,7 +434,7 @@ namespace NorroVia.TrignoLayout
                 xaxis.Title.Text = "Time (Sec)";
                 chart.PrimaryAxis = xaxis;
             }
-            else if (model.TimeType == TimeRangeType.Default)
+            else if (model.TimeType == TimeRangeType.Relative)
             {
                 NumericalAxis xaxis = new NumericalAxis();
                 xaxis.Title.Text = "Time (Sec)";
@@ -479,7 +479,7 @@ namespace NorroVia.TrignoLayout
         /// </summary>
         private void UPdateRangeNavigator(SfDateTimeRangeNavigator sfdtrv, SummaryModel model)
         {
-            if (model.TimeType == TimeRangeType.DateTime)
+            if (model.TimeType == TimeRangeType.Absolute)
             {
                 sfdtrv.Minimum = model.StartDate;
                 sfdtrv.Maximum = model.EndDate;
@@ -516,7 +516,7 @@ namespace NorroVia.TrignoLayout
                 // Moving the navigator narrows the top chart's x-axis to the selected window.
                 sfdtrv.RangeChanged += Sfdtrv_RangeChanged;
             }
-            else if (model.TimeType == TimeRangeType.Default)
+            else if (model.TimeType == TimeRangeType.Relative)
             {
                 SfChart chartForRangeNavigator = new SfChart(mMainActivity);
                 chartForRangeNavigator.PrimaryAxis = new NumericalAxis()

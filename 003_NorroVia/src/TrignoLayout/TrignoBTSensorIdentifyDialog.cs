@@ -1,4 +1,3 @@
-using NorroVia.GripPlotLayout;
 using NorroVia.TrignoEvent;
 using NorroVia.TrignoFragment;
 using NorroVia.TrignoGlobal;

@@ -8,7 +8,6 @@ using Android.Views;
 using Android.Widget;
 using NorroVia.TrignoActivity;
 using NorroVia.TrignoAdapter;
-using NorroVia.TrignoFragment.TrignoPlacement;
 using NorroVia.TrignoGlobal;
 using NorroVia.TrignoSensor;
 using NorroVia.Util;

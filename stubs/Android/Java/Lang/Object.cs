@@ -1,12 +1,94 @@
 // Stand-in for java.lang.Object as Xamarin binds it (Mono.Android): the base of every bound Java class.
+// Without a Java VM an object is purely managed; primitive values and strings convert to a boxed
+// Object (as Xamarin's Java.Lang.Integer / Java.Lang.String do) and back by cast.
 using System;
+using Android.Runtime;
 
 namespace Java.Lang
 {
-    public class Object : IDisposable
+    public class Object : IJavaObject, IDisposable
     {
-        public virtual void Dispose()
+        public Object()
         {
+        }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            Handle = handle;
+        }
+
+        public IntPtr Handle { get; private set; }
+
+        public Class Class => new Class(GetType());
+
+        protected virtual IntPtr ThresholdClass => IntPtr.Zero;
+
+        protected virtual Type ThresholdType => GetType();
+
+        public static T GetObject<T>(IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            throw JNIEnv.NoVm();
+        }
+
+        public static T GetObject<T>(IntPtr jnienv, IntPtr handle, JniHandleOwnership transfer) where T : class, IJavaObject
+        {
+            throw JNIEnv.NoVm();
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            Handle = IntPtr.Zero;
+        }
+
+        public static implicit operator Object(int value) => new Boxed(value);
+        public static implicit operator Object(long value) => new Boxed(value);
+        public static implicit operator Object(bool value) => new Boxed(value);
+        public static implicit operator Object(float value) => new Boxed(value);
+        public static implicit operator Object(double value) => new Boxed(value);
+        public static implicit operator Object(string value) => value == null ? null : new Boxed(value);
+
+        public static explicit operator int(Object value) => Convert.ToInt32(Unbox(value));
+        public static explicit operator long(Object value) => Convert.ToInt64(Unbox(value));
+        public static explicit operator bool(Object value) => Convert.ToBoolean(Unbox(value));
+        public static explicit operator float(Object value) => Convert.ToSingle(Unbox(value));
+        public static explicit operator double(Object value) => Convert.ToDouble(Unbox(value));
+        public static explicit operator string(Object value) => value?.ToString();
+
+        // A boxed primitive or string as the managed parameter type wants it.
+        internal static object ToManaged(Object value, Type type)
+        {
+            return value is Boxed b && type != typeof(Object) && !type.IsInstanceOfType(value) ? Convert.ChangeType(b.Value, type) : value;
+        }
+
+        private static object Unbox(Object value)
+        {
+            if (value is Boxed b)
+            {
+                return b.Value;
+            }
+            throw new InvalidCastException("not a boxed value: " + (value == null ? "null" : value.GetType().Name));
+        }
+
+        private sealed class Boxed : Object
+        {
+            public Boxed(object value)
+            {
+                Value = value;
+            }
+
+            public object Value { get; }
+
+            public override string ToString() => Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
+
+            public override bool Equals(object obj) => obj is Boxed b ? Equals(Value, b.Value) : Equals(Value, obj);
+
+            public override int GetHashCode() => Value.GetHashCode();
         }
     }
 }

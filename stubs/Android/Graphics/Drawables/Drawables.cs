@@ -1,0 +1,56 @@
+// Stand-in for android.graphics.drawable (Mono.Android): drawables hold their colour, alpha, colour
+// filter and, when loaded from a resource, its id (ResourceId).
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+        public int ResourceId { get; set; }
+        public virtual int Alpha { get; set; } = 255;
+        public Color? ColorFilterColor { get; private set; }
+        public PorterDuff.Mode? ColorFilterMode { get; private set; }
+
+        public void SetColorFilter(Color color, PorterDuff.Mode mode)
+        {
+            ColorFilterColor = color;
+            ColorFilterMode = mode;
+        }
+
+        public void ClearColorFilter()
+        {
+            ColorFilterColor = null;
+            ColorFilterMode = null;
+        }
+
+        public virtual void Draw(Canvas canvas)
+        {
+        }
+    }
+
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable()
+        {
+        }
+
+        public ColorDrawable(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+    }
+
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable()
+        {
+        }
+
+        public BitmapDrawable(Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public Bitmap Bitmap { get; }
+    }
+}

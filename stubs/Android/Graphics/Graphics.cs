@@ -1,0 +1,170 @@
+// Stand-in for android.graphics Canvas, Paint, Bitmap, Typeface and PorterDuff (Mono.Android): they
+// hold their state; nothing is drawn.
+namespace Android.Graphics
+{
+    public enum TypefaceStyle
+    {
+        Normal = 0,
+        Bold = 1,
+        Italic = 2,
+        BoldItalic = 3
+    }
+
+    public class Typeface : Java.Lang.Object
+    {
+        private Typeface(string familyName, TypefaceStyle style)
+        {
+            FamilyName = familyName;
+            Style = style;
+        }
+
+        public string FamilyName { get; }
+        public TypefaceStyle Style { get; }
+        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
+        public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
+
+        public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
+        public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
+
+        public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName ?? "sans-serif", style);
+
+        public static Typeface Create(Typeface family, TypefaceStyle style) => new Typeface(family?.FamilyName ?? "sans-serif", style);
+    }
+
+    public class PorterDuff : Java.Lang.Object
+    {
+        public enum Mode
+        {
+            Clear,
+            Src,
+            Dst,
+            SrcOver,
+            DstOver,
+            SrcIn,
+            DstIn,
+            SrcOut,
+            DstOut,
+            SrcAtop,
+            DstAtop,
+            Xor,
+            Darken,
+            Lighten,
+            Multiply,
+            Screen,
+            Add,
+            Overlay
+        }
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        public Color Color { get; set; } = Color.Black;
+        public float StrokeWidth { get; set; }
+        public float TextSize { get; set; } = 12f;
+        public bool AntiAlias { get; set; }
+    }
+
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        private Bitmap(int width, int height, Config config)
+        {
+            Width = width;
+            Height = height;
+            BitmapConfig = config;
+        }
+
+        public int Width { get; }
+        public int Height { get; }
+        public Config BitmapConfig { get; }
+        public bool IsRecycled { get; private set; }
+
+        public static Bitmap CreateBitmap(int width, int height, Config config)
+        {
+            if (width <= 0 || height <= 0)
+            {
+                throw new System.ArgumentException("width and height must be > 0");
+            }
+            return new Bitmap(width, height, config);
+        }
+
+        public void Recycle()
+        {
+            IsRecycled = true;
+        }
+
+        public sealed class Config : Java.Lang.Object
+        {
+            private readonly string _name;
+
+            private Config(string name)
+            {
+                _name = name;
+            }
+
+            public static Config Alpha8 { get; } = new Config("ALPHA_8");
+            public static Config Rgb565 { get; } = new Config("RGB_565");
+            public static Config Argb8888 { get; } = new Config("ARGB_8888");
+
+            public override string ToString() => _name;
+        }
+    }
+
+    public class Canvas : Java.Lang.Object
+    {
+        private readonly int _width;
+        private readonly int _height;
+
+        public Canvas()
+        {
+        }
+
+        public Canvas(Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        internal Canvas(int width, int height)
+        {
+            _width = width;
+            _height = height;
+        }
+
+        public Bitmap Bitmap { get; private set; }
+        public int Width => Bitmap?.Width ?? _width;
+        public int Height => Bitmap?.Height ?? _height;
+
+        public void SetBitmap(Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint)
+        {
+        }
+    }
+}
+
+namespace Android.Graphics
+{
+    public class PointF : Java.Lang.Object
+    {
+        public PointF()
+        {
+        }
+
+        public PointF(float x, float y)
+        {
+            X = x;
+            Y = y;
+        }
+
+        public float X { get; set; }
+        public float Y { get; set; }
+
+        public void Set(float x, float y)
+        {
+            X = x;
+            Y = y;
+        }
+    }
+}

@@ -1,0 +1,15 @@
+// Stand-in for android.view.inputmethod (Mono.Android): the IME action ids an editor reports.
+namespace Android.Views.InputMethods
+{
+    public enum ImeAction
+    {
+        ImeNull = 0,
+        Unspecified = 0,
+        None = 1,
+        Go = 2,
+        Search = 3,
+        Send = 4,
+        Next = 5,
+        Done = 6
+    }
+}
