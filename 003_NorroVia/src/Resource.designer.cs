@@ -1262,6 +1262,7 @@ namespace NorroVia
 			public const int upload_progress_bar = 2131231380;
 			public const int upload_progress_text = 2131231381;
 			public const int upload_upload_button = 2131231382;
+			public const int action_unstructured = 2131231383;
 		}
 
 		public class Integer

@@ -20,9 +20,21 @@ namespace Android.App
         // Raised for an exception thrown by a queued action; with no handler the exception propagates.
         public static event Action<Exception> Error;
 
+        // As on Android, awaits on the UI thread continue on it, and an exception that leaves an async
+        // void handler reaches the loop.
         public static void Attach()
         {
             _uiThreadId = Thread.CurrentThread.ManagedThreadId;
+            SynchronizationContext.SetSynchronizationContext(new LoopContext());
+        }
+
+        private sealed class LoopContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) => UiLoop.Post(() => d(state));
+
+            public override void Send(SendOrPostCallback d, object state) => Run(() => d(state));
+
+            public override SynchronizationContext CreateCopy() => this;
         }
 
         public static void Detach()

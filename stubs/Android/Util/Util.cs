@@ -17,8 +17,8 @@ namespace Android.Util
         public float Density { get; set; } = 1f;
         public DisplayMetricsDensity DensityDpi { get; set; } = DisplayMetricsDensity.Medium;
         public float ScaledDensity { get; set; } = 1f;
-        public int WidthPixels { get; set; }
-        public int HeightPixels { get; set; }
+        public int WidthPixels { get; set; } = 1080;
+        public int HeightPixels { get; set; } = 1920;
         public float Xdpi { get; set; } = 160f;
         public float Ydpi { get; set; } = 160f;
     }

@@ -75,7 +75,8 @@ namespace Java.Lang
             throw new InvalidCastException("not a boxed value: " + (value == null ? "null" : value.GetType().Name));
         }
 
-        private sealed class Boxed : Object
+        // Like Java.Lang.Integer and the other boxes, it converts with System.Convert.
+        private sealed class Boxed : Object, IConvertible
         {
             public Boxed(object value)
             {
@@ -83,6 +84,26 @@ namespace Java.Lang
             }
 
             public object Value { get; }
+
+            private IConvertible Inner => (IConvertible)Value;
+
+            public TypeCode GetTypeCode() => Inner.GetTypeCode();
+            public bool ToBoolean(IFormatProvider provider) => Inner.ToBoolean(provider);
+            public byte ToByte(IFormatProvider provider) => Inner.ToByte(provider);
+            public char ToChar(IFormatProvider provider) => Inner.ToChar(provider);
+            public DateTime ToDateTime(IFormatProvider provider) => Inner.ToDateTime(provider);
+            public decimal ToDecimal(IFormatProvider provider) => Inner.ToDecimal(provider);
+            public double ToDouble(IFormatProvider provider) => Inner.ToDouble(provider);
+            public short ToInt16(IFormatProvider provider) => Inner.ToInt16(provider);
+            public int ToInt32(IFormatProvider provider) => Inner.ToInt32(provider);
+            public long ToInt64(IFormatProvider provider) => Inner.ToInt64(provider);
+            public sbyte ToSByte(IFormatProvider provider) => Inner.ToSByte(provider);
+            public float ToSingle(IFormatProvider provider) => Inner.ToSingle(provider);
+            public string ToString(IFormatProvider provider) => Inner.ToString(provider);
+            public object ToType(Type conversionType, IFormatProvider provider) => Inner.ToType(conversionType, provider);
+            public ushort ToUInt16(IFormatProvider provider) => Inner.ToUInt16(provider);
+            public uint ToUInt32(IFormatProvider provider) => Inner.ToUInt32(provider);
+            public ulong ToUInt64(IFormatProvider provider) => Inner.ToUInt64(provider);
 
             public override string ToString() => Convert.ToString(Value, System.Globalization.CultureInfo.InvariantCulture);
 
