@@ -1,0 +1,39 @@
+using System.IO;
+using Xunit;
+
+namespace NorroVia.Tests.App
+{
+    public class StartTests
+    {
+        [Fact]
+        public void StartShowsHomeDrawerAndMenu()
+        {
+            HostRun run = HostRun.Start("show", "menu", "drawer open", "show");
+
+            Assert.StartsWith("ACTIVITY: MainActivity", run.Output);
+            Assert.Contains("[MainActivity] Trigno Hand Performance Monitor", run.Output);
+            foreach (string card in new[] { "GRIP SYNERGY", "HAND BALANCE", "COACTIVATION", "CUSTOMIZED" })
+            {
+                Assert.Contains("#primaryInformation \"" + card + "\"", run.Output);
+            }
+            foreach (string item in new[] { "MVC", "Reset trial settings", "File browser", "Unstructured mode", "Settings" })
+            {
+                Assert.Contains("  " + item + "\n", run.Output);
+            }
+            Assert.Contains("Button #ScanButton \"Scan\"", run.Output);
+            Assert.DoesNotContain("ERROR", run.Output);
+        }
+
+        [Fact]
+        public void SettingsFileIsReadAtStart()
+        {
+            string storage = HostRun.NewStorage();
+            HostRun first = HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "tap expanded_identify_btn", "tap sensor_name_text",
+                "tap expanded_identify_btn", "type aliasNameEditText Left FDS", "tap cancelSettingButton");
+            Assert.True(File.Exists(Path.Combine(first.FilesDir, "EMGGripAppSetting.json")));
+
+            HostRun second = HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "show");
+            Assert.Contains("#sensor_name_text \"Left FDS\"", second.Output);
+        }
+    }
+}
