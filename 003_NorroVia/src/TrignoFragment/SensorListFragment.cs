@@ -131,12 +131,11 @@ namespace NorroVia.TrignoFragment
         }
         private async void MSwipeRefreshLayout_Refresh(object sender, EventArgs e)
         {
-            // This check only shows a message. The else branch below depends solely on
-            // IsChangeSettingAllowed, so a scan can still start while a task runs.
             if (mActivity.IsTaskRunning)
             {
                 mSwipeRefreshLayout.Refreshing = false;
                 Toast.MakeText(Application.Context, GetString(Resource.String.TaskRunning), ToastLength.Short).Show();
+                return;
             }
             if (!mActivity.IsChangeSettingAllowed)
             {

@@ -141,13 +141,12 @@ namespace NorroVia.TrignoFragment
 
         private async void MSwipeRefreshLayout_Refresh(object sender, EventArgs e)
         {
-            // A running task only triggers a warning and hides the progress bars; unlike the
-            // settings check below, it does not return, so the scan still goes ahead.
             if (mActivity.IsTaskRunning == true)
             {
                 DoShowProgressBar(mTrignoProgress, false);
                 DoShowProgressBar(mForceProgress, false);
                 Android.Widget.Toast.MakeText(Android.App.Application.Context, Resource.String.taskrunning, Android.Widget.ToastLength.Long).Show();
+                return;
             }
 
             if (mActivity.IsChangeSettingAllowed == false)
