@@ -60,9 +60,19 @@ namespace AndroidHost
         public Activity Current => _activities.LastOrDefault();
         public bool Quit { get; private set; }
 
+        /// <summary>Starts the launcher activity; an app that throws while starting has crashed and the host ends.</summary>
         public void Start()
         {
-            Launch(LauncherType, new Intent());
+            try
+            {
+                Launch(LauncherType, new Intent());
+            }
+            catch (Exception e)
+            {
+                ReportError(e);
+                Quit = true;
+                return;
+            }
             Settle();
         }
 
@@ -109,7 +119,7 @@ namespace AndroidHost
                     break;
                 case "select":
                     Spinner spinner = Find(args.Take(1).ToArray(), 0) as Spinner ?? throw new HostCommandException(args[0] + " is not a spinner");
-                    spinner.SetSelection(int.Parse(args[1]));
+                    spinner.SetSelection(args.Length > 1 && int.TryParse(args[1], out int position) ? position : throw new HostCommandException("which position?"));
                     break;
                 case "menu":
                     Menu(string.Join(" ", args));
@@ -132,7 +142,8 @@ namespace AndroidHost
                     }
                     break;
                 case "wait":
-                    Wait(TimeSpan.FromSeconds(double.Parse(args[0], System.Globalization.CultureInfo.InvariantCulture)));
+                    Wait(TimeSpan.FromSeconds(args.Length > 0 && double.TryParse(args[0], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double seconds)
+                        ? seconds : throw new HostCommandException("how long?")));
                     break;
                 case "quit":
                     Quit = true;
@@ -301,8 +312,12 @@ namespace AndroidHost
             {
                 throw new HostCommandException("which view?");
             }
-            string target = args[0];
-            int n = args.Length > indexArg && indexArg > 0 ? int.Parse(args[indexArg]) : 0;
+            int n = 0;
+            if (indexArg > 0 && args.Length > 1 && int.TryParse(args[args.Length - 1], out n))
+            {
+                args = args.Take(args.Length - 1).ToArray();
+            }
+            string target = indexArg > 0 ? string.Join(" ", args) : args[0];
             View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
             List<View> matches = Visible(window).Where(v => Resources.IdName(v.Id) == target
                 || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();

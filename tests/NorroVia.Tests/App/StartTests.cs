@@ -35,5 +35,21 @@ namespace NorroVia.Tests.App
             HostRun second = HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "show");
             Assert.Contains("#sensor_name_text \"Left FDS\"", second.Output);
         }
+
+        [Fact]
+        public void CrashIsLoggedToTheExceptionFile()
+        {
+            string storage = HostRun.NewStorage();
+            string files = Path.Combine(storage, "data", "com.delsys.emggrip", "files");
+            Directory.CreateDirectory(files);
+            File.WriteAllText(Path.Combine(files, "EMGGripAppSetting.json"), "{ \"IsSaveData\": tru");
+
+            HostRun run = HostRun.StartOn(storage, null, "show");
+
+            Assert.Contains("ERROR: Newtonsoft.Json.JsonReaderException", run.Output);
+            string log = File.ReadAllText(Path.Combine(storage, "external", "Exception", "HandPerformanceAppCrash.txt"));
+            Assert.Contains("Error: Unhandled Exception", log);
+            Assert.Contains("AppSettingReader.ReadSetting", log);
+        }
     }
 }
