@@ -13,6 +13,8 @@ using Android.Support.V4.View;
 using Android.Support.V4.Widget;
 using Android.Views;
 using Android.Widget;
+using Com.Syncfusion.Charts;
+using Com.Syncfusion.Rangenavigator;
 
 namespace AndroidHost
 {
@@ -100,7 +102,15 @@ namespace AndroidHost
                     Tap(Find(args, 1), command == "longtap");
                     break;
                 case "type":
-                    TextView field = Find(args.Take(1).ToArray(), 0) as TextView ?? throw new HostCommandException(args[0] + " takes no text");
+                    View typed = Find(args.Take(1).ToArray(), 0);
+                    if (typed is SfDateTimeRangeNavigator navigator && navigator.Minimum != null)
+                    {
+                        // START END: seconds after the navigator's minimum, as dragging its two thumbs sets them.
+                        long[] ends = args.Skip(1).Select(a => navigator.Minimum.Time + (long)(double.Parse(a, System.Globalization.CultureInfo.InvariantCulture) * 1000)).ToArray();
+                        navigator.SetViewRange(new Java.Util.Date(ends[0]), new Java.Util.Date(ends[1]));
+                        break;
+                    }
+                    TextView field = typed as TextView ?? throw new HostCommandException(args[0] + " takes no text");
                     field.Text = string.Join(" ", args.Skip(1));
                     break;
                 case "check":
@@ -209,7 +219,7 @@ namespace AndroidHost
             var activity = (Activity)Activator.CreateInstance(type);
             activity.Intent = intent;
             _activities.Add(activity);
-            Print("ACTIVITY: " + type.Name);
+            Print("ACTIVITY: " + type.Name + string.Concat(intent.Extras.KeySet().Select(k => " " + k + "=" + intent.Extras.Get(k))));
             activity.PerformCreate();
             activity.PerformStart();
             activity.PerformResume();
@@ -304,7 +314,7 @@ namespace AndroidHost
             string target = args[0];
             int n = args.Length > indexArg && indexArg > 0 ? int.Parse(args[indexArg]) : 0;
             View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
-            List<View> matches = Visible(window).Where(v => Resources.IdName(v.Id) == target
+            List<View> matches = Visible(window).Where(v => Resources.IdName(v.Id) == target || v.GetType().Name == target
                 || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();
             if (matches.Count <= n)
             {
@@ -451,6 +461,15 @@ namespace AndroidHost
             if (view is ImageView image && image.ImageResourceId != 0)
             {
                 line += " (" + Resources.DrawableName(image.ImageResourceId) + ")";
+            }
+            if (view is SfChart chart)
+            {
+                line += " \"" + chart.Title.Text + "\" series: " + string.Join(", ", chart.Series.Select(x => x.Label + " (" + x.GetDataPoints().Count + ")"))
+                    + "; x: " + string.Join(" ", chart.PrimaryAxis?.VisibleLabels.Select(l => l.LabelContent) ?? Enumerable.Empty<object>());
+            }
+            if (view is SfDateTimeRangeNavigator range && range.LeftTooltipText != null)
+            {
+                line += " " + range.LeftTooltipText + " - " + range.RightTooltipText;
             }
             if (!view.Enabled)
             {
