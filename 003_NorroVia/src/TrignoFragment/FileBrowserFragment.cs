@@ -426,15 +426,12 @@ namespace NorroVia.TrignoFragment
                             // RenameFile keeps each file's type: the new name gets .pdf, .xlsx or
                             // .shpf depending on the old one. The record-table update below uses
                             // the bare typed name without that extension.
+                            bool isDirectory = new Java.IO.File(filesysteminfo).IsDirectory;
                             var flag = RenameFile(filename.Text, filesysteminfo);
-                            // The old path is checked after renaming. If the rename worked it no
-                            // longer exists, so IsDirectory is false and the file message is shown
-                            // even for a folder.
-                            Java.IO.File fl = new Java.IO.File(filesysteminfo);
                             if (!flag)
                             {
                                 alertbuilder.Dispose();
-                                if (fl.IsDirectory)
+                                if (isDirectory)
                                 {
                                     Toast.MakeText(mActivity, GetString(Resource.String.folder_rename_fail), ToastLength.Long).Show();
                                 }
@@ -446,7 +443,7 @@ namespace NorroVia.TrignoFragment
                             }
                             else
                             {
-                                if (fl.IsDirectory)
+                                if (isDirectory)
                                 {
                                     Toast.MakeText(mActivity, GetString(Resource.String.folder_rename_succ), ToastLength.Long).Show();
                                 }

@@ -86,7 +86,8 @@ namespace Java.IO
 
         public bool RenameTo(File dest)
         {
-            if (dest == null || dest.Exists())
+            // As rename(2): a file replaces a file of the new name; a folder moves only to a free name.
+            if (dest == null || dest.IsDirectory || (IsDirectory && dest.Exists()))
             {
                 return false;
             }
@@ -94,7 +95,7 @@ namespace Java.IO
             {
                 return Try(() => Directory.Move(Path, dest.Path));
             }
-            return IsFile && Try(() => System.IO.File.Move(Path, dest.Path));
+            return IsFile && Try(() => System.IO.File.Move(Path, dest.Path, true));
         }
 
         public string[] List()
