@@ -474,6 +474,9 @@ namespace NorroVia.TrignoFragment
         {
             base.GeneratePlotModel();
 
+            //initialize the request from sharedPreference
+            isNormalizationRequested = TrignoGlobal.Singleton.Instance.AppSetting.IsNormalizeEMGGraph;
+
             //invoke the QuickUpdateUI before creating Plot Model (normalzied parameter is dependents on this)
             QuickUIUpdate();
 
@@ -595,8 +598,6 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         protected override void AddPlotViewWrapper()
         {
-            //initialize the request from sharedPreference
-            isNormalizationRequested = TrignoGlobal.Singleton.Instance.AppSetting.IsNormalizeEMGGraph;
             mtheme = TrignoGlobal.Singleton.Instance.AppSetting.IsLightTheme ? PlotterTheme.Light : PlotterTheme.Dark;
 
             //clear the plot view wrapper container before inflating it again
