@@ -352,12 +352,20 @@ namespace NorroVia.TrignoActivity
         /// <summary>Hands a force reading of the chosen grip source to the shown fragment.</summary>
         private void ForwardForce(double force, bool fromEvrorex)
         {
-            if (fromEvrorex != Singleton.Instance.IsEvrorexSelected && (fromEvrorex ? Singleton.Instance.Activ5Device != null : Singleton.Instance.ThirdPartyBLEDevice != null))
+            // The plots build their gauge for the chosen source only.
+            if (fromEvrorex != Singleton.Instance.IsEvrorexSelected)
             {
                 return;
             }
             mLatestForce = force;
-            RunOnUiThread(() => mCurrentMajorFragment?.UpdateDynamometerData(force));
+            // The plots take force during a trial only: their grip cell is that trial's.
+            RunOnUiThread(() =>
+            {
+                if (IsTaskRunning)
+                {
+                    mCurrentMajorFragment?.UpdateDynamometerData(force);
+                }
+            });
         }
         #endregion
 
@@ -447,13 +455,24 @@ namespace NorroVia.TrignoActivity
 
         public override void StartRecord()
         {
+            if (!IsTaskRunning)
+            {
+                // The pipeline did not start: there is nothing to record.
+                return;
+            }
             UserSettings settings = Singleton.Instance.AppSetting;
             FileUtils.UpdateFileRecordTable(null);
             string subject = string.IsNullOrWhiteSpace(Singleton.Instance.SubjectId) ? "Subject" : Singleton.Instance.SubjectId.Trim();
-            int run = settings._FileRecordDictionary[settings._FavouriteDataLocation].RunIndex;
+            FileRecord record = settings._FileRecordDictionary[settings._FavouriteDataLocation];
+            int trial = mCurrentMajorFragment?.CurrentTrialNumber ?? 1;
+            // The run index is not saved between starts: a new session never writes into an earlier run's folder.
+            while (trial <= 1 && Directory.Exists(Path.Combine(settings._FavouriteDataLocation, subject + "_Run" + record.RunIndex)))
+            {
+                record.RunIndex++;
+            }
+            int run = record.RunIndex;
             string folder = Path.Combine(settings._FavouriteDataLocation, subject + "_Run" + run);
             Directory.CreateDirectory(folder);
-            int trial = mCurrentMajorFragment?.CurrentTrialNumber ?? 1;
             string file = Path.Combine(folder, subject + "_Run" + run + "_Trial" + trial + "_" + Singleton.Instance.HandPosition + ".shpf");
 
             string start = DateTime.UtcNow.ToString("yyyy-MM-dd HH:mm:ss.fff");
@@ -468,10 +487,10 @@ namespace NorroVia.TrignoActivity
                 RangeMax = c.MaxValue,
                 SystemChannelNumber = c.ChannelIndex
             }).ToList();
-            bool grip = Singleton.Instance.ThirdPartyBLEDevice != null || Singleton.Instance.Activ5Device != null;
+            bool evrorex = Singleton.Instance.IsEvrorexSelected;
+            bool grip = evrorex ? Singleton.Instance.ThirdPartyBLEDevice != null : Singleton.Instance.Activ5Device != null;
             if (grip && parameters.Count > 0)
             {
-                bool evrorex = Singleton.Instance.IsEvrorexSelected && Singleton.Instance.ThirdPartyBLEDevice != null;
                 parameters.Add(new ShpfChannelParameter
                 {
                     Name = (evrorex ? "Evrorex Dynamometer" : "Activ5 Dynamometer") + ":Force",
