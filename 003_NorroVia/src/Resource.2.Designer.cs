@@ -449,6 +449,7 @@ namespace NorroVia {
 			public const int spinner_default_text_SummaryModule = 2131624185;
 			public const int stop_trial_mvcset = 2131624186;
 			public const int SUMMARY_TIPS = 2131624187;
+			public const int summary_no_recordings = 2131624237;
 			public const int sure = 2131624188;
 			public const int Task_Is_Running = 2131624189;
 			public const int TaskRunning = 2131624190;
