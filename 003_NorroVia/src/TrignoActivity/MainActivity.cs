@@ -292,9 +292,14 @@ namespace NorroVia.TrignoActivity
             });
         }
 
+        /// <summary>Refreshes the drawer's sensor rows when the drawer has closed, and tells the fragments.</summary>
         public override void UpdateSensorList()
         {
-            mSensorListFragment.RelinkSensor();
+            RunOnUiThread(() =>
+            {
+                (FindViewById<ExpandableListView>(Resource.Id.mExpandableListView)?.ExpandableListAdapter as BaseExpandableListAdapter)?.NotifyDataSetChanged();
+                OnDrawerClose(new OnDrawerCloseEventArgs());
+            });
         }
         #endregion
 
