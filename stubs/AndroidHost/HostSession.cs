@@ -97,7 +97,7 @@ namespace AndroidHost
                     break;
                 case "tap":
                 case "longtap":
-                    Tap(Find(args, 1), command == "longtap");
+                    Tap(FindNamed(args), command == "longtap");
                     break;
                 case "type":
                     TextView field = Find(args.Take(1).ToArray(), 0) as TextView ?? throw new HostCommandException(args[0] + " takes no text");
@@ -303,14 +303,31 @@ namespace AndroidHost
             }
             string target = args[0];
             int n = args.Length > indexArg && indexArg > 0 ? int.Parse(args[indexArg]) : 0;
-            View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
-            List<View> matches = Visible(window).Where(v => Resources.IdName(v.Id) == target
-                || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();
+            List<View> matches = Matches(target);
             if (matches.Count <= n)
             {
                 throw new HostCommandException("no view " + target + (n > 0 ? " " + n : ""));
             }
             return matches[n];
+        }
+
+        // A target of several words ("GRIP SYNERGY"); a last word that is a number is the index
+        // unless the whole text names a view ("EMG RMS 0").
+        private View FindNamed(string[] args)
+        {
+            string whole = string.Join(" ", args);
+            if (args.Length > 1 && int.TryParse(args[args.Length - 1], out _) && Matches(whole).Count == 0)
+            {
+                return Find(new[] { string.Join(" ", args.Take(args.Length - 1)), args[args.Length - 1] }, 1);
+            }
+            return Find(new[] { whole }, 1);
+        }
+
+        private List<View> Matches(string target)
+        {
+            View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
+            return Visible(window).Where(v => Resources.IdName(v.Id) == target
+                || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();
         }
 
         private static void Tap(View view, bool longTap)
@@ -451,6 +468,10 @@ namespace AndroidHost
             if (view is ImageView image && image.ImageResourceId != 0)
             {
                 line += " (" + Resources.DrawableName(image.ImageResourceId) + ")";
+            }
+            if (view.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType.Assembly != typeof(View).Assembly)
+            {
+                line += " {" + view + "}";
             }
             if (!view.Enabled)
             {

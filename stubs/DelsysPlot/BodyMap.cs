@@ -45,6 +45,12 @@ namespace DelsysPlot.AndroidPlot.Bodymap2
             Side = side;
             muscleColors[muscle] = colorName;
         }
+
+        // What the map shows: its plane, and the hand and colour of each painted muscle.
+        public override string ToString()
+        {
+            return Plane + (muscleColors.Count == 0 ? "" : " " + Side + ": " + string.Join(", ", muscleColors.Select(m => m.Key + " " + m.Value)));
+        }
     }
 }
 

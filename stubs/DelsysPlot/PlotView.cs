@@ -1,6 +1,7 @@
 // Stand-in for DelsysPlot.AndroidPlot.PlotView of the Delsys plotting library: the view that lays out plot models (a renderer is not rebuilt; drawing does nothing).
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.Content;
 using Android.Widget;
 using DelsysPlot.AndroidPlot.Events;
@@ -45,6 +46,13 @@ namespace DelsysPlot.AndroidPlot.PlotView
         public void ChangeAxis(float xMin, float xMax)
         {
             AxisChangeEvent?.Invoke(this, new OnAxisChangeEventArgs(xMin, xMax));
+        }
+
+        // What the plot shows: each model's title and the names of its channel lines.
+        public override string ToString()
+        {
+            return string.Join("; ", PlotModels.Values.Select(m => m.Title + ": " + string.Join(", ",
+                m.Series.Values.OfType<LineSeries>().Where(l => !l.IsMaxValueSeries).Select(l => l.ParentName + ":" + l.ChannelName))));
         }
     }
 }
