@@ -179,6 +179,11 @@ namespace NorroVia.TrignoActivity
             IMajorFragment major = (IMajorFragment)fragment;
             major.ShowFragment += (sender, e) => mCurrentMajorFragment = e.ShowMajorFragment;
             major.SwitchFragment += (sender, e) => ShowMajorFragment(e.DestinationFragmentTag);
+            if (tag == FragmentTag.HomepageTag || tag == FragmentTag.UnstructuredBarPlotModeTag)
+            {
+                // These two set no title of their own.
+                major.ShowFragment += (sender, e) => SupportActionBar.SetTitle(Resource.String.app_name);
+            }
             FragmentManager.BeginTransaction().Add(Resource.Id.majorFragmentContainer, fragment, tag).Hide(fragment).CommitNow();
             return fragment;
         }
@@ -294,7 +299,7 @@ namespace NorroVia.TrignoActivity
 
         public override void UpdateSensorList()
         {
-            mSensorListFragment.RelinkSensor();
+            (FindViewById<ExpandableListView>(Resource.Id.mExpandableListView)?.ExpandableListAdapter as BaseExpandableListAdapter)?.NotifyDataSetChanged();
         }
         #endregion
 
@@ -369,12 +374,17 @@ namespace NorroVia.TrignoActivity
             foreach (SensorItem item in Singleton.Instance.SensorList.Where(s => s.Sensor.State == SelectionState.Selected))
             {
                 string parentName = item.AliasName ?? item.SensorName;
+                // A channel placed on a muscle is named by its latest placement, e.g. "lFDS EMG RMS 0".
+                List<string> placed = null;
+                Singleton.Instance.channelAliasNames?.TryGetValue(item.SensorID.ToString(), out placed);
+                string[] placedNames = placed == null ? null : AppUtils.GetEMGChannelNames(item.Sensor.SensorConfiguration, item.Sensor.Name, item.SensorIndex, item.Sensor.BtChannels.Count);
                 foreach (var channel in item.Sensor.BtChannels)
                 {
                     TransformRMS rms = new TransformRMS();
                     var output = rms.AddInputChannel(channel);
                     config.Transforms.Add(rms);
-                    mOuputChannelDict[output.Id] = new TrignoChannel(output.Id, channel.Name + " RMS", item.SensorID, parentName,
+                    string channelName = placedNames?[channel.Index] == null ? null : placed.LastOrDefault(a => a.EndsWith(" " + placedNames[channel.Index]));
+                    mOuputChannelDict[output.Id] = new TrignoChannel(output.Id, channelName ?? channel.Name + " RMS", item.SensorID, parentName,
                         mOuputChannelDict.Count, output.SampleRate, 1, TrignoChannelTypes.RMS, output.Unit, channel.RangeMin, channel.RangeMax, 1);
                 }
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -138,9 +139,9 @@ namespace NorroVia.TrignoFragment
 
             //checks for the number of channels of EMG data
             int numOfEMGchannels = 0;
-            // This counts channels rather than sensors: one sensor with two BT channels makes 2,
-            // and an empty list makes 0.
-            foreach(NorroVia.TrignoSensor.SensorItem i in NorroVia.TrignoGlobal.Singleton.Instance.SensorList)
+            // This counts the channels of the selected sensors rather than sensors: one sensor with
+            // two BT channels makes 2, and no selected sensor makes 0.
+            foreach(NorroVia.TrignoSensor.SensorItem i in NorroVia.TrignoGlobal.Singleton.Instance.SensorList.Where(s => s.IsSelected))
             {
                 numOfEMGchannels += i.Sensor.BtChannels.Count;
             }
