@@ -1128,8 +1128,6 @@ namespace NorroVia
 
 			public const int aliasNameEditText = 2131231247;
 			public const int anterior_body_map_container = 2131231248;
-			public const int audioOff = 2131231249;
-			public const int audioOn = 2131231250;
 			public const int barplot_button = 2131231251;
 			public const int Battery = 2131231252;
 			public const int btn_minus = 2131231253;

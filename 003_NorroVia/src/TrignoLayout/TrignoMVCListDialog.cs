@@ -69,19 +69,19 @@ namespace NorroVia.TrignoLayout
             View view = mMVCListView.GetChildAt(index);
             if (view != null)
             {
-                var audioOn = view.FindViewById<ImageButton>(Resource.Id.audioOn);
-                var audioOff = view.FindViewById<ImageButton>(Resource.Id.audioOff);
-                // Exactly one button stays visible: audioOff while audio is on, audioOn while it
-                // is off.
+                var audioOn = view.FindViewById<ImageButton>(Resource.Id.btn_speakeron);
+                var audioOff = view.FindViewById<ImageButton>(Resource.Id.btn_speakeroff);
+                // Exactly one button stays visible, as the row shows it when built: audioOn while
+                // audio is on, audioOff while it is off.
                 if (e.IsAudioOn)
-                {
-                    audioOn.Visibility = ViewStates.Gone;
-                    audioOff.Visibility = ViewStates.Visible;
-                }
-                else
                 {
                     audioOn.Visibility = ViewStates.Visible;
                     audioOff.Visibility = ViewStates.Gone;
+                }
+                else
+                {
+                    audioOn.Visibility = ViewStates.Gone;
+                    audioOff.Visibility = ViewStates.Visible;
 
                 }
             }
