@@ -98,14 +98,14 @@ namespace NorroVia.TrignoFragment
 
             if (hidden)
             {
-                // Sets the title on the hidden branch and the other title on the shown branch; the
-                // shown branch also raises ShowFragment so the host knows this fragment is now
+                // Sets the title on the hidden branch and the settings title on the shown branch;
+                // the shown branch also raises ShowFragment so the host knows this fragment is now
                 // visible.
-                mActivity.SupportActionBar.SetTitle(Resource.String.app_setting);
+                mActivity.SupportActionBar.SetTitle(Resource.String.save);
             }
             else
             {
-                mActivity.SupportActionBar.SetTitle(Resource.String.save);
+                mActivity.SupportActionBar.SetTitle(Resource.String.app_setting);
                 ShowFragment?.Invoke(this, new OnShowFragmentEventArgs(this));
             }
         }

@@ -483,6 +483,7 @@ namespace NorroVia.TrignoFragment
             View v = inflater.Inflate(Resource.Layout.timepicker, container);
 
             root = v.FindViewById<FrameLayout>(Resource.Id.plotFormat);
+            root.AddView(timePicker);
 
             return v;
         }
