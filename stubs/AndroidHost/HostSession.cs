@@ -109,7 +109,7 @@ namespace AndroidHost
                     break;
                 case "tap":
                 case "longtap":
-                    Tap(Find(args, 1), command == "longtap");
+                    Tap(FindNamed(args), command == "longtap");
                     break;
                 case "type":
                     View typed = Find(args.Take(1).ToArray(), 0);
@@ -322,20 +322,37 @@ namespace AndroidHost
             {
                 throw new HostCommandException("which view?");
             }
+            string target = args[0];
             int n = 0;
-            if (indexArg > 0 && args.Length > 1 && int.TryParse(args[args.Length - 1], out n))
+            if (indexArg > 0 && args.Length > indexArg && !int.TryParse(args[indexArg], out n))
             {
-                args = args.Take(args.Length - 1).ToArray();
+                throw new HostCommandException("which one of " + target + "?");
             }
-            string target = indexArg > 0 ? string.Join(" ", args) : args[0];
-            View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
-            List<View> matches = Visible(window).Where(v => Resources.IdName(v.Id) == target || v.GetType().Name == target
-                || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();
+            List<View> matches = Matches(target);
             if (matches.Count <= n)
             {
                 throw new HostCommandException("no view " + target + (n > 0 ? " " + n : ""));
             }
             return matches[n];
+        }
+
+        // A target of several words ("GRIP SYNERGY"); a last word that is a number is the index
+        // unless the whole text names a view ("EMG RMS 0").
+        private View FindNamed(string[] args)
+        {
+            string whole = string.Join(" ", args);
+            if (args.Length > 1 && int.TryParse(args[args.Length - 1], out _) && Matches(whole).Count == 0)
+            {
+                return Find(new[] { string.Join(" ", args.Take(args.Length - 1)), args[args.Length - 1] }, 1);
+            }
+            return Find(new[] { whole }, 1);
+        }
+
+        private List<View> Matches(string target)
+        {
+            View window = Dialog.OpenDialogs.LastOrDefault(d => d.ContentView != null)?.ContentView ?? Current.ContentView;
+            return Visible(window).Where(v => Resources.IdName(v.Id) == target || v.GetType().Name == target
+                || (v is TextView t && string.Equals(t.Text?.Trim(), target.Replace('_', ' '), StringComparison.OrdinalIgnoreCase))).ToList();
         }
 
         private static void Tap(View view, bool longTap)
@@ -485,6 +502,10 @@ namespace AndroidHost
             if (view is SfDateTimeRangeNavigator range && range.LeftTooltipText != null)
             {
                 line += " " + range.LeftTooltipText + " - " + range.RightTooltipText;
+            }
+            else if (!(view is SfChart) && view.GetType().GetMethod("ToString", Type.EmptyTypes).DeclaringType.Assembly != typeof(View).Assembly)
+            {
+                line += " {" + view + "}";
             }
             if (!view.Enabled)
             {
