@@ -131,7 +131,7 @@ namespace NorroVia.Tests.App
             for (int trial = 1; trial <= 2; trial++)
             {
                 var recording = Read(Path.Combine(run.AppFolder, "DefaultSession", "S01_Run2", "S01_Run2_Trial" + trial + "_Right.shpf"));
-                Assert.Equal(new[] { "Trigno Avanti (14):EMG 1 RMS", "Trigno Avanti (14):EMG 1 RMS" }, recording.Names);
+                Assert.Equal(new[] { "Trigno Avanti (14):rFDS EMG RMS 0", "Trigno Avanti (14):rFCR EMG RMS 1" }, recording.Names);
                 for (int channel = 0; channel < 2; channel++)
                 {
                     Assert.InRange(Number(table[trial][channel + 1]), recording.Channels[channel].Max() * 1000 * 0.9, recording.Channels[channel].Max() * 1000 * 1.1);
