@@ -292,9 +292,10 @@ namespace NorroVia.TrignoActivity
             });
         }
 
+        /// <summary>The drawer closed: the fragments check the selection made in it.</summary>
         public override void UpdateSensorList()
         {
-            mSensorListFragment.RelinkSensor();
+            OnDrawerClose(new OnDrawerCloseEventArgs());
         }
         #endregion
 
