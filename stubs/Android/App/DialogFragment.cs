@@ -1,6 +1,6 @@
 // Stand-in for android.app.DialogFragment (Mono.Android): Show adds the fragment through a transaction;
 // its Dialog is made before OnCreateView, gets the fragment's view as content and opens when the
-// fragment starts. Dismiss closes the dialog and removes the fragment.
+// fragment starts. Dismiss closes the dialog and removes the fragment (also one whose Show has not run yet).
 using Android.Content;
 using Android.OS;
 
@@ -29,11 +29,13 @@ namespace Android.App
 
         public void Show(FragmentManager manager, string tag)
         {
+            _host.ShownIn = manager;
             manager.BeginTransaction().Add(this, tag).Commit();
         }
 
         public int Show(FragmentTransaction transaction, string tag)
         {
+            _host.ShownIn = transaction.Manager;
             return transaction.Add(this, tag).Commit();
         }
 
@@ -75,6 +77,10 @@ namespace Android.App
         }
 
         public Dialog Dialog { get; private set; }
+
+        // The manager of the Show transaction: a Dismiss before that transaction has run removes
+        // the fragment right after it, as on a device.
+        public FragmentManager ShownIn { get; set; }
 
         public bool Cancelable
         {
@@ -119,7 +125,7 @@ namespace Android.App
             }
             _dismissing = true;
             Dialog?.Dismiss();
-            FragmentManager manager = _fragment.FragmentManager;
+            FragmentManager manager = _fragment.FragmentManager ?? ShownIn;
             manager?.BeginTransaction().Remove(_fragment).Commit();
         }
     }

@@ -163,6 +163,8 @@ namespace Android.App
 
         internal List<Op> Ops { get; } = new List<Op>();
 
+        internal FragmentManager Manager => _manager;
+
         private FragmentTransaction Push(OpKind kind, Fragment fragment, int containerId = 0, string tag = null)
         {
             Ops.Add(new Op { Kind = kind, Fragment = fragment ?? throw new ArgumentNullException(nameof(fragment)), ContainerId = containerId, Tag = tag });

@@ -38,11 +38,13 @@ namespace Android.Support.V4.App
 
         public void Show(FragmentManager manager, string tag)
         {
+            _host.ShownIn = manager;
             manager.BeginTransaction().Add(this, tag).Commit();
         }
 
         public int Show(FragmentTransaction transaction, string tag)
         {
+            _host.ShownIn = transaction.Manager;
             return transaction.Add(this, tag).Commit();
         }
 
