@@ -166,23 +166,32 @@ namespace NorroVia.Tests.App
             Environment.SetEnvironmentVariable("EVROREX_PRESENT", "0");
             Environment.SetEnvironmentVariable("ACTIV5_PRESENT", "0");
             var output = new StringWriter();
+            var saved = System.Threading.SynchronizationContext.Current;
             var host = new HostSession(output);
-            host.Start();
-            var activity = (MainActivity)host.Current;
-            activity.ShowMajorFragment(FragmentTag.UnstructuredBarPlotModeTag);
-            host.Settle();
+            try
+            {
+                host.Start();
+                var activity = (MainActivity)host.Current;
+                activity.ShowMajorFragment(FragmentTag.UnstructuredBarPlotModeTag);
+                host.Settle();
 
-            ((BaseRealTimeDataFragment)activity.FragmentManager.FindFragmentByTag(FragmentTag.UnstructuredBarPlotModeTag)).ShowPicker();
-            host.Execute("show");
-            Assert.Contains("[dialog]  [Cancel] [OK]", output.ToString());
-            host.Execute("button Cancel");
+                ((BaseRealTimeDataFragment)activity.FragmentManager.FindFragmentByTag(FragmentTag.UnstructuredBarPlotModeTag)).ShowPicker();
+                host.Execute("show");
+                Assert.Contains("[dialog]  [Cancel] [OK]", output.ToString());
+                host.Execute("button Cancel");
 
-            new CustomTimePickerDialog(activity, "Trial duration").Show(activity.FragmentManager.BeginTransaction(), "picker");
-            host.Settle();
-            host.Execute("show");
-            Assert.Contains("[dialog]", output.ToString().Split("[Cancel] [OK]")[1]);
-            Assert.Contains("FrameLayout #plotFormat\n    SfTimePicker", output.ToString());
-            Assert.DoesNotContain("ERROR", output.ToString());
+                new CustomTimePickerDialog(activity, "Trial duration").Show(activity.FragmentManager.BeginTransaction(), "picker");
+                host.Settle();
+                host.Execute("show");
+                Assert.Contains("[dialog]", output.ToString().Split("[Cancel] [OK]")[1]);
+                Assert.Contains("FrameLayout #plotFormat\n    SfTimePicker", output.ToString());
+                Assert.DoesNotContain("ERROR", output.ToString());
+            }
+            finally
+            {
+                Android.App.UiLoop.Detach();
+                System.Threading.SynchronizationContext.SetSynchronizationContext(saved);
+            }
         }
     }
 }
