@@ -230,12 +230,6 @@ namespace NorroVia.TrignoActivity
         #endregion
 
         #region Sensors
-        /// <summary>Starts a scan as the drawer's Scan button does.</summary>
-        public void Scan()
-        {
-            OnStartScanning(EventArgs.Empty);
-        }
-
         private void TrignoBtManager_ComponentAdded(object sender, ComponentAddedEventArgs e)
         {
             RunOnUiThread(() =>
