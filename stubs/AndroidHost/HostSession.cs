@@ -52,7 +52,6 @@ namespace AndroidHost
             PopupMenu.Showing += popup => _popup = popup;
             Context.ActivityStarting += OnActivityStarting;
             Activity.Finished += activity => UiLoop.Post(() => Close(activity));
-            Activity.OptionsMenuInvalidated += activity => _menus.Remove(activity);
             UiLoop.Error += ReportError;
             UiLoop.Attach();
         }

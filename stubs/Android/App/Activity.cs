@@ -4,19 +4,11 @@
 using System;
 using System.Collections.Generic;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
 using Android.Views;
 
 namespace Android.App
 {
-    public enum Result
-    {
-        Canceled = 0,
-        FirstUser = 1,
-        Ok = -1
-    }
-
     public class Activity : ContextWrapper
     {
         internal const int Initial = 0, Created = 1, Started = 2, Resumed = 3, Destroyed = -1;
@@ -36,12 +28,6 @@ namespace Android.App
         public View ContentView { get; private set; }
 
         public bool IsFinishing { get; private set; }
-
-        public bool IsDestroyed => State == Destroyed;
-
-        public bool IsResumed => State == Resumed;
-
-        public Application Application => Application.Context as Application;
 
         public virtual string Title
         {
@@ -115,10 +101,6 @@ namespace Android.App
         {
         }
 
-        protected virtual void OnRestart()
-        {
-        }
-
         protected virtual void OnResume()
         {
         }
@@ -139,33 +121,16 @@ namespace Android.App
         {
         }
 
-        protected virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
-        {
-        }
-
         public virtual void OnBackPressed()
         {
             Finish();
         }
-
-        // Host hook: the activity asks for its options menu to be built again.
-        public static event Action<Activity> OptionsMenuInvalidated;
-
-        public virtual void InvalidateOptionsMenu() => OptionsMenuInvalidated?.Invoke(this);
 
         public virtual bool OnCreateOptionsMenu(IMenu menu) => true;
 
         public virtual bool OnPrepareOptionsMenu(IMenu menu) => true;
 
         public virtual bool OnOptionsItemSelected(IMenuItem item) => false;
-
-        public virtual void OnRequestPermissionsResult(int requestCode, string[] permissions, Permission[] grantResults)
-        {
-        }
-
-        public virtual void OnWindowFocusChanged(bool hasFocus)
-        {
-        }
 
         // Host entry points: each runs the callback, then brings the fragments to the same state.
         public void PerformCreate(Bundle savedInstanceState = null)
@@ -184,12 +149,6 @@ namespace Android.App
             OnStart();
             State = Started;
             SyncFragments();
-        }
-
-        public void PerformRestart()
-        {
-            OnRestart();
-            PerformStart();
         }
 
         public void PerformResume()
@@ -243,11 +202,6 @@ namespace Android.App
             OnDestroy();
         }
 
-        public void PerformActivityResult(int requestCode, Result resultCode, Intent data)
-        {
-            OnActivityResult(requestCode, resultCode, data);
-        }
-
         private void SyncFragments()
         {
             foreach (FragmentManager manager in Managers.ToArray())
@@ -262,13 +216,6 @@ namespace Android.App
     public sealed class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public string Name { get; set; }
         public bool MainLauncher { get; set; }
-        public string Theme { get; set; }
-        public string Icon { get; set; }
-        public string RoundIcon { get; set; }
-        public bool NoHistory { get; set; }
-        public ScreenOrientation ScreenOrientation { get; set; }
-        public ConfigChanges ConfigurationChanges { get; set; }
     }
 }

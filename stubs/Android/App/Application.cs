@@ -16,10 +16,6 @@ namespace Android.App
             get => _context ?? (_context = new Application());
             set => _context = value;
         }
-
-        public virtual void OnCreate()
-        {
-        }
     }
 
     public class ActivityManager : Java.Lang.Object

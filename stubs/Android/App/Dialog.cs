@@ -22,20 +22,11 @@ namespace Android.App
             Context = context;
         }
 
-        public Dialog(Context context, int themeResId) : this(context)
-        {
-        }
-
         public static IReadOnlyList<Dialog> OpenDialogs
         {
             get { lock (Open) { return Open.ToArray(); } }
         }
 
-        // Host hooks: a dialog window opened or closed.
-        public static event Action<Dialog> Opened;
-        public static event Action<Dialog> Closed;
-
-        public event EventHandler ShowEvent;
         public event EventHandler DismissEvent;
         public event EventHandler CancelEvent;
 
@@ -45,21 +36,11 @@ namespace Android.App
         public string Title { get; set; }
         public bool IsShowing { get; private set; }
         public bool Cancelable { get; private set; } = true;
-        public bool CanceledOnTouchOutside { get; private set; } = true;
 
         public void SetTitle(string title) => Title = title;
-        public void SetTitle(int titleId) => Title = Context.GetString(titleId);
         public void SetCancelable(bool flag) => Cancelable = flag;
-        public void SetCanceledOnTouchOutside(bool cancel) => CanceledOnTouchOutside = cancel;
 
         public void SetContentView(View view) => ContentView = view;
-
-        public void SetContentView(int layoutResID)
-        {
-            ContentView = LayoutInflater.From(Context).Inflate(layoutResID, null);
-        }
-
-        public T FindViewById<T>(int id) where T : View => ContentView?.FindViewById<T>(id);
 
         protected virtual void OnCreate(Bundle savedInstanceState)
         {
@@ -90,8 +71,6 @@ namespace Android.App
                 Open.Add(this);
             }
             OnStart();
-            Opened?.Invoke(this);
-            ShowEvent?.Invoke(this, EventArgs.Empty);
         }
 
         public virtual void Dismiss()
@@ -106,7 +85,6 @@ namespace Android.App
                 Open.Remove(this);
             }
             OnStop();
-            Closed?.Invoke(this);
             DismissEvent?.Invoke(this, EventArgs.Empty);
         }
 
@@ -115,8 +93,6 @@ namespace Android.App
             CancelEvent?.Invoke(this, EventArgs.Empty);
             Dismiss();
         }
-
-        public virtual void Hide() => Dismiss();
 
         // Back key while this dialog is on top.
         public virtual void OnBackPressed()
@@ -158,8 +134,6 @@ namespace Android.App
             SetButton((int)whichButton, text, handler);
         }
 
-        public string GetButtonText(DialogButtonType which) => _buttons.TryGetValue(which, out var b) ? b.Text : null;
-
         // Host: press a button; its handler runs, then the dialog closes.
         public void Press(DialogButtonType which)
         {
@@ -181,10 +155,6 @@ namespace Android.App
                 Context = context;
             }
 
-            public Builder(Context context, int themeResId) : this(context)
-            {
-            }
-
             public Context Context { get; }
 
             private Builder Step(Action<AlertDialog> step)
@@ -198,14 +168,8 @@ namespace Android.App
             public Builder SetTitle(string title) => Step(d => d.SetTitle(title));
             public Builder SetTitle(int titleId) => SetTitle(Text(titleId));
             public Builder SetMessage(string message) => Step(d => d.SetMessage(message));
-            public Builder SetMessage(int messageId) => SetMessage(Text(messageId));
             public Builder SetIcon(int iconId) => Step(d => d.SetIcon(iconId));
             public Builder SetView(View view) => Step(d => d.SetView(view));
-
-            public Builder SetView(int layoutResId)
-            {
-                return Step(d => d.SetView(LayoutInflater.From(Context).Inflate(layoutResId, null)));
-            }
 
             public Builder SetCancelable(bool cancelable)
             {
@@ -214,11 +178,7 @@ namespace Android.App
             }
 
             public Builder SetPositiveButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, text, handler);
-            public Builder SetPositiveButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Positive, Text(textId), handler);
             public Builder SetNegativeButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, text, handler);
-            public Builder SetNegativeButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Negative, Text(textId), handler);
-            public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, text, handler);
-            public Builder SetNeutralButton(int textId, EventHandler<DialogClickEventArgs> handler) => Button(DialogButtonType.Neutral, Text(textId), handler);
 
             private Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)
             {
@@ -237,13 +197,6 @@ namespace Android.App
                 }
                 return dialog;
             }
-
-            public AlertDialog Show()
-            {
-                AlertDialog dialog = Create();
-                dialog.Show();
-                return dialog;
-            }
         }
     }
 
@@ -252,19 +205,10 @@ namespace Android.App
         public ProgressDialog(Context context) : base(context)
         {
         }
-
-        public int Progress { get; set; }
-        public int Max { get; set; } = 100;
-        public bool Indeterminate { get; set; }
     }
 
     public class TimePickerDialog : AlertDialog
     {
-        public TimePickerDialog(Context context, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView)
-            : this(context, 0, callBack, hourOfDay, minute, is24HourView)
-        {
-        }
-
         public TimePickerDialog(Context context, int themeResId, EventHandler<TimeSetEventArgs> callBack, int hourOfDay, int minute, bool is24HourView)
             : base(context)
         {
@@ -278,12 +222,6 @@ namespace Android.App
         public int Hour { get; private set; }
         public int Minute { get; private set; }
         public bool Is24HourView { get; }
-
-        public void UpdateTime(int hourOfDay, int minuteOfHour)
-        {
-            Hour = hourOfDay;
-            Minute = minuteOfHour;
-        }
 
         public class TimeSetEventArgs : EventArgs
         {

@@ -23,8 +23,6 @@ namespace Android.App
             set => _host.Cancelable = value;
         }
 
-        public bool ShowsDialog { get; set; } = true;
-
         public virtual Dialog OnCreateDialog(Bundle savedInstanceState) => new Dialog(Activity);
 
         public void Show(FragmentManager manager, string tag)
@@ -40,8 +38,6 @@ namespace Android.App
         }
 
         public virtual void Dismiss() => _host.Dismiss();
-
-        public virtual void DismissAllowingStateLoss() => _host.Dismiss();
 
         public virtual void OnDismiss(IDialogInterface dialog) => _host.Dismiss();
 

@@ -21,10 +21,6 @@ namespace Android.App
         public string Tag { get; internal set; }
         public int Id { get; internal set; }
         public bool IsHidden { get; internal set; }
-        public bool IsAdded => Activity != null && State > Activity.Initial;
-        public bool IsResumed => State == Activity.Resumed;
-        public bool IsVisible => IsAdded && !IsHidden && View != null;
-        public Bundle Arguments { get; set; }
         public Resources Resources => (Activity ?? Application.Context).Resources;
 
         public string GetString(int resId) => Resources.GetString(resId);
@@ -98,10 +94,6 @@ namespace Android.App
         }
 
         public virtual void OnHiddenChanged(bool hidden)
-        {
-        }
-
-        public virtual void OnActivityResult(int requestCode, Result resultCode, Intent data)
         {
         }
 

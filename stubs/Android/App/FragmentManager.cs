@@ -20,13 +20,9 @@ namespace Android.App
 
         internal Activity Host { get; }
 
-        public IList<Fragment> Fragments => _added.ToList();
-
         public virtual FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
 
         public Fragment FindFragmentByTag(string tag) => _added.LastOrDefault(f => f.Tag == tag);
-
-        public Fragment FindFragmentById(int id) => _added.LastOrDefault(f => f.Id == id);
 
         public bool ExecutePendingTransactions()
         {
@@ -79,13 +75,6 @@ namespace Android.App
                 Fragment f = op.Fragment;
                 switch (op.Kind)
                 {
-                    case FragmentTransaction.OpKind.Replace:
-                        foreach (Fragment old in _added.Where(a => a.Id == op.ContainerId && a != f).ToArray())
-                        {
-                            Remove(old);
-                        }
-                        Add(f, op);
-                        break;
                     case FragmentTransaction.OpKind.Add:
                         Add(f, op);
                         break;
@@ -139,7 +128,6 @@ namespace Android.App
         internal enum OpKind
         {
             Add,
-            Replace,
             Remove,
             Show,
             Hide
@@ -174,16 +162,12 @@ namespace Android.App
         public FragmentTransaction Add(Fragment fragment, string tag) => Push(OpKind.Add, fragment, 0, tag);
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Push(OpKind.Add, fragment, containerViewId);
         public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Push(OpKind.Add, fragment, containerViewId, tag);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Push(OpKind.Replace, fragment, containerViewId);
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Push(OpKind.Replace, fragment, containerViewId, tag);
         public FragmentTransaction Remove(Fragment fragment) => Push(OpKind.Remove, fragment);
         public FragmentTransaction Show(Fragment fragment) => Push(OpKind.Show, fragment);
         public FragmentTransaction Hide(Fragment fragment) => Push(OpKind.Hide, fragment);
 
         public int Commit() => Enqueue(false);
-        public int CommitAllowingStateLoss() => Enqueue(false);
         public void CommitNow() => Enqueue(true);
-        public void CommitNowAllowingStateLoss() => Enqueue(true);
 
         private int Enqueue(bool now)
         {

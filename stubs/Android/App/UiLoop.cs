@@ -37,12 +37,6 @@ namespace Android.App
             public override SynchronizationContext CreateCopy() => this;
         }
 
-        public static void Detach()
-        {
-            _uiThreadId = -1;
-            RunPending();
-        }
-
         // Queue an action; runs inline when no host is attached.
         public static void Post(Action action)
         {

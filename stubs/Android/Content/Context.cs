@@ -11,24 +11,12 @@ namespace Android.Content
     {
         public const string ActivityService = "activity";
         public const string LayoutInflaterService = "layout_inflater";
-        public const string InputMethodService = "input_method";
-        public const string WindowService = "window";
-        public const string BluetoothService = "bluetooth";
 
         public virtual Resources Resources => Resources.Shared;
 
         public virtual string PackageName => Application.AppPackageName;
 
-        public virtual Context ApplicationContext => Application.Context;
-
         public virtual Java.IO.File FilesDir => Android.OS.Environment.Folder("data", PackageName, "files");
-
-        public virtual Java.IO.File CacheDir => Android.OS.Environment.Folder("data", PackageName, "cache");
-
-        public virtual Java.IO.File GetExternalFilesDir(string type)
-        {
-            return Android.OS.Environment.Folder("external", "Android", "data", PackageName, "files", type ?? "");
-        }
 
         public string GetString(int resId)
         {
@@ -64,11 +52,6 @@ namespace Android.Content
         {
             ActivityStarting?.Invoke(this, intent);
         }
-
-        public void StartActivity(Type type)
-        {
-            StartActivity(new Intent(this, type));
-        }
     }
 
     public class ContextWrapper : Context
@@ -76,23 +59,9 @@ namespace Android.Content
         public ContextWrapper()
         {
         }
-
-        public ContextWrapper(Context baseContext)
-        {
-            BaseContext = baseContext;
-        }
-
-        public Context BaseContext { get; }
     }
 
     public class ActivityNotFoundException : Exception
     {
-        public ActivityNotFoundException()
-        {
-        }
-
-        public ActivityNotFoundException(string message) : base(message)
-        {
-        }
     }
 }

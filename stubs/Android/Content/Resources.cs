@@ -21,8 +21,6 @@ namespace Android.Content.Res
             return StringLookup?.Invoke(id) ?? id.ToString(CultureInfo.InvariantCulture);
         }
 
-        public string GetText(int id) => GetString(id);
-
         public int GetColor(int id)
         {
             return ColorLookup?.Invoke(id) ?? unchecked((int)0xFF000000);

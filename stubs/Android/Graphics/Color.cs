@@ -31,11 +31,6 @@ namespace Android.Graphics
         {
         }
 
-        public byte A => (byte)(_argb >> 24);
-        public byte R => (byte)(_argb >> 16);
-        public byte G => (byte)(_argb >> 8);
-        public byte B => (byte)_argb;
-
         public int ToArgb() => unchecked((int)_argb);
 
         public static Color Rgb(int red, int green, int blue) => new Color(red, green, blue);
@@ -84,20 +79,12 @@ namespace Android.Graphics
         public static Color DarkGray => N(0xFFA9A9A9);
         public static Color LightGray => N(0xFFD3D3D3);
         public static Color Red => N(0xFFFF0000);
-        public static Color DarkRed => N(0xFF8B0000);
-        public static Color Green => N(0xFF008000);
         public static Color DarkGreen => N(0xFF006400);
-        public static Color LightGreen => N(0xFF90EE90);
-        public static Color Blue => N(0xFF0000FF);
         public static Color DarkBlue => N(0xFF00008B);
         public static Color LightBlue => N(0xFFADD8E6);
         public static Color SkyBlue => N(0xFF87CEEB);
         public static Color LightSkyBlue => N(0xFF87CEFA);
         public static Color DodgerBlue => N(0xFF1E90FF);
         public static Color Yellow => N(0xFFFFFF00);
-        public static Color Orange => N(0xFFFFA500);
-        public static Color Purple => N(0xFF800080);
-        public static Color Cyan => N(0xFF00FFFF);
-        public static Color Magenta => N(0xFFFF00FF);
     }
 }

@@ -5,9 +5,7 @@ namespace Android.Graphics
     public enum TypefaceStyle
     {
         Normal = 0,
-        Bold = 1,
-        Italic = 2,
-        BoldItalic = 3
+        Bold = 1
     }
 
     public class Typeface : Java.Lang.Object
@@ -20,11 +18,8 @@ namespace Android.Graphics
 
         public string FamilyName { get; }
         public TypefaceStyle Style { get; }
-        public bool IsBold => (Style & TypefaceStyle.Bold) != 0;
-        public bool IsItalic => (Style & TypefaceStyle.Italic) != 0;
 
         public static Typeface Default { get; } = new Typeface("sans-serif", TypefaceStyle.Normal);
-        public static Typeface DefaultBold { get; } = new Typeface("sans-serif", TypefaceStyle.Bold);
 
         public static Typeface Create(string familyName, TypefaceStyle style) => new Typeface(familyName ?? "sans-serif", style);
 
@@ -35,33 +30,12 @@ namespace Android.Graphics
     {
         public enum Mode
         {
-            Clear,
-            Src,
-            Dst,
-            SrcOver,
-            DstOver,
-            SrcIn,
-            DstIn,
-            SrcOut,
-            DstOut,
-            SrcAtop,
-            DstAtop,
-            Xor,
-            Darken,
-            Lighten,
-            Multiply,
-            Screen,
-            Add,
-            Overlay
+            Multiply
         }
     }
 
     public class Paint : Java.Lang.Object
     {
-        public Color Color { get; set; } = Color.Black;
-        public float StrokeWidth { get; set; }
-        public float TextSize { get; set; } = 12f;
-        public bool AntiAlias { get; set; }
     }
 
     public sealed class Bitmap : Java.Lang.Object
@@ -100,9 +74,6 @@ namespace Android.Graphics
             {
                 _name = name;
             }
-
-            public static Config Alpha8 { get; } = new Config("ALPHA_8");
-            public static Config Rgb565 { get; } = new Config("RGB_565");
             public static Config Argb8888 { get; } = new Config("ARGB_8888");
 
             public override string ToString() => _name;
@@ -114,28 +85,10 @@ namespace Android.Graphics
         private readonly int _width;
         private readonly int _height;
 
-        public Canvas()
-        {
-        }
-
-        public Canvas(Bitmap bitmap)
-        {
-            Bitmap = bitmap;
-        }
-
         internal Canvas(int width, int height)
         {
             _width = width;
             _height = height;
-        }
-
-        public Bitmap Bitmap { get; private set; }
-        public int Width => Bitmap?.Width ?? _width;
-        public int Height => Bitmap?.Height ?? _height;
-
-        public void SetBitmap(Bitmap bitmap)
-        {
-            Bitmap = bitmap;
         }
 
         public void DrawBitmap(Bitmap bitmap, float left, float top, Paint paint)
@@ -148,10 +101,6 @@ namespace Android.Graphics
 {
     public class PointF : Java.Lang.Object
     {
-        public PointF()
-        {
-        }
-
         public PointF(float x, float y)
         {
             X = x;
@@ -160,11 +109,5 @@ namespace Android.Graphics
 
         public float X { get; set; }
         public float Y { get; set; }
-
-        public void Set(float x, float y)
-        {
-            X = x;
-            Y = y;
-        }
     }
 }

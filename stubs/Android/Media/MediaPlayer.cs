@@ -12,11 +12,6 @@ namespace Android.Media
             IsPlaying = true;
         }
 
-        public void Stop()
-        {
-            IsPlaying = false;
-        }
-
         public interface IOnPreparedListener
         {
             void OnPrepared(MediaPlayer mp);

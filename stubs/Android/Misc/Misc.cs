@@ -1,5 +1,5 @@
 // Stand-in for small parts of Mono.Android the app names: android.bluetooth.BluetoothDevice, the framework
-// R (Android.Resource), Manifest permissions, and namespaces that appear only in using directives
+// R (Android.Resource), and namespaces that appear only in using directives
 // (Provider, Hardware, Locations, Service.Controls).
 namespace Android
 {
@@ -16,21 +16,6 @@ namespace Android
         public static class Id
         {
             public const int Text1 = 0x01020001;
-            public const int Text2 = 0x01020002;
-            public const int Home = 0x01020003;
-        }
-    }
-
-    public sealed class Manifest : Java.Lang.Object
-    {
-        public static class Permission
-        {
-            public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
-            public const string WriteExternalStorage = "android.permission.WRITE_EXTERNAL_STORAGE";
-            public const string Bluetooth = "android.permission.BLUETOOTH";
-            public const string BluetoothAdmin = "android.permission.BLUETOOTH_ADMIN";
-            public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
-            public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
         }
     }
 }

@@ -33,25 +33,9 @@ namespace Android.Net
             return new Uri(uriString ?? throw new ArgumentNullException(nameof(uriString)));
         }
 
-        public static Uri FromFile(Java.IO.File file)
-        {
-            return new Uri("file://" + file.AbsolutePath);
-        }
-
         public string Scheme { get; }
         public string Authority { get; }
-        public string Host => Authority;
         public string Path { get; }
-        public string EncodedPath => Path;
-
-        public string LastPathSegment
-        {
-            get
-            {
-                string trimmed = Path.TrimEnd('/');
-                return trimmed.Length == 0 ? null : trimmed.Substring(trimmed.LastIndexOf('/') + 1);
-            }
-        }
 
         public override string ToString() => _text;
 

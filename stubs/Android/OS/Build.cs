@@ -8,12 +8,7 @@ namespace Android.OS
 {
     public enum BuildVersionCodes
     {
-        Lollipop = 21,
-        M = 23,
-        N = 24,
-        O = 26,
-        P = 28,
-        Q = 29
+        P = 28
     }
 
     public static class Build
@@ -21,14 +16,11 @@ namespace Android.OS
         public static string Model { get; } = "Stand-in";
         public static string Manufacturer { get; } = "NorroVia";
         public static string Brand { get; } = "generic";
-        public static string Device { get; } = "generic";
-        public static string Product { get; } = "standin";
 
         public static class VERSION
         {
             public static BuildVersionCodes SdkInt { get; } = BuildVersionCodes.P;
             public static string Sdk => ((int)SdkInt).ToString();
-            public static string Release { get; } = "9";
         }
     }
 
@@ -62,9 +54,6 @@ namespace Android.OS
         public long BlockCountLong => Bytes(d => d.TotalSize) / Block;
         public long AvailableBlocksLong => Bytes(d => d.AvailableFreeSpace) / Block;
         public long FreeBlocksLong => Bytes(d => d.TotalFreeSpace) / Block;
-        public long TotalBytes => BlockCountLong * Block;
-        public long AvailableBytes => AvailableBlocksLong * Block;
-        public long FreeBytes => FreeBlocksLong * Block;
 
         public int BlockSize => (int)Block;
         public int BlockCount => (int)Math.Min(int.MaxValue, BlockCountLong);

@@ -8,12 +8,6 @@ namespace Android.OS
     public static class Environment
     {
         public const string DirectoryDownloads = "Download";
-        public const string DirectoryDocuments = "Documents";
-        public const string DirectoryPictures = "Pictures";
-        public const string DirectoryDcim = "DCIM";
-        public const string DirectoryMusic = "Music";
-        public const string DirectoryMovies = "Movies";
-        public const string MediaMounted = "mounted";
 
         public static string StorageRoot
         {
@@ -25,10 +19,6 @@ namespace Android.OS
         }
 
         public static Java.IO.File ExternalStorageDirectory => Folder("external");
-
-        public static Java.IO.File DataDirectory => Folder("data");
-
-        public static string ExternalStorageState => MediaMounted;
 
         public static Java.IO.File GetExternalStoragePublicDirectory(string type)
         {

@@ -5,10 +5,7 @@ namespace Android.Runtime
 {
     public enum JniHandleOwnership
     {
-        DoNotTransfer = 0,
-        TransferLocalRef = 1,
-        TransferGlobalRef = 2,
-        DoNotRegister = 16
+        DoNotTransfer = 0
     }
 
     public interface IJavaObject : IDisposable
@@ -38,19 +35,9 @@ namespace Android.Runtime
         public bool DoNotGenerateAcw { get; set; }
     }
 
-    [AttributeUsage(AttributeTargets.Parameter | AttributeTargets.ReturnValue)]
-    public sealed class GeneratedEnumAttribute : Attribute
-    {
-    }
-
     public struct JValue
     {
         public JValue(int value)
-        {
-            Value = value;
-        }
-
-        public JValue(long value)
         {
             Value = value;
         }

@@ -1,4 +1,4 @@
-// Stand-in for android.text (Mono.Android): the text-watcher event arguments that TextView raises;
+// Stand-in for android.text (Mono.Android): the text-watcher event argument that TextView raises;
 // nothing else of the namespace is called.
 using System;
 
@@ -18,15 +18,5 @@ namespace Android.Text
         public int Start { get; }
         public int BeforeCount { get; }
         public int AfterCount { get; }
-    }
-
-    public class AfterTextChangedEventArgs : EventArgs
-    {
-        public AfterTextChangedEventArgs(string editable)
-        {
-            Editable = editable;
-        }
-
-        public string Editable { get; }
     }
 }

@@ -1,15 +1,7 @@
-// Stand-in for android.view.inputmethod (Mono.Android): the IME action ids an editor reports.
+// Stand-in for android.view.inputmethod (Mono.Android): the app imports the namespace but calls nothing in it.
 namespace Android.Views.InputMethods
 {
     public enum ImeAction
     {
-        ImeNull = 0,
-        Unspecified = 0,
-        None = 1,
-        Go = 2,
-        Search = 3,
-        Send = 4,
-        Next = 5,
-        Done = 6
     }
 }

@@ -44,10 +44,5 @@ namespace Android.Views
             }
             return view;
         }
-
-        public LayoutInflater CloneInContext(Context newContext)
-        {
-            return new LayoutInflater(newContext);
-        }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for android.view.View (Mono.Android): a view that holds its state (id, tag, visibility,
-// enabled, selected, alpha, padding, background, layout params, size) and raises its C# events when a
-// host calls PerformClick / Tap / PerformLongClick / DispatchTouchEvent. RunLayout is a host's frame
+// enabled, alpha, padding, background, layout params, size) and raises its C# events when a
+// host calls PerformClick / PerformLongClick. RunLayout is a host's frame
 // (measure, layout, OnDraw); nothing is drawn.
 using System;
 using Android.Content;
@@ -31,16 +31,11 @@ namespace Android.Views
         {
         }
 
-        public View(Context context, IAttributeSet attrs, int defStyleAttr, int defStyleRes) : this(context)
-        {
-        }
-
         public Context Context { get; }
         public int Id { get; set; } = NoId;
         public Java.Lang.Object Tag { get; set; }
         public IViewParent Parent { get; internal set; }
         public virtual bool Enabled { get; set; } = true;
-        public virtual bool Selected { get; set; }
         public bool Focusable { get; set; }
         public bool Clickable { get; set; }
         public float Alpha { get; set; } = 1f;
@@ -56,8 +51,6 @@ namespace Android.Views
         public int PaddingBottom { get; private set; }
         public int Left { get; private set; }
         public int Top { get; private set; }
-        public int Right => Left + _width;
-        public int Bottom => Top + _height;
         public int Width => _width;
         public int Height => _height;
         public int MeasuredWidth { get; private set; }
@@ -76,38 +69,8 @@ namespace Android.Views
             }
         }
 
-        // Visible itself and every parent up to the root.
-        public bool IsShown
-        {
-            get
-            {
-                for (View v = this; v != null; v = v.Parent as View)
-                {
-                    if (v.Visibility != ViewStates.Visible)
-                    {
-                        return false;
-                    }
-                }
-                return true;
-            }
-        }
-
-        public View RootView
-        {
-            get
-            {
-                View v = this;
-                while (v.Parent is View p)
-                {
-                    v = p;
-                }
-                return v;
-            }
-        }
-
         public event EventHandler Click;
         public event EventHandler<LongClickEventArgs> LongClick;
-        public event EventHandler<TouchEventArgs> Touch;
 
         public bool HasOnClickListeners => Click != null;
         public bool HasOnLongClickListeners => LongClick != null;
@@ -134,24 +97,6 @@ namespace Android.Views
             var e = new LongClickEventArgs(true);
             handler(this, e);
             return e.Handled;
-        }
-
-        // A user's tap: only an enabled, shown view reacts.
-        public bool Tap() => Enabled && IsShown && PerformClick();
-
-        public virtual bool DispatchTouchEvent(MotionEvent e)
-        {
-            EventHandler<TouchEventArgs> handler = Touch;
-            if (handler != null && Enabled)
-            {
-                var args = new TouchEventArgs(true, e);
-                handler(this, args);
-                if (args.Handled)
-                {
-                    return true;
-                }
-            }
-            return OnTouchEvent(e);
         }
 
         public virtual bool OnTouchEvent(MotionEvent e)
@@ -198,11 +143,6 @@ namespace Android.Views
             Background = resid == 0 ? null : new BitmapDrawable { ResourceId = resid };
         }
 
-        public void SetBackgroundDrawable(Drawable d)
-        {
-            Background = d;
-        }
-
         public virtual void SetPadding(int left, int top, int right, int bottom)
         {
             PaddingLeft = left;
@@ -216,20 +156,10 @@ namespace Android.Views
             MinimumWidth = minWidth;
         }
 
-        public void SetMinimumHeight(int minHeight)
-        {
-            MinimumHeight = minHeight;
-        }
-
         public void StartAnimation(Animations.Animation animation)
         {
             Animation = animation;
             animation?.Run();
-        }
-
-        public void ClearAnimation()
-        {
-            Animation = null;
         }
 
         public void BuildDrawingCache(bool autoScale)
@@ -239,14 +169,6 @@ namespace Android.Views
         public Bitmap GetDrawingCache(bool autoScale)
         {
             return Bitmap.CreateBitmap(Math.Max(1, Width), Math.Max(1, Height), Bitmap.Config.Argb8888);
-        }
-
-        public virtual void Invalidate()
-        {
-        }
-
-        public virtual void RequestLayout()
-        {
         }
 
         public void RefreshDrawableState()
@@ -342,25 +264,12 @@ namespace Android.Views
             public bool Handled { get; set; }
         }
 
-        public class TouchEventArgs : EventArgs
-        {
-            public TouchEventArgs(bool handled, MotionEvent e)
-            {
-                Handled = handled;
-                Event = e;
-            }
-
-            public bool Handled { get; set; }
-            public MotionEvent Event { get; }
-        }
-
         public static class MeasureSpec
         {
             private const int ModeMask = 0x3 << 30;
 
             public static int MakeMeasureSpec(int size, MeasureSpecMode mode) => (size & ~ModeMask) | ((int)mode & ModeMask);
             public static int GetSize(int measureSpec) => measureSpec & ~ModeMask;
-            public static MeasureSpecMode GetMode(int measureSpec) => (MeasureSpecMode)(measureSpec & ModeMask);
         }
     }
 
@@ -370,8 +279,6 @@ namespace Android.Views
 
     public enum MeasureSpecMode
     {
-        Unspecified = 0,
-        Exactly = 1 << 30,
-        AtMost = unchecked((int)(2u << 30))
+        Exactly = 1 << 30
     }
 }

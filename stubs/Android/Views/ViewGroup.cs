@@ -70,14 +70,6 @@ namespace Android.Views
 
         public virtual void AddView(View child, LayoutParams @params) => AddView(child, -1, @params);
 
-        public virtual void AddView(View child, int width, int height)
-        {
-            LayoutParams p = GenerateDefaultLayoutParams();
-            p.Width = width;
-            p.Height = height;
-            AddView(child, -1, p);
-        }
-
         public virtual void AddView(View child, int index, LayoutParams @params)
         {
             AddViewInternal(child, index, @params);
@@ -174,8 +166,6 @@ namespace Android.Views
             return new MarginLayoutParams(Context, attrs);
         }
 
-        public virtual bool OnInterceptTouchEvent(MotionEvent ev) => false;
-
         protected internal override View FindViewTraversal(int id)
         {
             if (Id == id)
@@ -237,17 +227,12 @@ namespace Android.Views
         public class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height)
             {
                 Width = width;
                 Height = height;
-            }
-
-            public LayoutParams(LayoutParams source) : this(source.Width, source.Height)
-            {
             }
 
             public LayoutParams(Context c, IAttributeSet attrs)
@@ -263,14 +248,6 @@ namespace Android.Views
         {
             public MarginLayoutParams(int width, int height) : base(width, height)
             {
-            }
-
-            public MarginLayoutParams(LayoutParams source) : base(source)
-            {
-                if (source is MarginLayoutParams m)
-                {
-                    SetMargins(m.LeftMargin, m.TopMargin, m.RightMargin, m.BottomMargin);
-                }
             }
 
             public MarginLayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)

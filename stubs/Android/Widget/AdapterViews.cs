@@ -1,7 +1,7 @@
 // Stand-in for android.widget AdapterView, ListView, Spinner and ExpandableListView (Mono.Android).
 // The rows are the adapter's views, built at the first read of the children after the adapter is set
 // or notifies; on a notify the previous row of the same view type comes back as convertView. A host clicks a
-// row with PerformItemClick (group/child clicks on an ExpandableListView) and selects with
+// row with PerformItemClick (a group row of an ExpandableListView expands or collapses) and selects with
 // Spinner.SetSelection; as on Android the spinner reports ItemSelected at its next layout (RunLayout).
 using System;
 using System.Collections.Generic;
@@ -31,14 +31,12 @@ namespace Android.Widget
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
         public event EventHandler<ItemSelectedEventArgs> ItemSelected;
-        public event EventHandler<NothingSelectedEventArgs> NothingSelected;
 
         internal abstract IAdapter RawAdapter { get; }
 
         public virtual int Count => RawAdapter?.Count ?? 0;
         public int SelectedItemPosition { get; private protected set; } = InvalidPosition;
         public Java.Lang.Object SelectedItem => GetItemAtPosition(SelectedItemPosition);
-        public long SelectedItemId => GetItemIdAtPosition(SelectedItemPosition);
 
         public virtual Java.Lang.Object GetItemAtPosition(int position)
         {
@@ -79,11 +77,6 @@ namespace Android.Widget
             return true;
         }
 
-        public bool PerformItemClick(int position)
-        {
-            return PerformItemClick(RowView(position), position, GetItemIdAtPosition(position));
-        }
-
         public bool PerformItemLongClick(int position)
         {
             EventHandler<ItemLongClickEventArgs> handler = ItemLongClick;
@@ -103,10 +96,6 @@ namespace Android.Widget
             if (position >= 0)
             {
                 ItemSelected?.Invoke(this, new ItemSelectedEventArgs(this, RowView(position), position, GetItemIdAtPosition(position)));
-            }
-            else
-            {
-                NothingSelected?.Invoke(this, new NothingSelectedEventArgs(this));
             }
         }
 
@@ -259,16 +248,6 @@ namespace Android.Widget
             public int Position { get; }
             public long Id { get; }
         }
-
-        public class NothingSelectedEventArgs : EventArgs
-        {
-            public NothingSelectedEventArgs(AdapterView parent)
-            {
-                Parent = parent;
-            }
-
-            public AdapterView Parent { get; }
-        }
     }
 
     public abstract class AdapterView<T> : AdapterView where T : class, IAdapter
@@ -330,10 +309,6 @@ namespace Android.Widget
     public class Spinner : AdapterView<ISpinnerAdapter>
     {
         private int _reported = InvalidPosition;
-
-        public Spinner(Context context) : base(context)
-        {
-        }
 
         public Spinner(Context context, IAttributeSet attrs) : base(context, attrs)
         {
@@ -408,18 +383,9 @@ namespace Android.Widget
         private readonly HashSet<int> _expanded = new HashSet<int>();
         private readonly List<(int Group, int Child)> _flat = new List<(int, int)>();
 
-        public ExpandableListView(Context context) : base(context)
-        {
-        }
-
         public ExpandableListView(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public event EventHandler<GroupClickEventArgs> GroupClick;
-        public event EventHandler<ChildClickEventArgs> ChildClick;
-        public event EventHandler<GroupExpandEventArgs> GroupExpand;
-        public event EventHandler<GroupCollapseEventArgs> GroupCollapse;
 
         public IExpandableListAdapter ExpandableListAdapter => _expandable;
 
@@ -450,7 +416,6 @@ namespace Android.Widget
             }
             MarkDirty();
             _expandable.OnGroupExpanded(groupPosition);
-            GroupExpand?.Invoke(this, new GroupExpandEventArgs(groupPosition));
             return true;
         }
 
@@ -462,7 +427,6 @@ namespace Android.Widget
             }
             MarkDirty();
             _expandable?.OnGroupCollapsed(groupPosition);
-            GroupCollapse?.Invoke(this, new GroupCollapseEventArgs(groupPosition));
             return true;
         }
 
@@ -493,45 +457,23 @@ namespace Android.Widget
             return c < 0 ? _expandable.GetGroupId(g) : _expandable.GetChildId(g, c);
         }
 
-        // Android's handleItemClick: a group row goes to GroupClick, else it expands or collapses;
-        // a child row goes to ChildClick.
+        // Android's handleItemClick: a group row expands or collapses; a child row is not handled.
         public override bool PerformItemClick(View view, int position, long id)
         {
             var (g, c) = GetExpandablePosition(position);
-            if (g < 0)
+            if (g < 0 || c >= 0)
             {
                 return false;
             }
-            if (c < 0)
+            if (IsGroupExpanded(g))
             {
-                EventHandler<GroupClickEventArgs> gh = GroupClick;
-                if (gh != null)
-                {
-                    var ge = new GroupClickEventArgs(true, this, view, g, id);
-                    gh(this, ge);
-                    if (ge.Handled)
-                    {
-                        return true;
-                    }
-                }
-                if (IsGroupExpanded(g))
-                {
-                    CollapseGroup(g);
-                }
-                else
-                {
-                    ExpandGroup(g);
-                }
-                return true;
+                CollapseGroup(g);
             }
-            EventHandler<ChildClickEventArgs> ch = ChildClick;
-            if (ch == null)
+            else
             {
-                return false;
+                ExpandGroup(g);
             }
-            var ce = new ChildClickEventArgs(true, this, view, g, c, id);
-            ch(this, ce);
-            return ce.Handled;
+            return true;
         }
 
         private protected override void BuildRows(Action<int, Func<View, View>> add)
@@ -562,64 +504,6 @@ namespace Android.Widget
                     add(groupTypes + (typed?.GetChildType(g, c) ?? 0), convert => a.GetChildView(group, child, child == children - 1, convert, this));
                 }
             }
-        }
-
-        public class GroupClickEventArgs : EventArgs
-        {
-            public GroupClickEventArgs(bool handled, ExpandableListView parent, View clickedView, int groupPosition, long id)
-            {
-                Handled = handled;
-                Parent = parent;
-                ClickedView = clickedView;
-                GroupPosition = groupPosition;
-                Id = id;
-            }
-
-            public bool Handled { get; set; }
-            public ExpandableListView Parent { get; }
-            public View ClickedView { get; }
-            public int GroupPosition { get; }
-            public long Id { get; }
-        }
-
-        public class ChildClickEventArgs : EventArgs
-        {
-            public ChildClickEventArgs(bool handled, ExpandableListView parent, View clickedView, int groupPosition, int childPosition, long id)
-            {
-                Handled = handled;
-                Parent = parent;
-                ClickedView = clickedView;
-                GroupPosition = groupPosition;
-                ChildPosition = childPosition;
-                Id = id;
-            }
-
-            public bool Handled { get; set; }
-            public ExpandableListView Parent { get; }
-            public View ClickedView { get; }
-            public int GroupPosition { get; }
-            public int ChildPosition { get; }
-            public long Id { get; }
-        }
-
-        public class GroupExpandEventArgs : EventArgs
-        {
-            public GroupExpandEventArgs(int groupPosition)
-            {
-                GroupPosition = groupPosition;
-            }
-
-            public int GroupPosition { get; }
-        }
-
-        public class GroupCollapseEventArgs : EventArgs
-        {
-            public GroupCollapseEventArgs(int groupPosition)
-            {
-                GroupPosition = groupPosition;
-            }
-
-            public int GroupPosition { get; }
         }
     }
 }

@@ -12,9 +12,6 @@ namespace Android.Widget
     public interface IAdapter
     {
         int Count { get; }
-        bool HasStableIds { get; }
-        bool IsEmpty { get; }
-        int ViewTypeCount { get; }
         Java.Lang.Object GetItem(int position);
         long GetItemId(int position);
         int GetItemViewType(int position);
@@ -25,20 +22,15 @@ namespace Android.Widget
 
     public interface IListAdapter : IAdapter
     {
-        bool AreAllItemsEnabled();
-        bool IsEnabled(int position);
     }
 
     public interface ISpinnerAdapter : IAdapter
     {
-        View GetDropDownView(int position, View convertView, ViewGroup parent);
     }
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
         public abstract int Count { get; }
-        public virtual bool HasStableIds => false;
-        public virtual bool IsEmpty => Count == 0;
         public virtual int ViewTypeCount => 1;
 
         public event EventHandler DataSetChanged;
@@ -49,13 +41,6 @@ namespace Android.Widget
         public abstract View GetView(int position, View convertView, ViewGroup parent);
 
         public virtual int GetItemViewType(int position) => 0;
-        public virtual bool AreAllItemsEnabled() => true;
-        public virtual bool IsEnabled(int position) => true;
-
-        public virtual View GetDropDownView(int position, View convertView, ViewGroup parent)
-        {
-            return GetView(position, convertView, parent);
-        }
 
         public virtual void NotifyDataSetChanged()
         {
@@ -82,19 +67,7 @@ namespace Android.Widget
         private readonly int _fieldId;
         private int _dropDownResource;
 
-        public ArrayAdapter(Context context, int resource) : this(context, resource, 0, (IEnumerable)null)
-        {
-        }
-
-        public ArrayAdapter(Context context, int resource, int textViewResourceId) : this(context, resource, textViewResourceId, (IEnumerable)null)
-        {
-        }
-
         public ArrayAdapter(Context context, int resource, IList objects) : this(context, resource, 0, (IEnumerable)objects)
-        {
-        }
-
-        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList objects) : this(context, resource, textViewResourceId, (IEnumerable)objects)
         {
         }
 
@@ -131,20 +104,6 @@ namespace Android.Widget
             Changed();
         }
 
-        private protected void InsertItem(object item, int index)
-        {
-            _items.Insert(index, item);
-            Changed();
-        }
-
-        private protected void RemoveItem(object item)
-        {
-            _items.Remove(item);
-            Changed();
-        }
-
-        private protected int PositionOf(object item) => _items.IndexOf(item);
-
         public void Clear()
         {
             _items.Clear();
@@ -175,11 +134,6 @@ namespace Android.Widget
             return CreateViewFromResource(position, convertView, parent, _resource);
         }
 
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent)
-        {
-            return CreateViewFromResource(position, convertView, parent, _dropDownResource);
-        }
-
         // The row layout comes from the layout builder when it knows the resource, else it is a plain
         // TextView; the item's text goes into the text view with the field id (or the row itself).
         private View CreateViewFromResource(int position, View convertView, ViewGroup parent, int resource)
@@ -204,10 +158,6 @@ namespace Android.Widget
         {
         }
 
-        public ArrayAdapter(Context context, int resource, int textViewResourceId) : base(context, resource, textViewResourceId, (IEnumerable)null)
-        {
-        }
-
         public ArrayAdapter(Context context, int resource, IList<T> objects) : base(context, resource, 0, objects)
         {
         }
@@ -220,22 +170,12 @@ namespace Android.Widget
 
         public void Add(T item) => AddItems(new object[] { item });
 
-        public void AddAll(ICollection<T> collection) => AddItems(collection);
-
         public void AddAll(params T[] items) => AddItems(items);
-
-        public void Insert(T item, int index) => InsertItem(item, index);
-
-        public void Remove(T item) => RemoveItem(item);
-
-        public int GetPosition(T item) => PositionOf(item);
     }
 
     public interface IExpandableListAdapter
     {
         int GroupCount { get; }
-        bool HasStableIds { get; }
-        bool IsEmpty { get; }
         Java.Lang.Object GetGroup(int groupPosition);
         long GetGroupId(int groupPosition);
         int GetChildrenCount(int groupPosition);
@@ -243,7 +183,6 @@ namespace Android.Widget
         long GetChildId(int groupPosition, int childPosition);
         View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent);
         View GetChildView(int groupPosition, int childPosition, bool isLastChild, View convertView, ViewGroup parent);
-        bool IsChildSelectable(int groupPosition, int childPosition);
         void OnGroupExpanded(int groupPosition);
         void OnGroupCollapsed(int groupPosition);
         event EventHandler DataSetChanged;
@@ -254,9 +193,7 @@ namespace Android.Widget
     {
         public abstract int GroupCount { get; }
         public abstract bool HasStableIds { get; }
-        public virtual bool IsEmpty => GroupCount == 0;
         public virtual int GroupTypeCount => 1;
-        public virtual int ChildTypeCount => 1;
 
         public event EventHandler DataSetChanged;
         public event EventHandler DataSetInvalidated;
@@ -284,11 +221,6 @@ namespace Android.Widget
         public virtual void NotifyDataSetChanged()
         {
             DataSetChanged?.Invoke(this, EventArgs.Empty);
-        }
-
-        public virtual void NotifyDataSetInvalidated()
-        {
-            DataSetInvalidated?.Invoke(this, EventArgs.Empty);
         }
     }
 

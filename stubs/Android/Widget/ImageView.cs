@@ -2,7 +2,6 @@
 // hold their image (resource id or drawable), progress and playing state; nothing is shown or played.
 using System;
 using Android.Content;
-using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.Media;
 using Android.Util;
@@ -12,15 +11,7 @@ namespace Android.Widget
 {
     public class ImageView : View
     {
-        public ImageView(Context context) : base(context)
-        {
-        }
-
         public ImageView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public ImageView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
         }
 
@@ -31,33 +22,11 @@ namespace Android.Widget
         {
             Drawable = resId == 0 ? null : new BitmapDrawable { ResourceId = resId };
         }
-
-        public void SetImageDrawable(Drawable drawable)
-        {
-            Drawable = drawable;
-        }
-
-        public void SetImageBitmap(Bitmap bm)
-        {
-            Drawable = bm == null ? null : new BitmapDrawable(bm);
-        }
     }
 
     public class ImageButton : ImageView
     {
-        public ImageButton(Context context) : base(context)
-        {
-            Clickable = true;
-            Focusable = true;
-        }
-
         public ImageButton(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-            Clickable = true;
-            Focusable = true;
-        }
-
-        public ImageButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
             Clickable = true;
             Focusable = true;
@@ -69,15 +38,7 @@ namespace Android.Widget
         private int _progress;
         private int _max = 100;
 
-        public ProgressBar(Context context) : base(context)
-        {
-        }
-
         public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
         }
 
@@ -98,32 +59,18 @@ namespace Android.Widget
             get => Indeterminate ? 0 : _progress;
             set => _progress = Math.Max(0, Math.Min(_max, value));
         }
-
-        public void IncrementProgressBy(int diff)
-        {
-            Progress = _progress + diff;
-        }
     }
 
     public class VideoView : View
     {
         private MediaPlayer.IOnPreparedListener _preparedListener;
 
-        public VideoView(Context context) : base(context)
-        {
-        }
-
         public VideoView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public VideoView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
         }
 
         public Android.Net.Uri VideoUri { get; private set; }
         public MediaPlayer Player { get; private set; }
-        public bool IsPlaying => Player?.IsPlaying ?? false;
 
         public void SetVideoURI(Android.Net.Uri uri)
         {
@@ -145,11 +92,6 @@ namespace Android.Widget
             }
             _preparedListener?.OnPrepared(Player);
             Player.Start();
-        }
-
-        public void StopPlayback()
-        {
-            Player?.Stop();
         }
     }
 }

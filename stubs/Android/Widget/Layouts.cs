@@ -1,5 +1,5 @@
 // Stand-in for the android.widget layouts (Mono.Android): LinearLayout, FrameLayout, RelativeLayout,
-// TableLayout, TableRow, GridLayout, ScrollView and the framework Toolbar. They hold their settings
+// TableLayout, TableRow, GridLayout and the framework Toolbar. They hold their settings
 // and children; sizes follow ViewGroup's simple layout (children are not arranged side by side).
 using Android.Content;
 using Android.Graphics.Drawables;
@@ -17,10 +17,7 @@ namespace Android.Widget
     [System.Flags]
     public enum ShowDividers
     {
-        None = 0,
-        Beginning = 1,
-        Middle = 2,
-        End = 4
+        Middle = 2
     }
 
     public class FrameLayout : ViewGroup
@@ -53,15 +50,6 @@ namespace Android.Widget
             {
             }
 
-            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height)
-            {
-                Gravity = gravity;
-            }
-
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
-            {
-            }
-
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
             {
                 Gravity = LayoutAttributes.Gravity(attrs, "layout_gravity", Gravity);
@@ -81,13 +69,8 @@ namespace Android.Widget
         {
         }
 
-        public LinearLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         public Orientation Orientation { get; set; } = Orientation.Horizontal;
         public GravityFlags Gravity { get; private set; } = GravityFlags.Start | GravityFlags.Top;
-        public float WeightSum { get; set; } = -1f;
         public ShowDividers ShowDividers { get; set; }
         public Drawable DividerDrawable { get; private set; }
 
@@ -124,10 +107,6 @@ namespace Android.Widget
                 Weight = weight;
             }
 
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source)
-            {
-            }
-
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
             {
                 Weight = LayoutAttributes.Float(attrs, "layout_weight", 0f);
@@ -141,23 +120,8 @@ namespace Android.Widget
 
     public class RelativeLayout : ViewGroup
     {
-        public RelativeLayout(Context context) : base(context)
-        {
-        }
-
         public RelativeLayout(Context context, IAttributeSet attrs) : base(context, attrs)
         {
-        }
-
-        public RelativeLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
-        public GravityFlags Gravity { get; private set; } = GravityFlags.Start | GravityFlags.Top;
-
-        public void SetGravity(GravityFlags gravity)
-        {
-            Gravity = gravity;
         }
     }
 
@@ -174,19 +138,10 @@ namespace Android.Widget
         }
 
         public bool StretchAllColumns { get; set; }
-        public bool ShrinkAllColumns { get; set; }
 
         public new class LayoutParams : LinearLayout.LayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
-            {
-            }
-
-            public LayoutParams(int width, int height, float initWeight) : base(width, height, initWeight)
-            {
-            }
-
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
             {
             }
         }
@@ -207,22 +162,6 @@ namespace Android.Widget
             public LayoutParams(int width, int height) : base(width, height)
             {
             }
-
-            public LayoutParams(int width, int height, float initWeight) : base(width, height, initWeight)
-            {
-            }
-
-            public LayoutParams(int column) : base(MatchParent, WrapContent)
-            {
-                Column = column;
-            }
-
-            public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
-            {
-            }
-
-            public int Column { get; set; } = -1;
-            public int Span { get; set; } = 1;
         }
     }
 
@@ -232,52 +171,15 @@ namespace Android.Widget
         {
         }
 
-        public GridLayout(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public GridLayout(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
         public int RowCount { get; set; } = int.MinValue;
         public int ColumnCount { get; set; } = int.MinValue;
-    }
-
-    public class ScrollView : FrameLayout
-    {
-        public ScrollView(Context context) : base(context)
-        {
-        }
-
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-    }
-
-    public class HorizontalScrollView : FrameLayout
-    {
-        public HorizontalScrollView(Context context) : base(context)
-        {
-        }
-
-        public HorizontalScrollView(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
     }
 
     // The framework toolbar; the app's action bar uses the appcompat one (Android.Support.V7.Widget.Toolbar).
     public class Toolbar : ViewGroup
     {
-        public Toolbar(Context context) : base(context)
-        {
-        }
-
         public Toolbar(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
-
-        public string Title { get; set; }
-        public string Subtitle { get; set; }
     }
 }

@@ -20,18 +20,11 @@ namespace Android.Widget
             Anchor = anchor;
         }
 
-        public PopupMenu(Context context, View anchor, GravityFlags gravity) : this(context, anchor)
-        {
-            Gravity = gravity;
-        }
-
         public Context Context { get; }
         public View Anchor { get; }
-        public GravityFlags Gravity { get; set; }
         public IMenu Menu { get; } = new HostMenu();
         public MenuInflater MenuInflater => new MenuInflater(Context);
         public bool IsShowing { get; private set; }
-        public bool ForceShowIcon => mPopup.ForceShowIcon;
 
         public event EventHandler<MenuItemClickEventArgs> MenuItemClick;
         public event EventHandler<DismissEventArgs> DismissEvent;

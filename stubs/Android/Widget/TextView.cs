@@ -1,5 +1,5 @@
 // Stand-in for android.widget TextView and its subclasses (Mono.Android). Setting Text (by code or a
-// host typing) raises BeforeTextChanged, TextChanged and AfterTextChanged as a TextWatcher would;
+// host typing) raises TextChanged as a TextWatcher would;
 // setting Checked to a new value raises CheckedChange; PerformClick on a CompoundButton toggles it.
 using System;
 using Android.Content;
@@ -23,13 +23,7 @@ namespace Android.Widget
         {
         }
 
-        public TextView(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
-        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
 
         public virtual string Text
         {
@@ -38,10 +32,8 @@ namespace Android.Widget
             {
                 string old = _text;
                 string text = value ?? "";
-                BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(old, 0, old.Length, text.Length));
                 _text = text;
                 TextChanged?.Invoke(this, new TextChangedEventArgs(text, 0, old.Length, text.Length));
-                AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(text));
             }
         }
 
@@ -65,19 +57,9 @@ namespace Android.Widget
             Text = new string(text, start, len);
         }
 
-        public void SetText(int resid)
-        {
-            Text = Context.GetString(resid);
-        }
-
         public void SetText(int resid, BufferType type)
         {
             Text = Context.GetString(resid);
-        }
-
-        public void SetHint(int resid)
-        {
-            Hint = Context.GetString(resid);
         }
 
         public void SetTextColor(Color color)
@@ -96,11 +78,6 @@ namespace Android.Widget
             Typeface = Typeface.Create(tf ?? Typeface.Default, style);
         }
 
-        public void SetTypeface(Typeface tf)
-        {
-            Typeface = tf;
-        }
-
         public void SetAllCaps(bool allCaps)
         {
             AllCaps = allCaps;
@@ -116,16 +93,9 @@ namespace Android.Widget
             TextAppearance = resId;
         }
 
-        public void SetTextAppearance(Context context, int resId)
-        {
-            TextAppearance = resId;
-        }
-
         public enum BufferType
         {
-            Normal,
-            Spannable,
-            Editable
+            Normal
         }
     }
 
@@ -137,11 +107,6 @@ namespace Android.Widget
         }
 
         public EditText(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-            InitEditText();
-        }
-
-        public EditText(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
             InitEditText();
         }
@@ -164,11 +129,6 @@ namespace Android.Widget
             InitButton();
         }
 
-        public Button(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-            InitButton();
-        }
-
         // Android buttons come with their theme's background drawable and centred text.
         private void InitButton()
         {
@@ -183,15 +143,7 @@ namespace Android.Widget
     {
         private bool _checked;
 
-        protected CompoundButton(Context context) : base(context)
-        {
-        }
-
         protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        protected CompoundButton(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
         {
         }
 
@@ -234,32 +186,9 @@ namespace Android.Widget
 
     public class Switch : CompoundButton
     {
-        public Switch(Context context) : base(context)
-        {
-        }
-
         public Switch(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
-        public Switch(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
-
-    }
-
-    public class CheckBox : CompoundButton
-    {
-        public CheckBox(Context context) : base(context)
-        {
-        }
-
-        public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs)
-        {
-        }
-
-        public CheckBox(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr)
-        {
-        }
     }
 }

@@ -34,23 +34,9 @@ namespace Android.Widget
             return MakeText(context, context.GetString(resId), duration);
         }
 
-        public void SetText(string s)
-        {
-            Text = s;
-        }
-
-        public void SetText(int resId)
-        {
-            Text = Context.GetString(resId);
-        }
-
         public void Show()
         {
             Shown?.Invoke(Text);
-        }
-
-        public void Cancel()
-        {
         }
     }
 }

@@ -14,24 +14,10 @@ namespace Android.Graphics.Drawables
             ColorFilterColor = color;
             ColorFilterMode = mode;
         }
-
-        public void ClearColorFilter()
-        {
-            ColorFilterColor = null;
-            ColorFilterMode = null;
-        }
-
-        public virtual void Draw(Canvas canvas)
-        {
-        }
     }
 
     public class ColorDrawable : Drawable
     {
-        public ColorDrawable()
-        {
-        }
-
         public ColorDrawable(Color color)
         {
             Color = color;
@@ -45,12 +31,5 @@ namespace Android.Graphics.Drawables
         public BitmapDrawable()
         {
         }
-
-        public BitmapDrawable(Bitmap bitmap)
-        {
-            Bitmap = bitmap;
-        }
-
-        public Bitmap Bitmap { get; }
     }
 }

@@ -15,8 +15,6 @@ namespace Android.Graphics.Pdf
         private Page _current;
         private bool _closed;
 
-        public IList<PageInfo> Pages => _pages.AsReadOnly();
-
         public Page StartPage(PageInfo pageInfo)
         {
             if (_closed)

@@ -7,49 +7,21 @@ namespace Java.IO
 {
     public class File : Java.Lang.Object
     {
-        public static readonly string Separator = "/";
-
         public File(string pathname)
         {
             Path = pathname ?? throw new ArgumentNullException(nameof(pathname));
         }
 
-        public File(string parent, string child)
-        {
-            Path = string.IsNullOrEmpty(parent) ? child : System.IO.Path.Combine(parent, child);
-        }
-
-        public File(File parent, string child) : this(parent?.Path, child)
-        {
-        }
-
         public string Path { get; }
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
-        public File AbsoluteFile => new File(AbsolutePath);
-        public string CanonicalPath => AbsolutePath;
-        public string Name => System.IO.Path.GetFileName(System.IO.Path.TrimEndingDirectorySeparator(Path));
         public string Parent => System.IO.Path.GetDirectoryName(System.IO.Path.TrimEndingDirectorySeparator(AbsolutePath));
         public File ParentFile => Parent == null ? null : new File(Parent);
         public bool IsDirectory => Directory.Exists(Path);
         public bool IsFile => System.IO.File.Exists(Path);
-        public bool IsHidden => Name.StartsWith(".");
-        public long FreeSpace => new Android.OS.StatFs(AbsolutePath).FreeBytes;
-        public long UsableSpace => new Android.OS.StatFs(AbsolutePath).AvailableBytes;
-        public long TotalSpace => new Android.OS.StatFs(AbsolutePath).TotalBytes;
 
         public bool Exists() => IsFile || IsDirectory;
-        public bool CanRead() => Exists();
-        public bool CanWrite() => Exists() && (IsDirectory || !new FileInfo(Path).IsReadOnly);
-        public long Length() => IsFile ? new FileInfo(Path).Length : 0;
-
-        public long LastModified()
-        {
-            return Exists() ? new DateTimeOffset(System.IO.File.GetLastWriteTimeUtc(Path)).ToUnixTimeMilliseconds() : 0;
-        }
 
         public bool SetReadable(bool readable) => Exists();
-        public bool SetReadable(bool readable, bool ownerOnly) => Exists();
-        public bool SetWritable(bool writable) => Exists();
 
         public bool Mkdir()
         {
@@ -63,16 +35,6 @@ namespace Java.IO
         public bool Mkdirs()
         {
             return !Exists() && Try(() => Directory.CreateDirectory(Path));
-        }
-
-        public bool CreateNewFile()
-        {
-            if (Exists())
-            {
-                return false;
-            }
-            System.IO.File.Create(Path).Dispose();
-            return true;
         }
 
         public bool Delete()
@@ -98,17 +60,10 @@ namespace Java.IO
             return IsFile && Try(() => System.IO.File.Move(Path, dest.Path, true));
         }
 
-        public string[] List()
-        {
-            return IsDirectory ? Directory.EnumerateFileSystemEntries(Path).Select(System.IO.Path.GetFileName).ToArray() : null;
-        }
-
         public File[] ListFiles()
         {
             return IsDirectory ? Directory.EnumerateFileSystemEntries(Path).Select(p => new File(p)).ToArray() : null;
         }
-
-        public Android.Net.Uri ToURI() => Android.Net.Uri.FromFile(this);
 
         public override string ToString() => Path;
 

@@ -70,8 +70,6 @@ namespace Java.Lang.Reflect
 
         public bool Accessible { get; set; }
 
-        public string Name => _field.Name;
-
         public Java.Lang.Object Get(Java.Lang.Object obj) => (Java.Lang.Object)_field.GetValue(obj);
     }
 
@@ -83,10 +81,6 @@ namespace Java.Lang.Reflect
         {
             _method = method;
         }
-
-        public bool Accessible { get; set; }
-
-        public string Name => _method.Name;
 
         public Java.Lang.Object Invoke(Java.Lang.Object obj, params Java.Lang.Object[] args)
         {

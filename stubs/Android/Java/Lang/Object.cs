@@ -47,18 +47,10 @@ namespace Java.Lang
         }
 
         public static implicit operator Object(int value) => new Boxed(value);
-        public static implicit operator Object(long value) => new Boxed(value);
         public static implicit operator Object(bool value) => new Boxed(value);
-        public static implicit operator Object(float value) => new Boxed(value);
-        public static implicit operator Object(double value) => new Boxed(value);
         public static implicit operator Object(string value) => value == null ? null : new Boxed(value);
 
         public static explicit operator int(Object value) => Convert.ToInt32(Unbox(value));
-        public static explicit operator long(Object value) => Convert.ToInt64(Unbox(value));
-        public static explicit operator bool(Object value) => Convert.ToBoolean(Unbox(value));
-        public static explicit operator float(Object value) => Convert.ToSingle(Unbox(value));
-        public static explicit operator double(Object value) => Convert.ToDouble(Unbox(value));
-        public static explicit operator string(Object value) => value?.ToString();
 
         // A boxed primitive or string as the managed parameter type wants it.
         internal static object ToManaged(Object value, Type type)

@@ -7,10 +7,6 @@ namespace Java.Util
 {
     public class Date : Java.Lang.Object
     {
-        public Date() : this(DateTimeOffset.Now.ToUnixTimeMilliseconds())
-        {
-        }
-
         public Date(long milliseconds)
         {
             Time = milliseconds;
@@ -32,12 +28,6 @@ namespace Java.Util
         public static Calendar Instance
         {
             get { return new Calendar(); }
-        }
-
-        public long TimeInMillis
-        {
-            get { return _millis; }
-            set { _millis = value; }
         }
 
         public Date Time

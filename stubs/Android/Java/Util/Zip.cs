@@ -21,10 +21,7 @@ namespace Java.Util.Zip
         }
 
         public string Name { get; }
-        public long Size { get; set; } = -1;
         public long Time { get; set; } = -1;
-        public string Comment { get; set; }
-        public bool IsDirectory => Name.EndsWith("/");
 
         public override string ToString() => Name;
     }
@@ -64,8 +61,6 @@ namespace Java.Util.Zip
             _entry.Write(buffer, offset, count);
         }
 
-        public void Write(byte[] buffer) => Write(buffer, 0, buffer.Length);
-
         public void Flush() => _entry?.Flush();
 
         public void CloseEntry()
@@ -73,8 +68,6 @@ namespace Java.Util.Zip
             _entry?.Dispose();
             _entry = null;
         }
-
-        public void Finish() => Close();
 
         public void Close()
         {

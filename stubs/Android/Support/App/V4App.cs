@@ -1,9 +1,8 @@
 // Stand-in for the Android support library v4 app classes (Xamarin.Android.Support.Fragment / Core.Utils):
-// support Fragment, DialogFragment, FragmentManager, FragmentTransaction, FragmentActivity and
-// ActivityCompat. They share the framework classes' lifecycle engine (Android.App.Fragment).
+// support Fragment, DialogFragment, FragmentManager, FragmentTransaction and FragmentActivity. They share
+// the framework classes' lifecycle engine (Android.App.Fragment).
 using System.Linq;
 using Android.Content;
-using Android.Content.PM;
 using Android.OS;
 
 namespace Android.Support.V4.App
@@ -11,8 +10,6 @@ namespace Android.Support.V4.App
     public class Fragment : Android.App.Fragment
     {
         public new FragmentActivity Activity => base.Activity as FragmentActivity;
-
-        public new FragmentManager FragmentManager => base.FragmentManager as FragmentManager;
     }
 
     public class DialogFragment : Fragment
@@ -32,8 +29,6 @@ namespace Android.Support.V4.App
             set => _host.Cancelable = value;
         }
 
-        public bool ShowsDialog { get; set; } = true;
-
         public virtual Android.App.Dialog OnCreateDialog(Bundle savedInstanceState) => new Android.App.Dialog(Activity);
 
         public void Show(FragmentManager manager, string tag)
@@ -42,15 +37,7 @@ namespace Android.Support.V4.App
             manager.BeginTransaction().Add(this, tag).Commit();
         }
 
-        public int Show(FragmentTransaction transaction, string tag)
-        {
-            _host.ShownIn = transaction.Manager;
-            return transaction.Add(this, tag).Commit();
-        }
-
         public virtual void Dismiss() => _host.Dismiss();
-
-        public virtual void DismissAllowingStateLoss() => _host.Dismiss();
 
         public virtual void OnDismiss(IDialogInterface dialog) => _host.Dismiss();
 
@@ -71,12 +58,6 @@ namespace Android.Support.V4.App
         }
 
         public new FragmentTransaction BeginTransaction() => new FragmentTransaction(this);
-
-        public new Fragment FindFragmentByTag(string tag) => base.FindFragmentByTag(tag) as Fragment;
-
-        public new Fragment FindFragmentById(int id) => base.FindFragmentById(id) as Fragment;
-
-        public new System.Collections.Generic.IList<Fragment> Fragments => base.Fragments.OfType<Fragment>().ToList();
     }
 
     public class FragmentTransaction : Android.App.FragmentTransaction
@@ -87,12 +68,6 @@ namespace Android.Support.V4.App
 
         public FragmentTransaction Add(Fragment fragment, string tag) => Self(base.Add(fragment, tag));
         public FragmentTransaction Add(int containerViewId, Fragment fragment) => Self(base.Add(containerViewId, fragment));
-        public FragmentTransaction Add(int containerViewId, Fragment fragment, string tag) => Self(base.Add(containerViewId, fragment, tag));
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment) => Self(base.Replace(containerViewId, fragment));
-        public FragmentTransaction Replace(int containerViewId, Fragment fragment, string tag) => Self(base.Replace(containerViewId, fragment, tag));
-        public FragmentTransaction Remove(Fragment fragment) => Self(base.Remove(fragment));
-        public FragmentTransaction Show(Fragment fragment) => Self(base.Show(fragment));
-        public FragmentTransaction Hide(Fragment fragment) => Self(base.Hide(fragment));
 
         private FragmentTransaction Self(Android.App.FragmentTransaction done) => this;
     }
@@ -103,18 +78,6 @@ namespace Android.Support.V4.App
 
         public FragmentManager SupportFragmentManager => _supportFragmentManager ?? (_supportFragmentManager = new FragmentManager(this));
     }
-
-    public static class ActivityCompat
-    {
-        // Every permission is granted; the answer arrives through the UI loop as on a device.
-        public static void RequestPermissions(Android.App.Activity activity, string[] permissions, int requestCode)
-        {
-            Permission[] results = permissions.Select(p => Permission.Granted).ToArray();
-            Android.App.UiLoop.Post(() => activity.OnRequestPermissionsResult(requestCode, permissions, results));
-        }
-
-        public static bool ShouldShowRequestPermissionRationale(Android.App.Activity activity, string permission) => false;
-    }
 }
 
 namespace Android.Support.V4.Content
@@ -122,10 +85,6 @@ namespace Android.Support.V4.Content
     public static class ContextCompat
     {
         public static int GetColor(Context context, int id) => context.Resources.GetColor(id);
-
-        public static Android.Graphics.Drawables.Drawable GetDrawable(Context context, int id) => context.Resources.GetDrawable(id);
-
-        public static Permission CheckSelfPermission(Context context, string permission) => Permission.Granted;
     }
 
     // content://AUTHORITY/external/<path under external storage>, or /root/<absolute path> elsewhere.
@@ -144,21 +103,6 @@ namespace Android.Support.V4.Content
 namespace Android.Support.V4.Util
 {
     public class Pair : Java.Lang.Object
-    {
-        public Pair(Java.Lang.Object first, Java.Lang.Object second)
-        {
-            First = first;
-            Second = second;
-        }
-
-        public Java.Lang.Object First { get; }
-        public Java.Lang.Object Second { get; }
-    }
-}
-
-namespace Android.Support.V4.Print
-{
-    public sealed class PrintHelper : Java.Lang.Object
     {
     }
 }

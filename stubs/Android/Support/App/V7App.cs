@@ -19,8 +19,6 @@ namespace Android.Support.V7.App
             SupportActionBar.Title = Title;
         }
 
-        public virtual void SupportInvalidateOptionsMenu() => InvalidateOptionsMenu();
-
         protected override void OnTitleChanged(string title)
         {
             base.OnTitleChanged(title);
@@ -53,19 +51,7 @@ namespace Android.Support.V7.App
             }
         }
 
-        public string Subtitle { get; set; }
-        public bool IsShowing { get; private set; } = true;
-        public bool DisplayHomeAsUpEnabled { get; private set; }
-        public bool HomeButtonEnabled { get; private set; }
-        public bool DisplayShowTitleEnabled { get; private set; } = true;
-
         public void SetTitle(int resId) => Title = _context.GetString(resId);
-        public void SetTitle(string title) => Title = title;
-        public void SetDisplayHomeAsUpEnabled(bool enabled) => DisplayHomeAsUpEnabled = enabled;
-        public void SetHomeButtonEnabled(bool enabled) => HomeButtonEnabled = enabled;
-        public void SetDisplayShowTitleEnabled(bool enabled) => DisplayShowTitleEnabled = enabled;
-        public void Show() => IsShowing = true;
-        public void Hide() => IsShowing = false;
     }
 
     public class AlertDialog : Android.App.AlertDialog
@@ -80,15 +66,9 @@ namespace Android.Support.V7.App
             {
             }
 
-            public Builder(Context context, int themeResId) : base(context, themeResId)
-            {
-            }
-
             protected override Android.App.AlertDialog NewDialog() => new AlertDialog(Context);
 
             public new AlertDialog Create() => (AlertDialog)base.Create();
-
-            public new AlertDialog Show() => (AlertDialog)base.Show();
         }
     }
 
@@ -103,39 +83,9 @@ namespace Android.Support.V7.App
             _drawer = drawerLayout;
         }
 
-        public ActionBarDrawerToggle(Android.App.Activity activity, DrawerLayout drawerLayout, Android.Support.V7.Widget.Toolbar toolbar,
-            int openDrawerContentDescRes, int closeDrawerContentDescRes)
-            : this(activity, drawerLayout, openDrawerContentDescRes, closeDrawerContentDescRes)
-        {
-        }
-
         protected Android.App.Activity Activity { get; }
-        public bool DrawerIndicatorEnabled { get; set; } = true;
         public bool IsOpen { get; private set; }
         public float Position { get; private set; }
-
-        public void SyncState()
-        {
-            IsOpen = _drawer.IsDrawerOpen((int)GravityFlags.Left);
-            Position = IsOpen ? 1 : 0;
-        }
-
-        public virtual bool OnOptionsItemSelected(IMenuItem item)
-        {
-            if (item == null || item.ItemId != Android.Resource.Id.Home || !DrawerIndicatorEnabled)
-            {
-                return false;
-            }
-            if (_drawer.IsDrawerVisible((int)GravityFlags.Left))
-            {
-                _drawer.CloseDrawer((int)GravityFlags.Left);
-            }
-            else
-            {
-                _drawer.OpenDrawer((int)GravityFlags.Left);
-            }
-            return true;
-        }
 
         public virtual void OnDrawerOpened(View drawerView)
         {
@@ -152,10 +102,6 @@ namespace Android.Support.V7.App
         public virtual void OnDrawerSlide(View drawerView, float slideOffset)
         {
             Position = Math.Min(1f, Math.Max(0f, slideOffset));
-        }
-
-        public virtual void OnDrawerStateChanged(int newState)
-        {
         }
     }
 }

@@ -37,17 +37,6 @@ namespace Android.Support.V4.Widget
             }
         }
 
-        public void RemoveDrawerListener(IDrawerListener listener)
-        {
-            _listeners.Remove(listener);
-        }
-
-        public void SetDrawerListener(IDrawerListener listener)
-        {
-            _listeners.Clear();
-            AddDrawerListener(listener);
-        }
-
         public View FindDrawer(int gravity)
         {
             int side = Side(gravity);
@@ -67,8 +56,6 @@ namespace Android.Support.V4.Widget
         public bool IsDrawerOpen(View drawer) => drawer != null && _open.Contains(drawer);
 
         public bool IsDrawerVisible(int drawerGravity) => IsDrawerOpen(drawerGravity);
-
-        public bool IsDrawerVisible(View drawer) => IsDrawerOpen(drawer);
 
         public void OpenDrawer(int gravity) => OpenDrawer(FindDrawer(gravity) ?? throw new ArgumentException("No drawer view found with gravity " + gravity));
 
@@ -100,14 +87,6 @@ namespace Android.Support.V4.Widget
             }
         }
 
-        public void CloseDrawers()
-        {
-            foreach (View v in new List<View>(_open))
-            {
-                CloseDrawer(v);
-            }
-        }
-
         // Left (3) or right (5); Start and End count as left and right.
         private static int Side(int gravity)
         {
@@ -130,18 +109,12 @@ namespace Android.Support.V4.Widget
             void OnDrawerClosed(View drawerView);
             void OnDrawerOpened(View drawerView);
             void OnDrawerSlide(View drawerView, float slideOffset);
-            void OnDrawerStateChanged(int newState);
         }
 
         public new class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height)
             {
-            }
-
-            public LayoutParams(int width, int height, int gravity) : base(width, height)
-            {
-                Gravity = (GravityFlags)gravity;
             }
 
             public LayoutParams(Context c, IAttributeSet attrs) : base(c, attrs)
