@@ -296,7 +296,6 @@ namespace DelsysAPI.Contracts
 
         List<SensorTrignoBt> Components { get; }
         TrignoBTConfig Configuration { get; set; }
-        List<string> DeviceIDFilter { get; }
 
         void ClearDeviceIDFilter();
         Task<bool> SelectComponentAsync(DelsysAPI.Components.Component component);

@@ -28,11 +28,8 @@ namespace DelsysAPI.Configurations.Component
     {
         public enum OperationType
         {
-            EmgRaw = 0,
-            ArithmeticMean = 1,
             Emg = 2,
-            EMG = 2,
-            Fft = 3
+            EMG = 2
         }
 
         private readonly SensorTrignoBt mOwner;

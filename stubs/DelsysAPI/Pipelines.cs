@@ -28,12 +28,6 @@ namespace DelsysAPI.Pipelines
             PipelineIds.Add(pipeline);
             return pipeline;
         }
-
-        public void RemovePipeline(Pipeline pipeline)
-        {
-            pipeline.DisarmPipeline();
-            PipelineIds.Remove(pipeline);
-        }
     }
 
     public class Pipeline
@@ -63,9 +57,6 @@ namespace DelsysAPI.Pipelines
 
         // Raised on the collector thread.
         public event EventHandler<TransformDataReadyEventArgs> TransformDataReady;
-        public event EventHandler CollectionStarted;
-        // After Stop, DisarmPipeline while running, or when RunTime is reached (then on the collector thread).
-        public event EventHandler CollectionComplete;
 
         public TrignoBaseStation Station { get; }
         public ITrignoBtManager TrignoBtManager
@@ -185,7 +176,6 @@ namespace DelsysAPI.Pipelines
                 mCollector = collector;
                 CurrentState = ProcessState.Running;
             }
-            Raise(CollectionStarted, EventArgs.Empty);
             collector.Start();
             return Task.FromResult(true);
         }
@@ -209,7 +199,6 @@ namespace DelsysAPI.Pipelines
                 CurrentState = ProcessState.Armed;
             }
             collector.Stop();
-            Raise(CollectionComplete, EventArgs.Empty);
             return true;
         }
 
@@ -224,22 +213,9 @@ namespace DelsysAPI.Pipelines
                 mCollector = null;
                 CurrentState = ProcessState.Armed;
             }
-            Raise(CollectionComplete, EventArgs.Empty);
         }
 
         private void Raise<T>(EventHandler<T> handler, T args)
-        {
-            try
-            {
-                handler?.Invoke(this, args);
-            }
-            catch (Exception ex)
-            {
-                Console.Error.WriteLine("DelsysAPI: an event handler threw: " + ex);
-            }
-        }
-
-        private void Raise(EventHandler handler, EventArgs args)
         {
             try
             {

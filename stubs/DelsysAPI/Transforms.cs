@@ -22,7 +22,6 @@ namespace DelsysAPI.Transforms
     // Output i is computed from input i; AddInputChannel adds both.
     public abstract class Transform
     {
-        public Guid Id { get; } = Guid.NewGuid();
         public abstract string Name { get; }
         public List<SensorChannel> InputChannels { get; } = new List<SensorChannel>();
         public List<OutputChannel> OutputChannels { get; } = new List<OutputChannel>();
@@ -146,11 +145,6 @@ namespace DelsysAPI.Collections
         public SampleWindow(int capacity)
         {
             mBuffer = new double[capacity];
-        }
-
-        public int Capacity
-        {
-            get { return mBuffer.Length; }
         }
 
         public int Count { get; private set; }

@@ -19,13 +19,7 @@ namespace DelsysAPI.Utils
         V = 0,
         G = 1,
         uT = 2,
-        dps = 3,
-        Degrees = 4,
-        Quaternion = 5,
-        QuaternionAccuracy = 6,
-        Orientation = 7,
-        OrientationAccuracy = 8,
-        Hz = 9
+        dps = 3
     }
 
     internal static class StableId
@@ -44,7 +38,6 @@ namespace DelsysAPI.Utils.TrignoBt
     {
         Emg = 0,
         EMG = 0,
-        Simulate = 1,
         DataCollection = 2
     }
 
