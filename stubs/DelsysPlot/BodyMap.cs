@@ -38,7 +38,6 @@ namespace DelsysPlot.AndroidPlot.Bodymap2
         public BodyMapType MapType { get; }
         public AnteroposteriorPlane Plane { get; }
         public SagittalPlane Side { get; private set; }
-        public IReadOnlyDictionary<string, string> MuscleColors => muscleColors;
 
         public void UpdateBitmap(string muscle, SagittalPlane side, string colorName)
         {

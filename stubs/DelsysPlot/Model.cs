@@ -12,15 +12,12 @@ namespace DelsysPlot.AndroidPlot.Abstraction
     public interface IPlotDataSeries
     {
         Guid SeriesKey { get; }
-        Guid SensorID { get; }
         string SeriesTag { get; }
         float SeriesFrequency { get; }
         float GainFactor { get; }
         int Index { get; set; }
         bool IsMaxValueSeries { get; }
-        float TargetRatio { get; set; }
         DataPoint MaxValue { get; set; }
-        IReadOnlyList<DataPoint> Points { get; }
         void ReadData(DataPoint[] points);
         void Reset();
     }
@@ -30,24 +27,12 @@ namespace DelsysPlot.AndroidPlot.Events
 {
     public class OnAxisChangeEventArgs : EventArgs
     {
-        public OnAxisChangeEventArgs(float xmin, float xmax)
-        {
-            Xmin = xmin;
-            Xmax = xmax;
-        }
-
         public float Xmin { get; }
         public float Xmax { get; }
     }
 
     public class TargetRatioEventArgs : EventArgs
     {
-        public TargetRatioEventArgs(Guid sensorId, float ratio)
-        {
-            SensorID = sensorId;
-            Ratio = ratio;
-        }
-
         public Guid SensorID { get; }
         public float Ratio { get; }
     }
@@ -105,11 +90,6 @@ namespace DelsysPlot.AndroidPlot.Model
         public int Index { get; set; }
         public DataPoint MaxValue { get; set; } = new DataPoint(0, 0);
 
-        public IReadOnlyList<DataPoint> Points
-        {
-            get { lock (points) return points.ToList(); }
-        }
-
         public void ReadData(DataPoint[] data)
         {
             lock (points) points.AddRange(data.Where(p => p != null));
@@ -123,7 +103,7 @@ namespace DelsysPlot.AndroidPlot.Model
         }
     }
 
-    // One plot: its series by key. ChangeTargetRatio is what dragging a series' target line does.
+    // One plot: its series by key.
     public class PlotModel
     {
         public PlotModel(Guid id, Guid groupId, DataFormat format, string title, ChartType chartType, bool isEnabled)
@@ -156,15 +136,6 @@ namespace DelsysPlot.AndroidPlot.Model
             foreach (IPlotDataSeries s in Series.Values)
             {
                 s.Reset();
-            }
-        }
-
-        public void ChangeTargetRatio(Guid seriesKey, float ratio)
-        {
-            if (Series.TryGetValue(seriesKey, out IPlotDataSeries s))
-            {
-                s.TargetRatio = ratio;
-                OnTargetRatioChange?.Invoke(this, new TargetRatioEventArgs(s.SensorID, ratio));
             }
         }
     }

@@ -10,7 +10,7 @@ using DelsysPlot.AndroidPlot.Model;
 
 namespace DelsysPlot.AndroidPlot.PlotView
 {
-    // Holds the models it shows and the visible time range. ChangeAxis is what a pinch or scroll of the plot does.
+    // Holds the models it shows and the visible time range.
     public class PlotViewWrapperContainer : LinearLayout
     {
         public PlotViewWrapperContainer(Context context, Dictionary<Guid, PlotModel> plotModels, float xMin, float xMax,
@@ -41,11 +41,6 @@ namespace DelsysPlot.AndroidPlot.PlotView
         public void InvalidatePlotViewWrapperOnlyData(float xCurrent)
         {
             XCurrent = xCurrent;
-        }
-
-        public void ChangeAxis(float xMin, float xMax)
-        {
-            AxisChangeEvent?.Invoke(this, new OnAxisChangeEventArgs(xMin, xMax));
         }
 
         // What the plot shows: each model's title and the names of its channel lines.
