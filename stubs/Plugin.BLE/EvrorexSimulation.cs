@@ -7,11 +7,10 @@
 //   EVROREX_DROP_AFTER  seconds after connecting at which the link is lost: DeviceConnectionLost [never]
 // Notification format: while updates run, the TX characteristic notifies every 100 ms the force in
 // kg as ASCII text with two decimals and a line feed, invariant culture, e.g. "25.40\n".
-// Events come on worker threads: DeviceDiscovered about 200 ms after a scan starts, DeviceConnected
-// about 300 ms after a connect, ValueUpdated on the update thread. A scan ends after ScanTimeout
-// (3000 ms here) with ScanTimeoutElapsed, or at StopScanningForDevicesAsync / cancellation.
+// Events come on worker threads: DeviceDiscovered about 200 ms after a scan starts, ValueUpdated on
+// the update thread; a connect takes about 300 ms. A scan ends after ScanTimeout (3000 ms here), or at
+// StopScanningForDevicesAsync / cancellation.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -57,28 +56,13 @@ namespace Plugin.BLE
     class SimulatedAdapter : IAdapter
     {
         readonly object gate = new object();
-        readonly List<IDevice> discovered = new List<IDevice>();
-        readonly List<IDevice> connected = new List<IDevice>();
         CancellationTokenSource scan;
 
         public event EventHandler<DeviceEventArgs> DeviceDiscovered;
-        public event EventHandler<DeviceEventArgs> DeviceConnected;
-        public event EventHandler<DeviceEventArgs> DeviceDisconnected;
         public event EventHandler<DeviceErrorEventArgs> DeviceConnectionLost;
-        public event EventHandler ScanTimeoutElapsed;
 
         public bool IsScanning { get; private set; }
         public int ScanTimeout { get; set; } = 3000;
-
-        public IReadOnlyList<IDevice> DiscoveredDevices
-        {
-            get { lock (gate) return discovered.ToList(); }
-        }
-
-        public IReadOnlyList<IDevice> ConnectedDevices
-        {
-            get { lock (gate) return connected.ToList(); }
-        }
 
         internal SimulatedDevice Evrorex { get; }
 
@@ -98,21 +82,17 @@ namespace Plugin.BLE
                     return;
                 }
                 IsScanning = true;
-                discovered.Clear();
                 cts = scan = CancellationTokenSource.CreateLinkedTokenSource(cancellationToken);
             }
-            bool timedOut = false;
             try
             {
                 await Task.Delay(200, cts.Token).ConfigureAwait(false);
                 bool wanted = serviceUuids == null || serviceUuids.Length == 0 || serviceUuids.Contains(EvrorexSimulation.ServiceId);
                 if (EvrorexSimulation.Present && wanted && (deviceFilter == null || deviceFilter(Evrorex)))
                 {
-                    lock (gate) discovered.Add(Evrorex);
                     DeviceDiscovered?.Invoke(this, new DeviceEventArgs { Device = Evrorex });
                 }
                 await Task.Delay(Math.Max(0, ScanTimeout - 200), cts.Token).ConfigureAwait(false);
-                timedOut = true;
             }
             catch (OperationCanceledException)
             {
@@ -124,10 +104,6 @@ namespace Plugin.BLE
                     IsScanning = false;
                     scan = null;
                 }
-            }
-            if (timedOut)
-            {
-                ScanTimeoutElapsed?.Invoke(this, System.EventArgs.Empty);
             }
         }
 
@@ -162,27 +138,16 @@ namespace Plugin.BLE
             {
                 Evrorex.State = DeviceState.Connected;
                 link = ++Evrorex.Link;
-                connected.Add(Evrorex);
             }
-            DeviceConnected?.Invoke(this, new DeviceEventArgs { Device = Evrorex });
 
             double drop = EvrorexSimulation.DropAfterSeconds;
             if (drop > 0)
             {
-                _ = Task.Delay(TimeSpan.FromSeconds(drop)).ContinueWith(_ => Drop(link, true));
+                _ = Task.Delay(TimeSpan.FromSeconds(drop)).ContinueWith(_ => Drop(link));
             }
         }
 
-        public Task DisconnectDeviceAsync(IDevice device)
-        {
-            if (device == Evrorex)
-            {
-                Drop(Evrorex.Link, false);
-            }
-            return Task.CompletedTask;
-        }
-
-        void Drop(int link, bool lost)
+        void Drop(int link)
         {
             lock (gate)
             {
@@ -191,17 +156,9 @@ namespace Plugin.BLE
                     return;
                 }
                 Evrorex.State = DeviceState.Disconnected;
-                connected.Remove(Evrorex);
             }
             Evrorex.Tx.StopUpdates();
-            if (lost)
-            {
-                DeviceConnectionLost?.Invoke(this, new DeviceErrorEventArgs { Device = Evrorex, ErrorMessage = "Connection lost." });
-            }
-            else
-            {
-                DeviceDisconnected?.Invoke(this, new DeviceEventArgs { Device = Evrorex });
-            }
+            DeviceConnectionLost?.Invoke(this, new DeviceErrorEventArgs { Device = Evrorex, ErrorMessage = "Connection lost." });
         }
     }
 
@@ -214,8 +171,8 @@ namespace Plugin.BLE
             Id = Guid.Parse("00000000-0000-0000-0000-" + EvrorexSimulation.DeviceAddress.Replace(":", "").ToLowerInvariant());
             NativeDevice = new Android.Bluetooth.BluetoothDevice(EvrorexSimulation.DeviceAddress, EvrorexSimulation.DeviceName);
             service = new SimulatedService(this);
-            Tx = new SimulatedCharacteristic(service, EvrorexSimulation.TxId, "TX", false, true);
-            Rx = new SimulatedCharacteristic(service, EvrorexSimulation.RxId, "RX", true, false);
+            Tx = new SimulatedCharacteristic(service, EvrorexSimulation.TxId, true);
+            Rx = new SimulatedCharacteristic(service, EvrorexSimulation.RxId, false);
         }
 
         internal int Link;
@@ -224,7 +181,6 @@ namespace Plugin.BLE
 
         public Guid Id { get; }
         public string Name => EvrorexSimulation.DeviceName;
-        public int Rssi => -60;
         public DeviceState State { get; internal set; }
         public object NativeDevice { get; }
 
@@ -234,12 +190,6 @@ namespace Plugin.BLE
             {
                 throw new InvalidOperationException("The device is not connected.");
             }
-        }
-
-        public Task<IReadOnlyList<IService>> GetServicesAsync(CancellationToken cancellationToken = default)
-        {
-            EnsureConnected();
-            return Task.FromResult<IReadOnlyList<IService>>(new[] { service });
         }
 
         public Task<IService> GetServiceAsync(Guid id, CancellationToken cancellationToken = default)
@@ -257,16 +207,9 @@ namespace Plugin.BLE
         }
 
         public Guid Id => EvrorexSimulation.ServiceId;
-        public string Name => "Nordic UART Service";
         public IDevice Device { get; }
 
         SimulatedDevice Owner => (SimulatedDevice)Device;
-
-        public Task<IReadOnlyList<ICharacteristic>> GetCharacteristicsAsync()
-        {
-            Owner.EnsureConnected();
-            return Task.FromResult<IReadOnlyList<ICharacteristic>>(new ICharacteristic[] { Owner.Rx, Owner.Tx });
-        }
 
         public Task<ICharacteristic> GetCharacteristicAsync(Guid id)
         {
@@ -281,44 +224,21 @@ namespace Plugin.BLE
         readonly object gate = new object();
         CancellationTokenSource updates;
 
-        public SimulatedCharacteristic(IService service, Guid id, string name, bool canWrite, bool canUpdate)
+        public SimulatedCharacteristic(IService service, Guid id, bool canUpdate)
         {
             Service = service;
             Id = id;
-            Name = name;
-            CanWrite = canWrite;
             CanUpdate = canUpdate;
         }
 
         public event EventHandler<CharacteristicUpdatedEventArgs> ValueUpdated;
 
         public Guid Id { get; }
-        public string Uuid => Id.ToString();
-        public string Name { get; }
         public byte[] Value { get; private set; } = new byte[0];
-        public string StringValue => Encoding.ASCII.GetString(Value);
-        public bool CanRead => false;
-        public bool CanWrite { get; }
         public bool CanUpdate { get; }
         public IService Service { get; }
 
         SimulatedDevice Owner => (SimulatedDevice)Service.Device;
-
-        public Task<byte[]> ReadAsync(CancellationToken cancellationToken = default)
-        {
-            throw new InvalidOperationException("Characteristic does not support read.");
-        }
-
-        public Task<bool> WriteAsync(byte[] data, CancellationToken cancellationToken = default)
-        {
-            if (!CanWrite)
-            {
-                throw new InvalidOperationException("Characteristic does not support write.");
-            }
-            Owner.EnsureConnected();
-            Value = data ?? new byte[0];
-            return Task.FromResult(true);
-        }
 
         public Task StartUpdatesAsync(CancellationToken cancellationToken = default)
         {
@@ -336,12 +256,6 @@ namespace Plugin.BLE
                 CancellationTokenSource cts = updates = new CancellationTokenSource();
                 new Thread(() => Notify(cts.Token)) { IsBackground = true, Name = "Evrorex notify" }.Start();
             }
-            return Task.CompletedTask;
-        }
-
-        public Task StopUpdatesAsync(CancellationToken cancellationToken = default)
-        {
-            StopUpdates();
             return Task.CompletedTask;
         }
 

@@ -8,19 +8,7 @@ namespace Plugin.BLE.Abstractions
     {
         Disconnected,
         Connecting,
-        Connected,
-        Limited
-    }
-
-    public enum BluetoothState
-    {
-        Unknown,
-        Unavailable,
-        Unauthorized,
-        TurningOn,
-        On,
-        TurningOff,
-        Off
+        Connected
     }
 }
 
