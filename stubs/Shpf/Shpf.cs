@@ -159,11 +159,6 @@ namespace Shpf
             }
         }
 
-        public int FrameCount
-        {
-            get { return _Frames; }
-        }
-
         public void WriteDataFrame(float[] values)
         {
             if (values.Length != _SampleNumPerFrame)
