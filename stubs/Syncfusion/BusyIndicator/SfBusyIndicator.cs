@@ -2,7 +2,6 @@
 // that holds its animation type, title and look, and whether it is busy; it animates nothing.
 using Android.Content;
 using Android.Graphics;
-using Android.Util;
 using Android.Widget;
 using Com.Syncfusion.Sfbusyindicator.Enums;
 
@@ -11,10 +10,6 @@ namespace Com.Syncfusion.Sfbusyindicator
     public class SfBusyIndicator : FrameLayout
     {
         public SfBusyIndicator(Context context) : base(context)
-        {
-        }
-
-        public SfBusyIndicator(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
@@ -43,11 +38,7 @@ namespace Com.Syncfusion.Sfbusyindicator.Enums
     public enum AnimationTypes
     {
         Ball,
-        Battery,
         Cupertino,
-        DoubleCircle,
-        Gear,
-        SingleCircle,
-        SlicedCircle
+        DoubleCircle
     }
 }

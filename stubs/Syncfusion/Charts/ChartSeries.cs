@@ -111,7 +111,6 @@ namespace Com.Syncfusion.Charts
 
     public enum ChartColorPalette
     {
-        Metro,
         Material,
         Custom
     }

@@ -104,9 +104,7 @@ namespace Com.Syncfusion.Charts
     {
         Left,
         Top,
-        Right,
-        Bottom,
-        Floating
+        Bottom
     }
 
     public enum ChartLegendOverflowMode
@@ -129,7 +127,6 @@ namespace Com.Syncfusion.Charts
 
     public enum ZoomMode
     {
-        X,
         Y,
         XY
     }
@@ -139,9 +136,5 @@ namespace Com.Syncfusion.Charts.Enums
 {
     public enum DataMarkerLabelPosition
     {
-        Auto,
-        Inner,
-        Center,
-        Outer
     }
 }

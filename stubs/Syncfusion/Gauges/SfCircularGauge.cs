@@ -3,7 +3,6 @@
 using System.Collections.ObjectModel;
 using Android.Content;
 using Android.Graphics;
-using Android.Util;
 using Android.Widget;
 using Com.Syncfusion.Gauges.SfCircularGauge.Enums;
 
@@ -12,10 +11,6 @@ namespace Com.Syncfusion.Gauges.SfCircularGauge
     public class SfCircularGauge : FrameLayout
     {
         public SfCircularGauge(Context context) : base(context)
-        {
-        }
-
-        public SfCircularGauge(Context context, IAttributeSet attrs) : base(context, attrs)
         {
         }
 
@@ -109,10 +104,6 @@ namespace Com.Syncfusion.Gauges.SfCircularGauge.Enums
 {
     public enum MarkerShape
     {
-        Circle,
-        Diamond,
-        Rectangle,
-        Triangle,
         InvertedTriangle
     }
 }

@@ -188,7 +188,6 @@ namespace Com.Syncfusion.Rangenavigator
 
     public enum TooltipDisplayMode
     {
-        Floating,
         Label
     }
 }

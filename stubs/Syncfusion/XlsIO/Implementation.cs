@@ -63,31 +63,15 @@ namespace Syncfusion.XlsIO.Implementation
             get { return this; }
         }
 
-        public int Count
-        {
-            get { return _Sheets.Count; }
-        }
-
         public IWorksheet this[int index]
         {
             get { return _Sheets[index]; }
-        }
-
-        public IWorksheet this[string name]
-        {
-            get { return _Sheets.Find(s => string.Equals(s.Name, name, StringComparison.OrdinalIgnoreCase)); }
         }
 
         public void SaveAs(Stream stream)
         {
             CheckVersion();
             _Book.SaveAs(stream);
-        }
-
-        public void SaveAs(string fileName)
-        {
-            CheckVersion();
-            _Book.SaveAs(fileName);
         }
 
         public void Close()
@@ -107,18 +91,9 @@ namespace Syncfusion.XlsIO.Implementation
 
     public class WorksheetImpl : IWorksheet
     {
-        private readonly IXLWorksheet _Sheet;
-
         internal WorksheetImpl(IXLWorksheet sheet)
         {
-            _Sheet = sheet;
             Range = new RangeImpl(sheet, null);
-        }
-
-        public string Name
-        {
-            get { return _Sheet.Name; }
-            set { _Sheet.Name = value; }
         }
 
         public IRange Range { get; }
@@ -141,37 +116,10 @@ namespace Syncfusion.XlsIO.Implementation
             get { return new RangeImpl(_Sheet, _Sheet.Range(address)); }
         }
 
-        public IRange this[int row, int column]
-        {
-            get { return new RangeImpl(_Sheet, _Sheet.Cell(row, column).AsRange()); }
-        }
-
-        public string AddressLocal
-        {
-            get { return Cells().RangeAddress.ToString(); }
-        }
-
         public string Text
         {
             get { return Cells().FirstCell().GetFormattedString(); }
             set { Cells().Value = value; }
-        }
-
-        public string Value
-        {
-            get { return Cells().FirstCell().Value.ToString(CultureInfo.CurrentCulture); }
-            set
-            {
-                double number;
-                if (double.TryParse(value, NumberStyles.Float, CultureInfo.CurrentCulture, out number))
-                {
-                    Cells().Value = number;
-                }
-                else
-                {
-                    Cells().Value = value;
-                }
-            }
         }
 
         public object Value2
@@ -198,12 +146,6 @@ namespace Syncfusion.XlsIO.Implementation
                 return value.ToString(CultureInfo.CurrentCulture);
             }
             set { Cells().Value = XLCellValue.FromObject(value, CultureInfo.InvariantCulture); }
-        }
-
-        public double Number
-        {
-            get { return Cells().FirstCell().Value.GetNumber(); }
-            set { Cells().Value = value; }
         }
 
         private IXLRange Cells()

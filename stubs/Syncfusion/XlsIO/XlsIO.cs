@@ -10,11 +10,7 @@ namespace Syncfusion.XlsIO
     public enum ExcelVersion
     {
         Excel97to2003,
-        Excel2007,
-        Excel2010,
-        Excel2013,
-        Excel2016,
-        Xlsx
+        Excel2013
     }
 
     public interface IApplication
@@ -35,24 +31,16 @@ namespace Syncfusion.XlsIO
 
         void SaveAs(Stream stream);
 
-        void SaveAs(string fileName);
-
         void Close();
     }
 
     public interface IWorksheets
     {
-        int Count { get; }
-
         IWorksheet this[int index] { get; }
-
-        IWorksheet this[string name] { get; }
     }
 
     public interface IWorksheet
     {
-        string Name { get; set; }
-
         IRange Range { get; }
     }
 
@@ -60,17 +48,9 @@ namespace Syncfusion.XlsIO
     {
         IRange this[string address] { get; }
 
-        IRange this[int row, int column] { get; }
-
-        string AddressLocal { get; }
-
         string Text { get; set; }
 
-        string Value { get; set; }
-
         object Value2 { get; set; }
-
-        double Number { get; set; }
     }
 
     public class ExcelEngine : IDisposable
