@@ -24,13 +24,11 @@ namespace SYMELOR.Com.A5bluetoothlibrary
         IA5BluetoothCallback mCallback;
         A5Device mConnected;
         CancellationTokenSource mStream;
-        Context mContext;
 
         public static A5DeviceManager Instance { get; } = new A5DeviceManager();
 
         public void InitializeDeviceManager(Context context)
         {
-            mContext = context;
         }
 
         public void SetCallback(IA5BluetoothCallback callback)
@@ -55,7 +53,6 @@ namespace SYMELOR.Com.A5bluetoothlibrary
 
         public void Connect(Context context, A5Device device)
         {
-            mContext = context;
             IA5BluetoothCallback callback = mCallback;
             Run(() =>
             {
