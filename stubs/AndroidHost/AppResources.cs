@@ -272,11 +272,6 @@ namespace AndroidHost
             public string GetAttributeName(int index) => _attributes[index].Name.LocalName;
 
             public string GetAttributeValue(int index) => _attributes[index].Value;
-
-            public string GetAttributeValue(string namespaceUri, string name)
-            {
-                return _attributes.FirstOrDefault(a => a.Name.LocalName == name)?.Value;
-            }
         }
     }
 }

@@ -7,7 +7,6 @@ namespace Android.Util
         int AttributeCount { get; }
         string GetAttributeName(int index);
         string GetAttributeValue(int index);
-        string GetAttributeValue(string namespaceUri, string name);
     }
 
     public class DisplayMetrics : Java.Lang.Object
