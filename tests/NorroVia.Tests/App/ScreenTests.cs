@@ -189,7 +189,6 @@ namespace NorroVia.Tests.App
             }
             finally
             {
-                Android.App.UiLoop.Detach();
                 System.Threading.SynchronizationContext.SetSynchronizationContext(saved);
             }
         }
