@@ -163,8 +163,6 @@ namespace NorroVia.Tests.App
         public void TimePickersOpenOverTheApp()
         {
             Environment.SetEnvironmentVariable("ANDROID_STORAGE", HostRun.NewStorage());
-            Environment.SetEnvironmentVariable("EVROREX_PRESENT", "0");
-            Environment.SetEnvironmentVariable("ACTIV5_PRESENT", "0");
             var output = new StringWriter();
             var saved = System.Threading.SynchronizationContext.Current;
             var host = new HostSession(output);
