@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Content.Res;
@@ -160,10 +161,10 @@ namespace NorroVia.TrignoLayout
             TrignoGlobal.Singleton.Instance.SubjectId = subjectIDEditText.Text;
             TrignoGlobal.Singleton.Instance.SubjectAge = ageEditText.Text;
 
-            // Counts all Bluetooth channels of the sensors in the list; anything but exactly 2
-            // only warns and does not stop the save.
+            // Counts the Bluetooth channels of the selected sensors; anything but exactly 2 only
+            // warns and does not stop the save.
             int totalEmg = 0;
-            foreach(SensorItem temp in TrignoGlobal.Singleton.Instance.SensorList) {
+            foreach(SensorItem temp in TrignoGlobal.Singleton.Instance.SensorList.Where(s => s.IsSelected)) {
                 totalEmg += temp.Sensor.BtChannels.Count;
             }
 

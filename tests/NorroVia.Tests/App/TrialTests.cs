@@ -13,7 +13,6 @@ namespace NorroVia.Tests.App
     public class TrialTests
     {
         // Two one-channel sensors selected; the home card and the placement screen open the bar plot.
-        // The drawer stays open: closing it deselects the sensors (MainActivity.UpdateSensorList).
         private static readonly string[] ToBarPlot = { "drawer open", "tap Scan", "wait 3", "tap check_img", "tap check_img 1", "tap GRIP_SYNERGY", "tap fab" };
         private static readonly string[] NormalizeOff = { "menu Settings", "check switch_normalize off", "back" };
 
@@ -98,6 +97,8 @@ namespace NorroVia.Tests.App
             Assert.Equal(new[] { "1", "2", "3" }, Table(run).Skip(1).Select(r => r[0]));
             Assert.Contains("#countdownsec \"04\"", screens[0]);
             Assert.Contains("Button #pretrial_trigno_savebutton", screens[1]);
+            // Exactly two channels are selected: neither the card nor the dialog warns.
+            Assert.DoesNotContain("EMG channels detected", run.Output);
             Assert.DoesNotContain("ERROR", run.Output);
         }
 
