@@ -1,5 +1,5 @@
-// Reads the layout_* attributes of an IAttributeSet for the LayoutParams(Context, IAttributeSet)
-// constructors, as Android's inflater does through ViewGroup.GenerateLayoutParams(attrs).
+// Stand-in for Mono.Android's reading of layout_* attributes: the LayoutParams(Context, IAttributeSet)
+// constructors take them, as Android's inflater does through ViewGroup.GenerateLayoutParams(attrs).
 using System;
 using System.Globalization;
 using Android.Content;
