@@ -111,7 +111,7 @@ namespace AndroidHost
                     Tap(FindNamed(args), command == "longtap");
                     break;
                 case "type":
-                    View typed = Find(args.Take(1).ToArray(), 0);
+                    View typed = Find(args);
                     if (typed is SfDateTimeRangeNavigator navigator && navigator.Minimum != null)
                     {
                         // START END: seconds after the navigator's minimum, as dragging its two thumbs sets them.
@@ -123,11 +123,11 @@ namespace AndroidHost
                     field.Text = string.Join(" ", args.Skip(1));
                     break;
                 case "check":
-                    CompoundButton button = Find(args.Take(1).ToArray(), 0) as CompoundButton ?? throw new HostCommandException(args[0] + " is not a switch");
+                    CompoundButton button = Find(args) as CompoundButton ?? throw new HostCommandException(args[0] + " is not a switch");
                     button.Checked = args.Length > 1 && args[1] == "on";
                     break;
                 case "select":
-                    Spinner spinner = Find(args.Take(1).ToArray(), 0) as Spinner ?? throw new HostCommandException(args[0] + " is not a spinner");
+                    Spinner spinner = Find(args) as Spinner ?? throw new HostCommandException(args[0] + " is not a spinner");
                     spinner.SetSelection(args.Length > 1 && int.TryParse(args[1], out int position) ? position : throw new HostCommandException("which position?"));
                     break;
                 case "menu":
@@ -314,23 +314,17 @@ namespace AndroidHost
             }
         }
 
-        // The N-th visible view of the top window whose id name or text is the target.
-        private View Find(string[] args, int indexArg)
+        // The N-th visible view of the top window whose id name, text or class name is the target.
+        private View Find(string[] args, int n = 0)
         {
             if (args.Length == 0)
             {
                 throw new HostCommandException("which view?");
             }
-            string target = args[0];
-            int n = 0;
-            if (indexArg > 0 && args.Length > indexArg && !int.TryParse(args[indexArg], out n))
-            {
-                throw new HostCommandException("which one of " + target + "?");
-            }
-            List<View> matches = Matches(target);
+            List<View> matches = Matches(args[0]);
             if (matches.Count <= n)
             {
-                throw new HostCommandException("no view " + target + (n > 0 ? " " + n : ""));
+                throw new HostCommandException("no view " + args[0] + (n > 0 ? " " + n : ""));
             }
             return matches[n];
         }
@@ -340,11 +334,11 @@ namespace AndroidHost
         private View FindNamed(string[] args)
         {
             string whole = string.Join(" ", args);
-            if (args.Length > 1 && int.TryParse(args[args.Length - 1], out _) && Matches(whole).Count == 0)
+            if (args.Length > 1 && int.TryParse(args[args.Length - 1], out int n) && Matches(whole).Count == 0)
             {
-                return Find(new[] { string.Join(" ", args.Take(args.Length - 1)), args[args.Length - 1] }, 1);
+                return Find(new[] { string.Join(" ", args.Take(args.Length - 1)) }, n);
             }
-            return Find(new[] { whole }, 1);
+            return Find(new[] { whole });
         }
 
         private List<View> Matches(string target)
