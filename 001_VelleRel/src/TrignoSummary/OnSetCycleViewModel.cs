@@ -77,6 +77,12 @@ namespace VelleRel.TrignoSummary
             }
         }
         
+        public override void Reset()
+        {
+            base.Reset();
+            _LastTimeStamp = Double.MaxValue;
+        }
+
         private static Object locker = new Object();
         public override void ReadData(List<SummaryDataPoint> list, List<SummaryDataPoint> reflist)
         {

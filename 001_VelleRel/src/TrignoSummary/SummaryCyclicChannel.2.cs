@@ -71,7 +71,7 @@ namespace VelleRel.TrignoSummary
                     {
                         string lb = GetAxieLabel(paramlist[i].InternalName);
                         SummaryCyclicOnOffChannel tg = new SummaryCyclicOnOffChannel(Guid.NewGuid(), i, i + 1, paramlist[i].PerChannelSampleRate, paramlist[i + 1].PerChannelSampleRate,
-                            paramlist[i].Name, (float)paramlist[i].RangeMin, (float)paramlist[i].RangeMax, 0, 1, 1000, lb);
+                            paramlist[i].Name, (float)paramlist[i].RangeMin, (float)paramlist[i].RangeMax, 0, 1, gain, lb);
                         _ChannelModelList.Add(tg);
                     }
                     else

@@ -184,9 +184,8 @@ namespace VelleRel.Util
 
 
         /// <summary>
-        /// Drops the decimals when both are zero, so 3.00 becomes "3" while 3.10 stays "3.10". The
-        /// fallback truncates through int, so a value that rounds up (2.999 formats as "3.00") is
-        /// shown as "2".
+        /// Drops the decimals when both are zero, so 3.00 becomes "3" while 3.10 stays "3.10". A
+        /// value that rounds up (2.999 formats as "3.00") is shown as "3".
         /// </summary>
         public static string DoFormat2Dig(double myNumber)
         {
@@ -194,7 +193,7 @@ namespace VelleRel.Util
 
             if (s.EndsWith("00"))
             {
-                return ((int)myNumber).ToString();
+                return ((int)Math.Round(myNumber)).ToString();
             }
             else
             {
@@ -204,8 +203,7 @@ namespace VelleRel.Util
 
 
         /// <summary>
-        /// Same as DoFormat2Dig with four decimals: 5.0000 becomes "5". A value that rounds up to
-        /// the next whole number is truncated to the one below.
+        /// Same as DoFormat2Dig with four decimals: 5.0000 becomes "5".
         /// </summary>
         public static string DoFormat4Dig(double myNumber)
         {
@@ -213,7 +211,7 @@ namespace VelleRel.Util
 
             if (s.EndsWith("0000"))
             {
-                return ((int)myNumber).ToString();
+                return ((int)Math.Round(myNumber)).ToString();
             }
             else
             {
@@ -320,9 +318,8 @@ namespace VelleRel.Util
         }
 
         /// <summary>
-        /// The number and unit are joined with no space between them. Only RMS is scaled by 1000,
-        /// so 0.0125 becomes "12.50mV". Other RMS-marked types are shown unscaled but still
-        /// labelled mV.
+        /// The number and unit are joined with no space between them. Every type in mV is scaled
+        /// by 1000, so 0.0125 becomes "12.50mV".
         /// </summary>
         public static string GetThresholdString(TransformChannelTypes? type, float data)
         {
@@ -345,7 +342,7 @@ namespace VelleRel.Util
                 }
 
 
-                if (type == TransformChannelTypes.RMS)
+                if (unit == "mV")
                 {
                     fdata = DoFormat2Dig(data * 1000);
                 }

@@ -28,6 +28,7 @@ namespace NorroVia.Tests.VelleRel
             Assert.Equal(Recording.Start.AddSeconds(400 / 200.0), channel._CycleRangeList[1].Start);
             Assert.Equal(2.5, channel.StandardDeviationList[50].YValue, 3);
             Assert.Equal(2.5 + Math.Sqrt(0.5), channel.StandardDeviationList[50].High, 3);
+            Assert.Equal(0.0025, new SummaryCyclicModel(file, false, 1, "EMG", "Trig").ChannelModelList[0].StandardDeviationList[50].YValue, 6);
         }
 
         [Fact]

@@ -10,10 +10,10 @@ namespace NorroVia.Tests.VelleRel
     public class LiveModelTests
     {
         // One streamed batch at 100 Hz: x in seconds, the source value and the trigger level.
-        private static (List<SummaryDataPoint> Source, List<SummaryDataPoint> Reference) Batch(int count, Func<int, bool> on)
+        private static (List<SummaryDataPoint> Source, List<SummaryDataPoint> Reference) Batch(int count, Func<int, bool> on, double start = 0)
         {
-            var source = Enumerable.Range(0, count).Select(i => new SummaryDataPoint(i / 100.0, on(i) ? 1 + i / 100 : 0)).ToList();
-            var reference = Enumerable.Range(0, count).Select(i => new SummaryDataPoint(i / 100.0, on(i) ? 1 : -1)).ToList();
+            var source = Enumerable.Range(0, count).Select(i => new SummaryDataPoint(start + i / 100.0, on(i) ? 1 + i / 100 : 0)).ToList();
+            var reference = Enumerable.Range(0, count).Select(i => new SummaryDataPoint(start + i / 100.0, on(i) ? 1 : -1)).ToList();
             return (source, reference);
         }
 
@@ -43,16 +43,23 @@ namespace NorroVia.Tests.VelleRel
         public void OnsetViewAveragesCyclesOfABatch()
         {
             var view = new OnSetCycleViewModel(Guid.NewGuid(), Guid.NewGuid(), Guid.NewGuid(), 100, 100, "EMG", 30, 0, 1, 10, 0, 1, 1, "#FF0000", false, 0);
-            int stops = 0;
-            view.DataMarkerStop += (s, e) => stops++;
+            var stops = new List<double>();
+            view.DataMarkerStop += (s, e) => stops.Add(e.StartPoint);
 
             // Rising edges at 0.5 s, 2.5 s and 4.5 s: two full cycles, values 1-2 and 3-4.
             var batch = Batch(500, i => i % 200 >= 50 && i % 200 < 150);
             view.ReadData(batch.Source, batch.Reference);
 
-            Assert.Equal(2, stops);
+            Assert.Equal(new[] { 0.5, 2.5 }, stops);
             Assert.Equal(30, view._AverageData.Count);
             Assert.Equal(new[] { 2.0, 4.0 }, view._PeakData.Select(p => p.YValue));
+
+            // After a reset, time goes on: rising edges at 5.5 s and 7.5 s make one cycle that starts at 5.5 s.
+            view.Reset();
+            stops.Clear();
+            batch = Batch(300, i => i % 200 >= 50 && i % 200 < 150, 5);
+            view.ReadData(batch.Source, batch.Reference);
+            Assert.Equal(new[] { 5.5 }, stops);
         }
 
         [Fact]

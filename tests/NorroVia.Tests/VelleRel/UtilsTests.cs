@@ -21,7 +21,7 @@ namespace NorroVia.Tests.VelleRel
             Assert.Equal("N/A", StringUtils.GetUnitString(null));
             Assert.Equal("N/A", StringUtils.GetUnitString(TransformChannelTypes.FSR_1));
             Assert.Equal("12.50mV", StringUtils.GetThresholdString(TransformChannelTypes.RMS, 0.0125f));
-            Assert.Equal("3mV", StringUtils.GetThresholdString(TransformChannelTypes.RMS_3, 3f));
+            Assert.Equal("12.50mV", StringUtils.GetThresholdString(TransformChannelTypes.RMS_3, 0.0125f));
             Assert.Equal("N/A", StringUtils.GetThresholdString(null, 1f));
         }
 
@@ -30,6 +30,8 @@ namespace NorroVia.Tests.VelleRel
         {
             Assert.Equal("3", StringUtils.DoFormat2Dig(3.0));
             Assert.Equal("3.10", StringUtils.DoFormat2Dig(3.1));
+            Assert.Equal("3", StringUtils.DoFormat2Dig(2.999));
+            Assert.Equal("5", StringUtils.DoFormat4Dig(4.99999));
             Assert.Equal("0.1235", StringUtils.DoFormat4Dig(0.12345));
             Assert.Equal(new DateTime(1969, 12, 31, 23, 0, 0), StringUtils.FromUnixTime(0, TimeSpan.FromHours(1)));
             Assert.True(StringUtils.SubStringExistInList("Trigno EMG RMS", new List<string> { "x", "emg" }));
