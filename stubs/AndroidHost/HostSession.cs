@@ -155,6 +155,11 @@ namespace AndroidHost
                         ? seconds : throw new HostCommandException("how long?")));
                     break;
                 case "quit":
+                    // Leaving the app: the open activities are paused, stopped and destroyed, the newest first.
+                    foreach (Activity activity in Enumerable.Reverse(_activities).ToList())
+                    {
+                        activity.PerformDestroy();
+                    }
                     Quit = true;
                     break;
                 default:

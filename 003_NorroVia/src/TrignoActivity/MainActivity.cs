@@ -93,6 +93,13 @@ namespace NorroVia.TrignoActivity
             ConnectEvrorex();
         }
 
+        protected override void OnPause()
+        {
+            base.OnPause();
+            // Leaving the app keeps the settings: the sensors' entries (aliases, MVC targets) and the rest.
+            TrignoBTSensorIdentifyDialog.SaveSetting();
+        }
+
         public override bool OnCreateOptionsMenu(IMenu menu)
         {
             MenuInflater.Inflate(Resource.Menu.action_menu, menu);

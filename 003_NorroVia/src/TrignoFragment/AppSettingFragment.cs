@@ -170,9 +170,8 @@ namespace NorroVia.TrignoFragment
             builder.SetMessage(GetString(Resource.String.delete_config_alert));
 
             builder.SetPositiveButton(GetString(Resource.String.sure), (senderAlert, args) => {
-                // Only the shared AppSetting is reset; the normalize switch and status text keep
-                // their old values until UpdateUI runs again with a new view.
                 TrignoGlobal.Singleton.Instance.AppSetting.Reset();
+                UpdateUI();
             });
 
             builder.SetNegativeButton(GetString(Resource.String.cancel), (senderAlert, args) => {

@@ -99,10 +99,10 @@ namespace NorroVia.TrignoLayout
 
         /// <summary>
         /// Writes all sensors in the global SensorList, not only this one, replacing entries with
-        /// the same SensorID and adding new ones. A null AppSetting throws before any entry is
-        /// touched.
+        /// the same SensorID and adding new ones, then the whole app setting. A null AppSetting
+        /// throws before any entry is touched.
         /// </summary>
-        void SaveSetting()
+        public static void SaveSetting()
         {
 
             string documentsPath = Android.App.Application.Context.FilesDir.AbsolutePath;

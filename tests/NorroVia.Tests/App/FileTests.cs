@@ -111,8 +111,8 @@ namespace NorroVia.Tests.App
                 "tap filebrowse_newfolder", "type EditText Run2", "button OK",
                 "tap Keep", "tap more_button 0", "menu Rename", "type filename_ed new", "button OK", "back",
                 Browser, "tap Gone", "tap more_button 0", "menu Delete", "button Delete", "back",
-                Browser, "tap Favs", "tap more_button 0", "menu Set as favourite", "show",
-                "drawer open", "tap Scan", "wait 3", "tap check_img", "drawer close",
+                Browser, "tap Favs", "tap more_button 0", "menu Set as favourite", "show");
+            HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "tap check_img", "drawer close",
                 "menu Unstructured mode", "tap imgbtn_play", "wait 2", "tap imgbtn_stop", "wait 1");
 
             Assert.Contains("TOAST: Folder name cannot be empty", run.Output);
@@ -123,7 +123,7 @@ namespace NorroVia.Tests.App
             Assert.False(Directory.Exists(Path.Combine(app, "Gone", "Bin")));
             // The favourite folder's row takes its own icon from the setting.
             Assert.Matches("#FileImage \\(file_yellow\\)\\s+LinearLayout\\s+TextView #fileName \"Fav\"", Screens(run).Last());
-            // A trial then records into the favourite folder.
+            // A trial of the next start records into the favourite folder.
             Assert.Single(Directory.GetFiles(Path.Combine(app, "Favs", "Fav"), "*.shpf", SearchOption.AllDirectories));
         }
 

@@ -122,7 +122,8 @@ namespace NorroVia.Tests.App
         [Fact]
         public void SettingsShowVersionsAndStorageAndTheSwitchUnnormalisesTheTrialPlot()
         {
-            HostRun run = HostRun.Start(With(TwoAvanti, "menu Settings", "show", "check switch_normalize off", "show", "back",
+            string storage = HostRun.NewStorage();
+            HostRun run = HostRun.StartOn(storage, null, With(TwoAvanti, "menu Settings", "show", "check switch_normalize off", "show", "back",
                 "tap CUSTOMIZED", "tap fab", "tap pretrial_trigno_savebutton", "show"));
 
             string[] screens = run.Output.Split("[MainActivity]");
@@ -136,13 +137,18 @@ namespace NorroVia.Tests.App
             Assert.StartsWith(" Structured trials", screens[3]);
             Assert.Contains("TextView \"Trial\"\n                  TextView \"Trigno Avanti\"\n                  TextView \"Trigno Avanti\"\n                  TextView \"Grip(kg)\"", screens[3]);
             Assert.DoesNotContain("ERROR", run.Output);
+
+            // Leaving the app keeps the setting: the next start shows the switch off.
+            HostRun again = HostRun.StartOn(storage, null, "menu Settings", "show");
+            Assert.Contains("Switch #switch_normalize [off]", again.Output);
+            Assert.Contains("\"IsNormalizeEMGGraph\":false", File.ReadAllText(Path.Combine(again.FilesDir, "EMGGripAppSetting.json")));
         }
 
         [Fact]
         public void SettingsDeleteAndResetActOnlyWhenConfirmed()
         {
             string[] Confirm(string answer) => With(TwoAvanti, "menu Settings", "check switch_normalize off",
-                "tap btn_reset_app_clean_data", "button " + answer, "tap btn_reset_app_clean_cache", "button " + answer,
+                "tap btn_reset_app_clean_data", "button " + answer, "tap btn_reset_app_clean_cache", "button " + answer, "show",
                 "menu Unstructured mode", "show");
             string storage = HostRun.NewStorage();
 
@@ -152,7 +158,8 @@ namespace NorroVia.Tests.App
 
             HostRun yes = HostRun.StartOn(storage, null, Confirm("Yes"));
             Assert.False(Directory.Exists(yes.AppFolder));
-            // Reset turns normalising on again: the table has no peak columns.
+            // Reset turns normalising on again: the screen shows it and the table has no peak columns.
+            Assert.Contains("Switch #switch_normalize [on]\n            TextView #txt_normalize_status \"EMG shown as % of maximum\"", yes.Output);
             Assert.Contains("TextView \"Trial\"\n                  TextView \"Grip(kg)\"", yes.Output);
             Assert.DoesNotContain("ERROR", no.Output + yes.Output);
         }
