@@ -359,6 +359,7 @@ namespace AndroidHost
             {
                 if (v.Parent is AdapterView list && !(longTap ? v.HasOnLongClickListeners : v.HasOnClickListeners) && v != view)
                 {
+                    Enabled(list);
                     int position = list.GetPositionForView(v);
                     if (longTap)
                     {
@@ -372,6 +373,7 @@ namespace AndroidHost
                 }
                 if (longTap ? v.HasOnLongClickListeners : v.HasOnClickListeners || v is CompoundButton)
                 {
+                    Enabled(v);
                     if (longTap)
                     {
                         v.PerformLongClick();
@@ -388,6 +390,15 @@ namespace AndroidHost
                 }
             }
             throw new HostCommandException("nothing answers a tap there");
+        }
+
+        // Android delivers no click to a view that is not enabled.
+        private static void Enabled(View view)
+        {
+            if (!view.Enabled)
+            {
+                throw new HostCommandException("the view is disabled: nothing is clicked");
+            }
         }
 
         private void Menu(string title)

@@ -79,7 +79,7 @@ namespace DelsysPlot.AndroidPlot.Model
         public string ChannelName { get; }
         public string ParentName { get; }
         public int ChannelIndex { get; }
-        public string SeriesTag => $"{ChannelIndex} {ParentName} {ChannelName}";
+        public string SeriesTag => $"{ChannelIndex} {ChannelName} {ParentName}";
         public float SeriesFrequency { get; }
         public float GainFactor { get; }
         public bool IsTarget { get; set; }

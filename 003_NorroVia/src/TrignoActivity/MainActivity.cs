@@ -86,7 +86,11 @@ namespace NorroVia.TrignoActivity
 
             mSensorListFragment = new SensorListFragment2();
             mSensorListFragment.CallbacksInitialized += (sender, e) =>
-                ((SensorListFragment2)sender).active5callback.mDidReceiveIsometric += (s, a) => ForwardForce(a.ForceValue, false);
+            {
+                Activ5BleCallback callback = ((SensorListFragment2)sender).active5callback;
+                callback.mDidReceiveIsometric += (s, a) => ForwardForce(a.ForceValue, false);
+                callback.mDeviceDisconnected += (s, a) => ForgetForce(false);
+            };
             SupportFragmentManager.BeginTransaction().Add(Resource.Id.drawerLayoutFragmentContainer, mSensorListFragment).Commit();
 
             ShowMajorFragment(FragmentTag.HomepageTag);
@@ -317,6 +321,7 @@ namespace NorroVia.TrignoActivity
             adapter.DeviceConnectionLost += (sender, e) => RunOnUiThread(() =>
             {
                 Singleton.Instance.ThirdPartyBLEDevice = null;
+                ForgetForce(true);
                 OnThirdPartyComponentLost(e);
             });
             adapter.DeviceDiscovered += async (sender, e) =>
@@ -377,6 +382,15 @@ namespace NorroVia.TrignoActivity
                     mCurrentMajorFragment?.UpdateDynamometerData(force);
                 }
             });
+        }
+
+        /// <summary>Forgets the last reading when the chosen grip source drops out, so that no recording holds it on.</summary>
+        private void ForgetForce(bool fromEvrorex)
+        {
+            if (fromEvrorex == Singleton.Instance.IsEvrorexSelected)
+            {
+                mLatestForce = 0;
+            }
         }
         #endregion
 
@@ -523,6 +537,7 @@ namespace NorroVia.TrignoActivity
                 mRecordChannels = mOuputChannelDict.Values.OrderBy(c => c.ChannelIndex).Select(c => c.ChannelGuid).ToList();
                 mRecordQueues = mRecordChannels.ToDictionary(id => id, id => new Queue<double>());
                 mRecordWithGrip = parameters.Count > mRecordChannels.Count;
+                mLatestForce = 0;
                 mRecordWriter = new ShpfWriter(File.Create(file), parameters);
             }
             Singleton.Instance.CurrentFolderPath = folder;

@@ -437,6 +437,10 @@ namespace NorroVia.TrignoAdapter
                 // created with.
                 mGroupViews[e.Index].FindViewById<TextView>(Resource.Id.sensor_name_text).Text = e.AliasName;
             }
+            else
+            {
+                mGroupViews[e.Index].FindViewById<TextView>(Resource.Id.sensor_name_text).Text = mGroupItem[e.Index].SensorName;
+            }
 
             // The sensor is returned to idle after the dialog saves, ending the blink and
             // vibration started by IdentifyComponent.

@@ -83,6 +83,7 @@ namespace NorroVia.TrignoFragment
             mActivity.ScanComplete += MActivity_ScanComplete;
             mActivity.ComponentLost += MActivity_ComponentLost;
             mActivity.ThirdPartyComponentLost += MActivity_ThirdPartyComponentLost;
+            mActivity.ThirdPartyComponentConnected += MActivity_ThirdPartyComponentConnected;
 
             InitializeCallbacks();
 
@@ -264,6 +265,11 @@ namespace NorroVia.TrignoFragment
 
                UpdateDynamometerListView();
            });
+        }
+
+        private void MActivity_ThirdPartyComponentConnected(object sender, DeviceEventArgs e)
+        {
+            UpdateDynamometerListView();
         }
 
         private void MActivity_StartScan(object sender, EventArgs e)

@@ -55,7 +55,7 @@ namespace NorroVia.Tests.App
         public void CustomizedPlacementMapsChannelsToMusclesForTheChosenHand()
         {
             HostRun run = HostRun.Start(With(Scan, "tap check_img", "tap check_img 2", "drawer close", "tap CUSTOMIZED",
-                "tap Trigno Avanti (14)", "tap EMG RMS 0", "tap Flexor Carpi Ulnaris",
+                "tap Flexor Carpi Ulnaris", "tap Trigno Avanti (14)", "tap EMG RMS 0", "tap Flexor Carpi Ulnaris",
                 "select right_left_spinner 1", "show",
                 "tap Trigno Avanti (14)", "tap EMG RMS 0", "tap Flexor Digitorum Superficialis",
                 "tap Trigno Avanti Duo (27)", "tap EMG RMS 2.B", "tap Extensor Digitorum", "show", "tap fab", "show"));
@@ -83,6 +83,7 @@ namespace NorroVia.Tests.App
             Assert.Contains("PlotViewWrapperContainer {Trigno Avanti Sensor: Trigno Avanti (14):EMG 1 RMS, Trigno Avanti (14):EMG 1 RMS}", screens[1]);
             Assert.Contains("#tv_trial_number \"2\"", screens[2]);
             Assert.Contains("ImageButton #imgbtn_play", screens[2]);
+            Assert.DoesNotContain("#imgbtn_stop", screens[2]);
             string session = Path.Combine(run.AppFolder, "DefaultSession", "Subject_Run1");
             Assert.True(File.Exists(Path.Combine(session, "Subject_Run1_Trial1_Left.shpf")));
             Assert.True(File.Exists(Path.Combine(session, "Subject_Run1_Trial2_Right.shpf")));
@@ -135,7 +136,7 @@ namespace NorroVia.Tests.App
             Assert.Contains("Switch #switch_normalize [off]\n            TextView #txt_normalize_status \"EMG shown in mV\"", screens[2]);
             // Unnormalised, the table gets a peak column for each channel.
             Assert.StartsWith(" Structured trials", screens[3]);
-            Assert.Contains("TextView \"Trial\"\n                  TextView \"Trigno Avanti\"\n                  TextView \"Trigno Avanti\"\n                  TextView \"Grip(kg)\"", screens[3]);
+            Assert.Contains("TextView \"Trial\"\n                  TextView \"EMG 1\"\n                  TextView \"EMG 1\"\n                  TextView \"Grip(kg)\"", screens[3]);
             Assert.DoesNotContain("ERROR", run.Output);
 
             // Leaving the app keeps the setting: the next start shows the switch off.
@@ -154,7 +155,7 @@ namespace NorroVia.Tests.App
 
             HostRun no = HostRun.StartOn(storage, null, Confirm("Cancel"));
             Assert.True(Directory.Exists(no.AppFolder));
-            Assert.Contains("TextView \"Trigno Avanti\"", no.Output);
+            Assert.Contains("TextView \"EMG 1\"", no.Output);
 
             HostRun yes = HostRun.StartOn(storage, null, Confirm("Yes"));
             Assert.False(Directory.Exists(yes.AppFolder));

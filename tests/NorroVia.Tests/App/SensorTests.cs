@@ -156,7 +156,8 @@ namespace NorroVia.Tests.App
         public void LostSensorAndDroppedDynamometerAreToldAndLeaveTheLists()
         {
             HostRun run = Run("1.2", new[] { "EVROREX_PRESENT=1", "EVROREX_DROP_AFTER=4.5" },
-                "show", "tap check_img 2", "wait 1.5", "show", "wait 2.5", "show");
+                "show", "tap check_img 0", "tap check_img 2", "wait 1.5", "show", "drawer close",
+                "menu Unstructured mode", "tap imgbtn_play", "wait 2.5", "tap imgbtn_stop", "drawer open", "show");
 
             string[] screens = Screens(run);
             Assert.Contains("\"Duo B\"", screens[0]);
@@ -166,6 +167,11 @@ namespace NorroVia.Tests.App
             Assert.Contains("\"Avanti A\"", screens[1]);
             Assert.Contains("TOAST: The dynamometer was disconnected", screens[1]);
             Assert.DoesNotContain("Evrorex Dynamometer", screens[2]);
+            // The trial spanned the drop: its force column holds the readings, then no force.
+            var recording = TrialTests.Read(Directory.GetFiles(run.AppFolder, "*.shpf", SearchOption.AllDirectories).Single());
+            Assert.Equal("Evrorex Dynamometer:Force", recording.Names.Last());
+            Assert.True(recording.Channels.Last().Max() > 0);
+            Assert.Equal(0, recording.Channels.Last().Last());
         }
 
         [Fact]

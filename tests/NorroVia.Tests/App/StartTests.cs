@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using Xunit;
 
@@ -8,7 +9,7 @@ namespace NorroVia.Tests.App
         [Fact]
         public void StartShowsHomeDrawerAndMenu()
         {
-            HostRun run = HostRun.Start("show", "menu", "drawer open", "show");
+            HostRun run = HostRun.StartOn(HostRun.NewStorage(), new Dictionary<string, string> { ["EVROREX_PRESENT"] = "1" }, "show", "menu", "drawer open", "wait 1", "show");
 
             Assert.StartsWith("ACTIVITY: MainActivity", run.Output);
             Assert.Contains("[MainActivity] Trigno Hand Performance Monitor", run.Output);
@@ -21,6 +22,8 @@ namespace NorroVia.Tests.App
                 Assert.Contains("  " + item + "\n", run.Output);
             }
             Assert.Contains("Button #ScanButton \"Scan\"", run.Output);
+            // The BLE dynamometer the activity connects at start is listed before any scan.
+            Assert.Contains("#Sensor_Name \"Evrorex Dynamometer\"", run.Output);
             Assert.DoesNotContain("ERROR", run.Output);
         }
 
@@ -32,8 +35,12 @@ namespace NorroVia.Tests.App
                 "tap expanded_identify_btn", "type aliasNameEditText Left FDS", "tap cancelSettingButton");
             Assert.True(File.Exists(Path.Combine(first.FilesDir, "EMGGripAppSetting.json")));
 
-            HostRun second = HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "show");
-            Assert.Contains("#sensor_name_text \"Left FDS\"", second.Output);
+            HostRun second = HostRun.StartOn(storage, null, "drawer open", "tap Scan", "wait 3", "show",
+                "tap sensor_name_text", "tap expanded_identify_btn", "type aliasNameEditText", "tap cancelSettingButton", "wait 0.3", "show");
+            string[] screens = second.Output.Split("[MainActivity]");
+            Assert.Contains("#sensor_name_text \"Left FDS\"", screens[1]);
+            // A cleared alias shows the sensor's name again.
+            Assert.DoesNotContain("Left FDS", screens[2]);
         }
 
         [Fact]

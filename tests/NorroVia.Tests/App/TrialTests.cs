@@ -64,7 +64,7 @@ namespace NorroVia.Tests.App
         }
 
         // Channel names and the samples of each channel of a recording.
-        private static (List<string> Names, List<float[]> Channels) Read(string file)
+        internal static (List<string> Names, List<float[]> Channels) Read(string file)
         {
             using (FileStream stream = File.OpenRead(file))
             {
@@ -128,7 +128,7 @@ namespace NorroVia.Tests.App
             Assert.Contains("ACTIVITY: SummaryActivity", run.Output);
 
             List<string[]> table = Table(run);
-            Assert.Equal(new[] { "Trial", "Trigno Avanti", "Trigno Avanti", "Grip(kg)" }, table[0]);
+            Assert.Equal(new[] { "Trial", "rFDS EMG", "rFCR EMG", "Grip(kg)" }, table[0]);
             for (int trial = 1; trial <= 2; trial++)
             {
                 var recording = Read(Path.Combine(run.AppFolder, "DefaultSession", "S01_Run2", "S01_Run2_Trial" + trial + "_Right.shpf"));
