@@ -21,12 +21,17 @@ namespace NorroVia.Tests
         /// <summary>One frame per sample index; every channel has width 1 and the given rate.</summary>
         public static string Write(string path, double rate, int frames, params (string Name, string InternalName, int SystemChannel, Func<int, float> Value)[] channels)
         {
+            return WriteAt(Start, path, rate, frames, channels);
+        }
+
+        public static string WriteAt(DateTime start, string path, double rate, int frames, params (string Name, string InternalName, int SystemChannel, Func<int, float> Value)[] channels)
+        {
             var parameters = channels.Select(c => new ShpfChannelParameter
             {
                 Name = c.Name,
                 InternalName = c.InternalName,
                 Unit = "V",
-                StartTime = Start.ToString("yyyy-MM-dd HH:mm:ss"),
+                StartTime = start.ToString("yyyy-MM-dd HH:mm:ss"),
                 PerChannelSampleRate = rate,
                 RangeMin = 0,
                 RangeMax = 0.011,

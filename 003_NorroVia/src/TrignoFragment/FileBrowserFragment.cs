@@ -1026,15 +1026,14 @@ namespace NorroVia.TrignoFragment
         private void _FileExportingDialog_OnFileExportingCancel(object sender, OnFileExportingCancelEventArgs e)
         {
             System.Console.WriteLine("cancel file exporting!");
-            // Thread.Abort stops the export wherever it happens to be, so the open .shpf stream
-            // and any partly created output file are not closed by this handler.
-            _FileExportThread.Abort();
+            // Cancelling the token stops the export before it writes its file.
+            _Cts.Cancel();
         }
 
         private void _FileExportingDialog_OnFileExporting(object sender, OnFileExportingEventArgs e)
         {
-            // The token source gets a 100-second timeout, but ExportFile never reads the token.
-            // Only the dialog's cancel, which aborts the thread, stops an export.
+            // The token source gets a 100-second timeout, as the packaging's does; the dialog's
+            // cancel cancels it.
             _Cts = new CancellationTokenSource(TimeSpan.FromSeconds(100));
             string filepath = e.DataFilePath;
             string path = filepath.Substring(0, filepath.LastIndexOf("/"));
@@ -1042,15 +1041,22 @@ namespace NorroVia.TrignoFragment
             _FileExportThread = new Thread(new ThreadStart(
                 delegate
                 {
-                    ExportFile(_Cts.Token, path + "/", outputname,filepath);
+                    try
+                    {
+                        ExportFile(_Cts.Token, path + "/", outputname,filepath);
+                    }
+                    catch (OperationCanceledException)
+                    {
+                        System.Console.WriteLine("file exporting cancelled");
+                    }
                 }));
             _FileExportThread.Priority = System.Threading.ThreadPriority.Highest;
             _FileExportThread.Start();
         }
         /// <summary>
         /// Runs on a worker thread. It reads every frame of the .shpf file into memory and then
-        /// writes one worksheet with a time/value column pair per channel. The token parameter is
-        /// never checked; cancelling instead aborts the thread.
+        /// writes one worksheet with a time/value column pair per channel. A cancelled token stops
+        /// it with OperationCanceledException before the output file is created.
         /// </summary>
         private void ExportFile(CancellationToken _Cts, string path, string outputname,string shpfFileName)
         {
@@ -1080,10 +1086,7 @@ namespace NorroVia.TrignoFragment
             {
                 sampleRate = parameterList[index].PerChannelSampleRate;
 
-                // The interval is rounded to 4 decimals, so time error builds up over long
-                // recordings. At 1926 Hz the exact 0.000519… becomes 0.0005, and after 10000
-                // samples the time column reads 5.0 s instead of about 5.19 s.
-                double interal = System.Math.Round((1 / sampleRate), 4);
+                double interal = 1 / sampleRate;
                 dataIntervalList.Add(interal);
                 channelNameList.Add(parameterList[index].Name);
 
@@ -1114,6 +1117,7 @@ namespace NorroVia.TrignoFragment
                 }
 
             }
+            fileStream.Close();
 
             ExcelEngine excelEngine = new ExcelEngine();
             IApplication application = excelEngine.Excel;
@@ -1143,6 +1147,7 @@ namespace NorroVia.TrignoFragment
                 List<float> data_List = dataList[index];
                 for (int d_index = 0; d_index < data_List.Count; d_index++)
                 {
+                    _Cts.ThrowIfCancellationRequested();
 
                     // first_row points at the channel's time column for the whole inner loop. It
                     // steps right to write the value and then steps back.
@@ -1167,6 +1172,7 @@ namespace NorroVia.TrignoFragment
             workbook.Close();
             excelEngine.Dispose();
             stream.Position = 0;
+            _Cts.ThrowIfCancellationRequested();
 
             FileStream fs;
             // Any of the three extensions the user typed is kept as it is. The bytes are always an
@@ -1177,7 +1183,6 @@ namespace NorroVia.TrignoFragment
                 fs = System.IO.File.Create(path + outputname + ".xlsx");
             stream.WriteTo(fs);
             fs.Close();
-            fileStream.Close();
             // Signals the dialog that the export is done. It is called from the worker thread, not
             // the UI thread.
             _FileExportingDialog.FinishPackage();

@@ -224,17 +224,17 @@ namespace NorroVia.TrignoLayout
             SummaryModel smm = new SummaryModel(_DataFile, false, 1000, ButtonText[0], TimeRangeType.Absolute);
             // The axis labels use the 12-hour "hh" format, so the offset is folded to 12-hour too.
             // For example, a start of 14:05:30 gives 02:05:30, and a label of 02:05:40 then shows
-            // as 10 s.
+            // as 10 s; hour 0 reads 12.
             _OffsetDateTime = new DateTime(
                 DateTime.Today.Year,
                 DateTime.Today.Month,
                 DateTime.Today.Day,
-                smm.StartDateTime.Hour > 12 ? (smm.StartDateTime.Hour - 12) : smm.StartDateTime.Hour,
+                (smm.StartDateTime.Hour + 11) % 12 + 1,
                 smm.StartDateTime.Minute,
                 smm.StartDateTime.Second);
 
             // Keeps the 24-hour start time. The navigator uses it when the start hour is after 12
-            // and the folded offset otherwise.
+            // or 0, and the folded offset (the same time) otherwise.
             _OffsetDateTime_forRangeNavigator = new DateTime(
     DateTime.Today.Year,
     DateTime.Today.Month,
@@ -243,7 +243,7 @@ namespace NorroVia.TrignoLayout
     smm.StartDateTime.Minute,
     smm.StartDateTime.Second);
 
-            _AvantiRangeNavigator.SetOffsetDateTime(smm.StartDateTime.Hour > 12 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime);
+            _AvantiRangeNavigator.SetOffsetDateTime(smm.StartDateTime.Hour > 12 || smm.StartDateTime.Hour == 0 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime);
 
             if (smm.IsReady)
             {
@@ -287,7 +287,7 @@ namespace NorroVia.TrignoLayout
                 DateTime.Today.Year,
                 DateTime.Today.Month,
                 DateTime.Today.Day,
-                smm.StartDateTime.Hour > 12 ? (smm.StartDateTime.Hour - 12) : smm.StartDateTime.Hour,
+                (smm.StartDateTime.Hour + 11) % 12 + 1,
                 smm.StartDateTime.Minute,
                 smm.StartDateTime.Second);
 
@@ -299,7 +299,7 @@ namespace NorroVia.TrignoLayout
     smm.StartDateTime.Minute,
     smm.StartDateTime.Second);
 
-            _AvantiRangeNavigator.SetOffsetDateTime(smm.StartDateTime.Hour > 12 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime);
+            _AvantiRangeNavigator.SetOffsetDateTime(smm.StartDateTime.Hour > 12 || smm.StartDateTime.Hour == 0 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime);
 
             if (smm.IsReady)
             {
@@ -701,8 +701,8 @@ namespace NorroVia.TrignoLayout
                     DateTime isdt;
                     DateTime.TryParse(t.LabelContent.ToString(), out isdt);
                     // Picks the offset that matches how the label's hour reads, the 24-hour offset
-                    // when the hour is after 12 and the folded offset otherwise.
-                    var temp = (isdt - (isdt.Hour > 12 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime));
+                    // when the hour is after 12 or 0 and the folded offset otherwise.
+                    var temp = (isdt - (isdt.Hour > 12 || isdt.Hour == 0 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime));
                     t.LabelContent = temp;
                 }
             });
@@ -761,9 +761,8 @@ namespace NorroVia.TrignoLayout
                     finalFile = selectedInput;
                 }
 
-                // ".pdf" is appended unless the name already ends in ".shpf", in which case it is
-                // left as typed.
-                if (!finalFile.EndsWith(".shpf"))
+                // ".pdf" is appended unless the name already ends in ".pdf".
+                if (!finalFile.EndsWith(".pdf"))
                 {
                     finalFile += ".pdf";
                 }

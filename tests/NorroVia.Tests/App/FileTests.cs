@@ -28,10 +28,11 @@ namespace NorroVia.Tests.App
             return storage;
         }
 
-        private static string Trial(string path)
+        // A recording started at 00:30, an hour that a 12-hour clock reads as 12.
+        private static string Trial(string path, double rate = 100, int frames = 500)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(path));
-            return Recording.Write(path, 100, 500,
+            return Recording.WriteAt(Recording.Start.Date.AddMinutes(30), path, rate, frames,
                 ("Sensor 1:EMG 1 RMS", "Trigno EMG 1 RMS", 0, i => 0.001f * (i % 50)),
                 ("Sensor 2:EMG 1 RMS", "Trigno EMG 1 RMS", 1, i => 0.002f),
                 ("Activ5 Dynamometer:Force", "Activ5 Force", 2, i => i));
@@ -207,9 +208,13 @@ namespace NorroVia.Tests.App
             string storage = NewTree(out string app);
             Recording.Write(Path.Combine(Folder(app, "O"), "Tilt.shpf"), 100, 50, ("Sensor 1:Pitch", "Trigno Pitch", 0, i => i));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap Trial1", "wait 1",
-                "tap saveButton", "type filename no/such", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
+                "tap saveButton", "type filename no/such", "button OK",
+                "tap Trial1", "wait 1", "tap saveButton", "type filename Trial1.shpf", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
 
             Assert.Contains("TOAST: PDF could not be saved", run.Output);
+            // A name that ends in .shpf gets .pdf too: the recording stays.
+            Assert.Contains("TOAST: PDF saved: Trial1.shpf.pdf", run.Output);
+            Assert.StartsWith("SHPF", File.ReadAllText(Path.Combine(app, "S1", "Trial1.shpf")));
             Assert.Contains("TOAST: File not available", run.Output);
         }
 
@@ -217,7 +222,7 @@ namespace NorroVia.Tests.App
         public void ExportWritesSpreadsheetWithTimeAndValueColumns()
         {
             string storage = NewTree(out string app);
-            string dir = Path.GetDirectoryName(Trial(Path.Combine(app, "X", "Trial1.shpf")));
+            string dir = Path.GetDirectoryName(Trial(Path.Combine(app, "X", "Trial1.shpf"), 1926));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap X", "tap more_button 0", "menu Export to spreadsheet",
                 "type upload_filename out", "tap upload_upload_button", "wait 2", "show");
 
@@ -228,7 +233,8 @@ namespace NorroVia.Tests.App
                 IXLWorksheet sheet = book.Worksheet(1);
                 Assert.Equal(new[] { "X[s]", "Sensor 1:EMG 1 RMS", "X[s]", "Sensor 2:EMG 1 RMS", "X[s]", "Activ5 Dynamometer:Force" },
                     Enumerable.Range(1, 6).Select(c => sheet.Cell(1, c).GetString()));
-                Assert.Equal(0.01, sheet.Cell(3, 1).GetDouble(), 6);
+                Assert.Equal(1 / 1926.0, sheet.Cell(3, 1).GetDouble(), 9);
+                Assert.Equal(499 / 1926.0, sheet.Cell(501, 1).GetDouble(), 9);
                 Assert.Equal(0.003, sheet.Cell(5, 2).GetDouble(), 6);
                 Assert.Equal(499, sheet.Cell(501, 6).GetDouble());
                 Assert.True(sheet.Cell(502, 1).IsEmpty());
@@ -240,13 +246,19 @@ namespace NorroVia.Tests.App
         {
             string storage = NewTree(out string app);
             string dir = Path.Combine(app, "S1");
+            // Long enough that its export runs for seconds.
+            Trial(Path.Combine(dir, "Long.shpf"), 100, 50000);
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1",
                 "tap more_button " + Row(dir, "report.pdf"), "menu Export to spreadsheet",
-                "tap more_button " + Row(dir, "Trial1.shpf"), "menu Export to spreadsheet", "tap upload_cancel_button", "show");
+                "tap more_button " + Row(dir, "Trial1.shpf"), "menu Export to spreadsheet", "tap upload_cancel_button", "show",
+                "tap more_button " + Row(dir, "Long.shpf"), "menu Export to spreadsheet", "type upload_filename long",
+                "tap upload_upload_button", "wait 0.5", "tap upload_cancel_button", "wait 4");
 
             Assert.Contains("TOAST: Only .shpf recordings can be exported", run.Output);
             Assert.DoesNotContain("[dialog]", Screens(run).Last());
             Assert.False(File.Exists(Path.Combine(dir, "Trial1.xlsx")));
+            // Cancelled while it ran, the export writes nothing.
+            Assert.False(File.Exists(Path.Combine(dir, "long.xlsx")));
         }
 
         [Fact]
