@@ -144,7 +144,7 @@ namespace VelleRel.TrignoSummary
             _RepeatIndex = 0;
 
             _DataBuffer = new List<SummaryDataPoint>();
-            _Start = 0d;
+            _Start = Double.MaxValue;
             _Stop = 0d;
 
             _Sign = 0;
@@ -234,7 +234,7 @@ namespace VelleRel.TrignoSummary
                     continue;
                 }
 
-                int nextSign = Math.Sign(reflist[i].YValue);
+                int nextSign = reflist[i].YValue > 0 ? 1 : -1;
 
                 if (_Sign != nextSign) //something has changed!
                 {

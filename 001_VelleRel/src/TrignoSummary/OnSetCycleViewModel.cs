@@ -99,7 +99,7 @@ namespace VelleRel.TrignoSummary
                 }
                 else
                 {
-                    int sign = Math.Sign(reflist[i].YValue);
+                    int sign = reflist[i].YValue > 0 ? 1 : -1;
                     if (_Sign != sign)
                     {
                         // Only a negative-to-positive crossing starts a new cycle; falling

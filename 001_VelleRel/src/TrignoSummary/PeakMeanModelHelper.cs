@@ -93,6 +93,8 @@ namespace VelleRel.TrignoSummary
             _QueueSize = (int)(Frequency * _WindowSec);
             PeakValuePoint = new PieDataPoint(ChannelName, 0);
             MeanValuePoint = new PieDataPoint(ChannelName, 0);
+            BarData[0].YValue = 0;
+            BarData[1].YValue = 0;
         }
 
         public void ReadData(List<double> data)

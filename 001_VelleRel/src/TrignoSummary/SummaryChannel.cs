@@ -96,10 +96,9 @@ namespace VelleRel.TrignoSummary
                 _DataList = data.Where(t => (DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate).ToList();
                 _DownSampleList = FileUtils.DownSampleList(_DataList, 1000);
                 _PeakValue = _DataList.Select(t => t.YValue).Max();
+                PeakValueTimeStamp = _DataList.First(x => x.YValue == _PeakValue).XValue.ToString();
                 _MeanValue = _DataList.Select(t => t.YValue).Average();
 
-                // The absolute branch does not set the peak timestamp, so any earlier value is
-                // kept.
                 this.StandardDeviation = GetStandardDeviation(_DataList, this._MeanValue);
             }
             else if (type == TimeRangeType.Relative)

@@ -38,7 +38,7 @@ namespace VelleRel.TrignoSummary
             _IsMVC = isMVC;
             _ChannelModelList = new List<SummaryCyclicChannel>();
 
-            FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            using FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
             Shpf.ShpfFile shpf = new Shpf.ShpfFile();
             shpf.LoadShpfFile(fstream);
             Shpf.ShpfHeader header = shpf.ReadHeader();
@@ -122,8 +122,6 @@ namespace VelleRel.TrignoSummary
 
             UpdateModel();
 
-            // The stream is closed only on the normal path. An exception thrown above leaves it
-            // open.
             fstream.Close();
             mIsReady = true;
         }
@@ -134,7 +132,7 @@ namespace VelleRel.TrignoSummary
             _IsMVC = false;
             _ChannelModelList = new List<SummaryCyclicChannel>();
 
-            FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            using FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
             Shpf.ShpfFile shpf = new Shpf.ShpfFile();
             shpf.LoadShpfFile(fstream);
             Shpf.ShpfHeader header = shpf.ReadHeader();
@@ -237,7 +235,7 @@ namespace VelleRel.TrignoSummary
             _IsMVC = false;
             _ChannelModelList = new List<SummaryCyclicChannel>();
 
-            FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            using FileStream fstream = new FileStream(filename, FileMode.Open, FileAccess.Read);
             Shpf.ShpfFile shpf = new Shpf.ShpfFile();
             shpf.LoadShpfFile(fstream);
             Shpf.ShpfHeader header = shpf.ReadHeader();

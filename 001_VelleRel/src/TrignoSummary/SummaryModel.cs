@@ -150,7 +150,7 @@ namespace VelleRel.TrignoSummary
             #endregion
 
             #region local variable shpt read: fs, file, final summary: _StartDateTime
-            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            using FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             ShpfFile file = new ShpfFile();
             file.LoadShpfFile(fs);
             ShpfHeader header = file.ReadHeader();
@@ -186,13 +186,14 @@ namespace VelleRel.TrignoSummary
                 }
                 else if (ThirdPartyDevicesChannels != null)
                 {
-                    // A channel that matches several third-party names is added once per match.
+                    // A channel that matches several third-party names is added once, for the first match.
                     foreach (string thirdPartyChannel in ThirdPartyDevicesChannels)
                     {
                         if (paramList[i].Name.IndexOf(thirdPartyChannel, StringComparison.OrdinalIgnoreCase) >= 0)
                         {
                             channelmodel = new SummaryChannel(i, paramList[i].Name, paramList[i].RangeMin * paramList[i].InternalGain, paramList[i].RangeMax * paramList[i].InternalGain, true, paramList[i].Unit);
                             _ChannelModelList.Add(channelmodel);
+                            break;
                         }
                     }
                 }
@@ -295,7 +296,6 @@ namespace VelleRel.TrignoSummary
             _Line_X_Min = 0;
             UpdateModel();
 
-            // The stream is closed only on normal completion; an exception above leaves it open.
             fs.Close();
         }
         #endregion
@@ -312,7 +312,7 @@ namespace VelleRel.TrignoSummary
             #endregion
 
             #region local variable shpt read: fs, file, final summary: _StartDateTime
-            FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
+            using FileStream fs = new FileStream(filename, FileMode.Open, FileAccess.Read);
             ShpfFile file = new ShpfFile();
             file.LoadShpfFile(fs);
             ShpfHeader header = file.ReadHeader();

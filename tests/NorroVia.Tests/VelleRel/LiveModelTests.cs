@@ -17,6 +17,11 @@ namespace NorroVia.Tests.VelleRel
             return (source, reference);
         }
 
+        private static List<SummaryDataPoint> Levels(int count, double start, Func<int, double> level)
+        {
+            return Enumerable.Range(0, count).Select(i => new SummaryDataPoint(start + i / 100.0, level(i))).ToList();
+        }
+
         [Fact]
         public void OnOffViewFindsEveryCycleOfABatch()
         {
@@ -37,6 +42,14 @@ namespace NorroVia.Tests.VelleRel
             view.Reset();
             Assert.Empty(view._PlotQueue);
             Assert.Empty(view._AverageData);
+
+            // A trigger that starts high falls before any rise, and rises again through an exact zero: one cycle, 11.01 s to 11.5 s.
+            starts.Clear();
+            stops.Clear();
+            var source = Levels(200, 10, i => 1);
+            view.ReadData(source, Levels(200, 10, i => i < 50 || (i > 100 && i < 150) ? 1 : i == 100 ? 0 : -1));
+            Assert.Equal(11.01, starts.Single(), 6);
+            Assert.Equal(11.5, stops.Single().EndPoint, 6);
         }
 
         [Fact]
@@ -60,6 +73,12 @@ namespace NorroVia.Tests.VelleRel
             batch = Batch(300, i => i % 200 >= 50 && i % 200 < 150, 5);
             view.ReadData(batch.Source, batch.Reference);
             Assert.Equal(new[] { 5.5 }, stops);
+
+            // A rising trigger that passes through an exact zero still starts a cycle.
+            view.Reset();
+            stops.Clear();
+            view.ReadData(Levels(300, 10, i => 1), Levels(300, 10, i => i % 200 == 50 ? 0 : i % 200 > 50 && i % 200 < 150 ? 1 : -1));
+            Assert.Equal(10.51, stops.Single(), 6);
         }
 
         [Fact]

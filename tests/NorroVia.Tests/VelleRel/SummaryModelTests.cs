@@ -28,6 +28,7 @@ namespace NorroVia.Tests.VelleRel
             Assert.Equal(new[] { "S1:EMG RMS", "Evrorex Dynamometer:Force" }, model.ChannelModelList.Select(c => c.ChannelName));
             SummaryChannel emg = model.ChannelModelList[0];
             Assert.Equal(995, emg.PeakValue, 2);
+            Assert.Equal(Recording.Start.AddSeconds(1.99).ToString(), emg.PeakValueTimeStamp);
             Assert.Equal(497.5, emg.MeanValue, 2);
             Assert.Equal(5 * Math.Sqrt((200.0 * 200 - 1) / 12), emg.StandardDeviation, 2);
             Assert.Equal(200, emg.DownSampleList.Count);
