@@ -439,7 +439,7 @@ namespace VelleRel.TrignoSummary
                 }
                 else
                 {
-                    int sg = Math.Sign(reflist[i].YValue);
+                    int sg = reflist[i].YValue > 0 ? 1 : -1;
                     if (_Sign != sg)
                     {
                         // A rising edge only records the cycle start. The cycle is emitted on the
@@ -497,7 +497,7 @@ namespace VelleRel.TrignoSummary
                 }
                 else
                 {
-                    int sg = Math.Sign(reflist[i].YValue);
+                    int sg = reflist[i].YValue > 0 ? 1 : -1;
 
                     if (_Sign != sg)
                     {

@@ -29,6 +29,12 @@ namespace NorroVia.Tests.VelleRel
             Assert.Equal(2.5, channel.StandardDeviationList[50].YValue, 3);
             Assert.Equal(2.5 + Math.Sqrt(0.5), channel.StandardDeviationList[50].High, 3);
             Assert.Equal(0.0025, new SummaryCyclicModel(file, false, 1, "EMG", "Trig").ChannelModelList[0].StandardDeviationList[50].YValue, 6);
+
+            // A trigger that falls to exactly 0 between cycles cuts the same cycles.
+            string zeros = Recording.Write(Path.Combine(Recording.NewFolder(), "onoff0.shpf"), 200, 900,
+                ("S1:EMG", "EMG", 1, i => on(i) ? cycle(i) / 1000f : 0),
+                ("S1:Trig", "Trigger", 1, i => on(i) ? 1 : i < 100 ? -1 : 0));
+            Assert.Equal(Recording.Start.AddSeconds(400 / 200.0), new SummaryCyclicModel(zeros, false, 1000, "EMG", "Trig").ChannelModelList[0]._CycleRangeList[1].Start);
         }
 
         [Fact]
