@@ -352,8 +352,8 @@ namespace NorroVia.TrignoFragment
                         _FilePackagingDialog.OnFilePackaingUpload += _FilePackagingDialog_OnFilePackaingUpload;
                         _FilePackagingDialog.Show(mActivity.SupportFragmentManager, "Trigno file packaging dialog");
 
-                        //Begin to Package Files
-                        _Cts = new CancellationTokenSource(TimeSpan.FromSeconds(100));
+                        //Begin to Package Files; only the dialog's cancel stops it
+                        _Cts = new CancellationTokenSource();
 
                         _FilePackageThread = new Thread(new ThreadStart(
                             delegate
@@ -1032,9 +1032,8 @@ namespace NorroVia.TrignoFragment
 
         private void _FileExportingDialog_OnFileExporting(object sender, OnFileExportingEventArgs e)
         {
-            // The token source gets a 100-second timeout, as the packaging's does; the dialog's
-            // cancel cancels it.
-            _Cts = new CancellationTokenSource(TimeSpan.FromSeconds(100));
+            // As for the packaging, only the dialog's cancel cancels the token.
+            _Cts = new CancellationTokenSource();
             string filepath = e.DataFilePath;
             string path = filepath.Substring(0, filepath.LastIndexOf("/"));
             string outputname = e.OutputFileName;
