@@ -236,8 +236,10 @@ namespace NorroVia.TrignoFragment
             var action = e.action;
             Android.Net.Uri uri = Android.Net.Uri.Parse(filesysteminfo);
             // Adding before the action runs is what makes the _Uris checks below true for a
-            // single-item action.
-            if (!_Uris.ContainsKey(filesysteminfo))
+            // single-item action; an action that is refused, cancelled or does not use it takes
+            // it out again, so it is not deleted or shared later with another selection.
+            bool added = !_Uris.ContainsKey(filesysteminfo);
+            if (added)
             {
                 _Uris.Add(filesysteminfo, uri);
                 _listview.RefreshDrawableState();
@@ -299,6 +301,8 @@ namespace NorroVia.TrignoFragment
                         }
 
                     }
+                    if (added)
+                        _Uris.Remove(filesysteminfo);
                 }
                 else
                 {
@@ -325,7 +329,7 @@ namespace NorroVia.TrignoFragment
                         _listview.RefreshDrawableState();
                         _FavouritePath = TrignoGlobal.Singleton.Instance.AppSetting._FavouriteDataLocation;
                     });
-                    builder.SetNegativeButton(GetString(Resource.String.cancel), delegate (Object senderAlert, DialogClickEventArgs args) { });
+                    builder.SetNegativeButton(GetString(Resource.String.cancel), delegate (Object senderAlert, DialogClickEventArgs args) { if (added) _Uris.Remove(filesysteminfo); });
                     Dialog dialog = builder.Create();
                     dialog.Show();
                 }
@@ -339,6 +343,8 @@ namespace NorroVia.TrignoFragment
                     if (_TotalSelectedFiles == 0)
                     {
                         Toast.MakeText(Android.App.Application.Context, GetString(Resource.String.file_packaging_choose_estimate_tip), ToastLength.Long).Show();
+                        if (added)
+                            _Uris.Remove(filesysteminfo);
                     }
                     else
                     {
@@ -376,6 +382,8 @@ namespace NorroVia.TrignoFragment
                         if (!datafile.EndsWith("shpf"))
                         {
                             Toast.MakeText(mActivity, Resource.String.not_available_file_to_export, ToastLength.Long).Show();
+                            if (added)
+                                _Uris.Remove(filesysteminfo);
                             return;
                         }
                         string path = datafile.Substring(0, datafile.LastIndexOf("/"));
@@ -460,6 +468,8 @@ namespace NorroVia.TrignoFragment
                         delegate (Object c, DialogClickEventArgs ud)
                         {
                             alertbuilder.Dispose();
+                            if (added)
+                                _Uris.Remove(filesysteminfo);
                         });
                     var alert = alertbuilder.Create();
                     alert.Show();
@@ -486,6 +496,8 @@ namespace NorroVia.TrignoFragment
                     {
                     }
                 }
+                if (added)
+                    _Uris.Remove(filesysteminfo);
             }
             //favorite
             else

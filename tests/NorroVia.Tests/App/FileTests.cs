@@ -136,7 +136,7 @@ namespace NorroVia.Tests.App
             Folder(app, Path.Combine("M", "A"));
             Folder(app, Path.Combine("M", "B"));
             Folder(app, Path.Combine("M", "C"));
-            Folder(app, "D", "one.pdf", "two.pdf");
+            Folder(app, "D", "one.pdf", "two.pdf", "seen.pdf", "kept.pdf");
             string d = Path.Combine(app, "D");
             int a = Row(dir, "A");
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap M",
@@ -144,14 +144,17 @@ namespace NorroVia.Tests.App
                 "tap more_button " + Row(dir, "C"), "menu Set as favourite",
                 "tap more_button " + a, "menu Rename", "type filename_ed B", "button OK",
                 "tap more_button " + a, "menu Rename", "type filename_ed E", "button OK", "back",
-                Browser, "tap D", "longtap two", "tap more_button " + Row(d, "one.pdf"), "menu Delete", "button Delete");
+                Browser, "tap D", "tap more_button " + Row(d, "seen.pdf"), "menu Open",
+                "tap more_button " + Row(d, "kept.pdf"), "menu Delete", "button Cancel",
+                "longtap two", "tap more_button " + Row(d, "one.pdf"), "menu Delete", "button Delete");
 
             Assert.Contains("TOAST: Folder could not be renamed", run.Output);
             Assert.Contains("TOAST: Folder renamed", run.Output);
             Assert.True(Directory.Exists(Path.Combine(dir, "E")));
             Assert.Contains("TOAST: Already a favorite path", run.Output);
-            // Delete takes every selected row, the long-pressed one as well.
-            Assert.Empty(Directory.GetFiles(d));
+            // Delete takes every selected row, the long-pressed one as well, but not a row opened
+            // or whose delete was cancelled through its menu.
+            Assert.Equal(new[] { "kept.pdf", "seen.pdf" }, Directory.GetFiles(d).Select(Path.GetFileName).OrderBy(n => n));
         }
 
         [Fact]
