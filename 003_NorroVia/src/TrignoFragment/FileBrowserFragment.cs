@@ -951,12 +951,11 @@ namespace NorroVia.TrignoFragment
                     Java.IO.File file = new Java.IO.File(_JointPath);
                     DeleteRecursive(file);
                 }
-                // On a zip error, the open entry is closed and the file removed. The zip stream
-                // itself is not closed on this path. Other exception types are swallowed and leave
-                // the file in place.
-                if (e is Java.Util.Zip.ZipException)
+                // On any other error, a zip error or a file that cannot be read, the zip is closed
+                // and removed as well.
+                else
                 {
-                    zipstream.CloseEntry();
+                    zipstream.Close();
                     fs.Close();
                     Java.IO.File file = new Java.IO.File(_JointPath);
                     DeleteRecursive(file);
@@ -1012,7 +1011,6 @@ namespace NorroVia.TrignoFragment
                             outzip.Flush();
                         }
                         outzip.CloseEntry();
-                        bufferIn.Close();
                         // Counts a file only after its entry is fully written. The dialog shows
                         // "processed/total", e.g. "3/7".
                         _ProcessedFiles++;
@@ -1020,11 +1018,14 @@ namespace NorroVia.TrignoFragment
                     }
                     catch (OperationCanceledException)
                     {
-                        // Closes the current entry and input before re-throwing, so PackageFile
-                        // can close the stream and delete the zip.
+                        // Closes the current entry before re-throwing, so PackageFile can close
+                        // the stream and delete the zip.
                         outzip.CloseEntry();
-                        bufferIn.Close();
                         throw new OperationCanceledException();
+                    }
+                    finally
+                    {
+                        bufferIn.Close();
                     }
                 }
             }
