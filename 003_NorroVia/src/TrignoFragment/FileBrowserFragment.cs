@@ -276,7 +276,8 @@ namespace NorroVia.TrignoFragment
                         var csvIntent = new Intent(Intent.ActionView);
                         csvIntent.AddFlags(ActivityFlags.ClearTop);
                         csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                        csvIntent.SetDataAndType(apkURI, "text/csv");
+                        csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                            ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                         try
                         {
                             StartActivity(csvIntent);
@@ -546,7 +547,8 @@ namespace NorroVia.TrignoFragment
                     var csvIntent = new Intent(Intent.ActionView);
                     csvIntent.AddFlags(ActivityFlags.ClearTop);
                     csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                    csvIntent.SetDataAndType(apkURI, "text/csv");
+                    csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                        ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                     try
                     {
                         StartActivity(csvIntent);
@@ -1061,6 +1063,10 @@ namespace NorroVia.TrignoFragment
                     {
                         System.Console.WriteLine("file exporting cancelled");
                     }
+                    catch (System.Exception ex)
+                    {
+                        System.Console.WriteLine("file exporting failed: " + ex.Message);
+                    }
                 }));
             _FileExportThread.Priority = System.Threading.ThreadPriority.Highest;
             _FileExportThread.Start();
@@ -1079,7 +1085,7 @@ namespace NorroVia.TrignoFragment
             List<string> channelNameList = new List<string>();
             List<string> channelUnitList = new List<string>();
 
-            FileStream fileStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
             ShpfFile shpf = new ShpfFile();
             shpf.LoadShpfFile(fileStream);
             ShpfHeader shpfheader = shpf.ReadHeader();
@@ -1187,9 +1193,8 @@ namespace NorroVia.TrignoFragment
             _Cts.ThrowIfCancellationRequested();
 
             FileStream fs;
-            // Any of the three extensions the user typed is kept as it is. The bytes are always an
-            // Excel 2013 workbook, even when the name ends in .csv or .xls.
-            if (outputname.EndsWith(".csv") || outputname.EndsWith(".xls") || outputname.EndsWith(".xlsx"))
+            // The bytes are an Excel 2013 workbook, so a name gets .xlsx unless it ends in it.
+            if (outputname.EndsWith(".xlsx"))
                 fs = System.IO.File.Create(path + outputname);
             else
                 fs = System.IO.File.Create(path + outputname + ".xlsx");

@@ -164,7 +164,8 @@ namespace NorroVia.Tests.App
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap report", "tap sheet", "tap Trial1", "wait 1", "show");
 
             Assert.Contains("INTENT: android.intent.action.VIEW application/pdf " + Provider + "S1/report.pdf", run.Output);
-            Assert.Contains("INTENT: android.intent.action.VIEW text/csv " + Provider + "S1/sheet.xlsx", run.Output);
+            Assert.Contains("INTENT: android.intent.action.VIEW application/vnd.openxmlformats-officedocument.spreadsheetml.sheet "
+                + Provider + "S1/sheet.xlsx", run.Output);
             Assert.Contains("SfChart #secondChart \"Trial1.shpf\"", run.Output);
         }
 
