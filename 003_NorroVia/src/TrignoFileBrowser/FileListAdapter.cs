@@ -103,10 +103,10 @@ namespace NorroVia.TrignoFileBrowser
                 else
                 {
                     FileInfo f = new FileInfo(item.FullName);
-                    // Only the text after the first dot counts as the extension, so "a.b.pdf"
-                    // yields "b" and the name shown is "a".
-                    string[] temp = item.Name.Split('.');
-                    string extension = temp.Length > 1 ? temp[1] : string.Empty;
+                    // Only the text after the last dot counts as the extension, so "a.b.pdf"
+                    // yields "pdf" and the name shown is "a.b".
+                    string[] temp = { Path.GetFileNameWithoutExtension(item.Name), Path.GetExtension(item.Name).TrimStart('.') };
+                    string extension = temp[1];
                     // The comparison is case-sensitive, so "PDF" falls through to the generic
                     // icon.
                     if (extension.Equals("pdf"))

@@ -109,7 +109,7 @@ namespace NorroVia.TrignoFragment
         private Dictionary<string, IParcelable> _Uris;
 
         private bool fileBrowserShowPDF;
-        private string currentFileFilter;
+        private string currentFileFilter = TrignoGlobal.Singleton.Instance.CurrentFileFilter;
         private float density;
         private Spinner mFileFilterSpinner;
         private string datafile;

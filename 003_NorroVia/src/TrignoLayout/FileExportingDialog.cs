@@ -69,6 +69,10 @@ namespace NorroVia.TrignoLayout
             base.OnActivityCreated(savedInstanceState);
         }
 
+        public FileExportingDialog()
+        {
+        }
+
         /// <summary>
         /// The data file path is fixed here and passed unchanged with every export request.
         /// </summary>
