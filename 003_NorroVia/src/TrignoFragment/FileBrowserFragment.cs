@@ -109,7 +109,7 @@ namespace NorroVia.TrignoFragment
         private Dictionary<string, IParcelable> _Uris;
 
         private bool fileBrowserShowPDF;
-        private string currentFileFilter;
+        private string currentFileFilter = TrignoGlobal.Singleton.Instance.CurrentFileFilter;
         private float density;
         private Spinner mFileFilterSpinner;
         private string datafile;
@@ -236,8 +236,10 @@ namespace NorroVia.TrignoFragment
             var action = e.action;
             Android.Net.Uri uri = Android.Net.Uri.Parse(filesysteminfo);
             // Adding before the action runs is what makes the _Uris checks below true for a
-            // single-item action.
-            if (!_Uris.ContainsKey(filesysteminfo))
+            // single-item action; an action that is refused, cancelled or does not use it takes
+            // it out again, so it is not deleted or shared later with another selection.
+            bool added = !_Uris.ContainsKey(filesysteminfo);
+            if (added)
             {
                 _Uris.Add(filesysteminfo, uri);
                 _listview.RefreshDrawableState();
@@ -274,7 +276,8 @@ namespace NorroVia.TrignoFragment
                         var csvIntent = new Intent(Intent.ActionView);
                         csvIntent.AddFlags(ActivityFlags.ClearTop);
                         csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                        csvIntent.SetDataAndType(apkURI, "text/csv");
+                        csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                            ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                         try
                         {
                             StartActivity(csvIntent);
@@ -299,6 +302,8 @@ namespace NorroVia.TrignoFragment
                         }
 
                     }
+                    if (added)
+                        _Uris.Remove(filesysteminfo);
                 }
                 else
                 {
@@ -325,7 +330,7 @@ namespace NorroVia.TrignoFragment
                         _listview.RefreshDrawableState();
                         _FavouritePath = TrignoGlobal.Singleton.Instance.AppSetting._FavouriteDataLocation;
                     });
-                    builder.SetNegativeButton(GetString(Resource.String.cancel), delegate (Object senderAlert, DialogClickEventArgs args) { });
+                    builder.SetNegativeButton(GetString(Resource.String.cancel), delegate (Object senderAlert, DialogClickEventArgs args) { if (added) _Uris.Remove(filesysteminfo); });
                     Dialog dialog = builder.Create();
                     dialog.Show();
                 }
@@ -339,6 +344,8 @@ namespace NorroVia.TrignoFragment
                     if (_TotalSelectedFiles == 0)
                     {
                         Toast.MakeText(Android.App.Application.Context, GetString(Resource.String.file_packaging_choose_estimate_tip), ToastLength.Long).Show();
+                        if (added)
+                            _Uris.Remove(filesysteminfo);
                     }
                     else
                     {
@@ -352,8 +359,8 @@ namespace NorroVia.TrignoFragment
                         _FilePackagingDialog.OnFilePackaingUpload += _FilePackagingDialog_OnFilePackaingUpload;
                         _FilePackagingDialog.Show(mActivity.SupportFragmentManager, "Trigno file packaging dialog");
 
-                        //Begin to Package Files
-                        _Cts = new CancellationTokenSource(TimeSpan.FromSeconds(100));
+                        //Begin to Package Files; only the dialog's cancel stops it
+                        _Cts = new CancellationTokenSource();
 
                         _FilePackageThread = new Thread(new ThreadStart(
                             delegate
@@ -376,6 +383,8 @@ namespace NorroVia.TrignoFragment
                         if (!datafile.EndsWith("shpf"))
                         {
                             Toast.MakeText(mActivity, Resource.String.not_available_file_to_export, ToastLength.Long).Show();
+                            if (added)
+                                _Uris.Remove(filesysteminfo);
                             return;
                         }
                         string path = datafile.Substring(0, datafile.LastIndexOf("/"));
@@ -460,6 +469,8 @@ namespace NorroVia.TrignoFragment
                         delegate (Object c, DialogClickEventArgs ud)
                         {
                             alertbuilder.Dispose();
+                            if (added)
+                                _Uris.Remove(filesysteminfo);
                         });
                     var alert = alertbuilder.Create();
                     alert.Show();
@@ -486,6 +497,8 @@ namespace NorroVia.TrignoFragment
                     {
                     }
                 }
+                if (added)
+                    _Uris.Remove(filesysteminfo);
             }
             //favorite
             else
@@ -534,7 +547,8 @@ namespace NorroVia.TrignoFragment
                     var csvIntent = new Intent(Intent.ActionView);
                     csvIntent.AddFlags(ActivityFlags.ClearTop);
                     csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                    csvIntent.SetDataAndType(apkURI, "text/csv");
+                    csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                        ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                     try
                     {
                         StartActivity(csvIntent);
@@ -939,12 +953,11 @@ namespace NorroVia.TrignoFragment
                     Java.IO.File file = new Java.IO.File(_JointPath);
                     DeleteRecursive(file);
                 }
-                // On a zip error, the open entry is closed and the file removed. The zip stream
-                // itself is not closed on this path. Other exception types are swallowed and leave
-                // the file in place.
-                if (e is Java.Util.Zip.ZipException)
+                // On any other error, a zip error or a file that cannot be read, the zip is closed
+                // and removed as well.
+                else
                 {
-                    zipstream.CloseEntry();
+                    zipstream.Close();
                     fs.Close();
                     Java.IO.File file = new Java.IO.File(_JointPath);
                     DeleteRecursive(file);
@@ -1000,7 +1013,6 @@ namespace NorroVia.TrignoFragment
                             outzip.Flush();
                         }
                         outzip.CloseEntry();
-                        bufferIn.Close();
                         // Counts a file only after its entry is fully written. The dialog shows
                         // "processed/total", e.g. "3/7".
                         _ProcessedFiles++;
@@ -1008,11 +1020,14 @@ namespace NorroVia.TrignoFragment
                     }
                     catch (OperationCanceledException)
                     {
-                        // Closes the current entry and input before re-throwing, so PackageFile
-                        // can close the stream and delete the zip.
+                        // Closes the current entry before re-throwing, so PackageFile can close
+                        // the stream and delete the zip.
                         outzip.CloseEntry();
-                        bufferIn.Close();
                         throw new OperationCanceledException();
+                    }
+                    finally
+                    {
+                        bufferIn.Close();
                     }
                 }
             }
@@ -1032,9 +1047,8 @@ namespace NorroVia.TrignoFragment
 
         private void _FileExportingDialog_OnFileExporting(object sender, OnFileExportingEventArgs e)
         {
-            // The token source gets a 100-second timeout, as the packaging's does; the dialog's
-            // cancel cancels it.
-            _Cts = new CancellationTokenSource(TimeSpan.FromSeconds(100));
+            // As for the packaging, only the dialog's cancel cancels the token.
+            _Cts = new CancellationTokenSource();
             string filepath = e.DataFilePath;
             string path = filepath.Substring(0, filepath.LastIndexOf("/"));
             string outputname = e.OutputFileName;
@@ -1048,6 +1062,10 @@ namespace NorroVia.TrignoFragment
                     catch (OperationCanceledException)
                     {
                         System.Console.WriteLine("file exporting cancelled");
+                    }
+                    catch (System.Exception ex)
+                    {
+                        System.Console.WriteLine("file exporting failed: " + ex.Message);
                     }
                 }));
             _FileExportThread.Priority = System.Threading.ThreadPriority.Highest;
@@ -1067,7 +1085,7 @@ namespace NorroVia.TrignoFragment
             List<string> channelNameList = new List<string>();
             List<string> channelUnitList = new List<string>();
 
-            FileStream fileStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
+            using FileStream fileStream = new FileStream(shpfFileName, FileMode.Open, FileAccess.Read);
             ShpfFile shpf = new ShpfFile();
             shpf.LoadShpfFile(fileStream);
             ShpfHeader shpfheader = shpf.ReadHeader();
@@ -1175,9 +1193,8 @@ namespace NorroVia.TrignoFragment
             _Cts.ThrowIfCancellationRequested();
 
             FileStream fs;
-            // Any of the three extensions the user typed is kept as it is. The bytes are always an
-            // Excel 2013 workbook, even when the name ends in .csv or .xls.
-            if (outputname.EndsWith(".csv") || outputname.EndsWith(".xls") || outputname.EndsWith(".xlsx"))
+            // The bytes are an Excel 2013 workbook, so a name gets .xlsx unless it ends in it.
+            if (outputname.EndsWith(".xlsx"))
                 fs = System.IO.File.Create(path + outputname);
             else
                 fs = System.IO.File.Create(path + outputname + ".xlsx");
