@@ -381,10 +381,10 @@ namespace NorroVia.TrignoFragment
             if (CountDownSeconds >= 0)
             {
                 TimeSpan timespan = TimeSpan.FromSeconds(CountDownSeconds);
-                int min = timespan.Minutes;
+                int min = (int)timespan.TotalMinutes;
                 int sec = timespan.Seconds;
                 // Minutes and seconds are zero-padded to two digits. 75 seconds shows as "01:15".
-                // Whole hours are dropped by TimeSpan.Minutes, so 3700 seconds shows as "01:40".
+                // Whole hours count as minutes, so 3700 seconds shows as "61:40".
                 minutes = min < 10 ? "0" + min : min.ToString();
                 seconds = sec < 10 ? "0" + sec : sec.ToString();
                 // The timer can fire off the UI thread, so the views are updated through
@@ -417,7 +417,7 @@ namespace NorroVia.TrignoFragment
         {
             //this time is in seconds
             TimeSpan timeSpan = TimeSpan.FromSeconds(TrignoGlobal.Singleton.Instance.PipelineRunTime);
-            int min = timeSpan.Minutes;
+            int min = (int)timeSpan.TotalMinutes;
             int sec = timeSpan.Seconds;
             string minutes = min < 10 ? "0" + min : min.ToString();
             string seconds = sec < 10 ? "0" + sec : sec.ToString();

@@ -49,12 +49,21 @@ namespace NorroVia.TrignoLayout
         public event EventHandler SaveButtonClicked;
         public event EventHandler CancelButtonClicked;
 
+        public PreTrialSettings() {
+        }
+
         public PreTrialSettings(Activity context) {
             mActivity = context;
             PACKAGE_NAME = mActivity.PackageName;
         }
       
         #region --UI setup--
+        public override void OnAttach(Context context) {
+            base.OnAttach(context);
+            // A dialog recreated through the constructor without arguments gets its activity here.
+            mActivity = (Activity)context;
+        }
+
         public override void OnCreate(Bundle savedInstanceState){
             base.OnCreate(savedInstanceState);
         }
@@ -112,7 +121,7 @@ namespace NorroVia.TrignoLayout
 
             UpdateUI();
             // The soft keyboard stays hidden when the dialog opens.
-            mActivity.Window.SetSoftInputMode(SoftInput.StateAlwaysHidden);
+            Dialog.Window.SetSoftInputMode(SoftInput.StateAlwaysHidden);
             return view;
         }
 
@@ -128,9 +137,9 @@ namespace NorroVia.TrignoLayout
             trialBtnUnfocus = fourButton;
 
             // The stored run time is split for display; 135 seconds shows as 2 and 15. Whole hours
-            // are dropped, since only Minutes and Seconds are used.
+            // count as minutes, so 5400 seconds shows as 90 and 0.
             TimeSpan answer = TimeSpan.FromSeconds(TrignoGlobal.Singleton.Instance.PipelineRunTime);
-            minutesEditText.Text = answer.Minutes.ToString();
+            minutesEditText.Text = ((int)answer.TotalMinutes).ToString();
             secondsEditText.Text = answer.Seconds.ToString();
         }
 
@@ -241,15 +250,18 @@ namespace NorroVia.TrignoLayout
                         setFocus(trialBtnUnfocus, oneButton, true);
                         Toast.MakeText(mActivity, GetString(Resource.String.pretrial_incorrecttrialnumber), ToastLength.Short).Show();
                     } else {
-                        // Typed text that is not a number throws here and is not caught.
-                        int numOfTrials = Convert.ToInt32(toSetTrialNumberEditText.Text);
+                        // Typed text that is no int (a lone minus sign, or too large) leaves the
+                        // count as it was.
+                        if (!int.TryParse(toSetTrialNumberEditText.Text, out int numOfTrials)) {
+                            return;
+                        }
 
                         // Any typed count is stored, also values above five.
                         TrignoGlobal.Singleton.Instance.NumberofTrials = numOfTrials;
 
                         // At 5 or more the highlighted button is greyed out, since no preset
                         // button matches; the lower bound cannot hold, since 0 was handled above
-                        // and a minus sign throws.
+                        // and the field takes digits only.
                         if(numOfTrials <= 0 || numOfTrials >= 5) {
                             if(trialBtnUnfocus != null) {
                                 trialBtnUnfocus.SetTextColor(Color.Rgb(49,50,51));

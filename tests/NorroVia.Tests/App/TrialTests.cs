@@ -90,13 +90,17 @@ namespace NorroVia.Tests.App
         [Fact]
         public void J10_SavedSettingsShapeTheTrialsAndResetReopensTheDialog()
         {
-            HostRun run = Run(false, ToBarPlot, Trials(3, 4, "S01"), new[] { "show", "menu Reset trial settings", "show" });
+            HostRun run = Run(false, ToBarPlot, new[] { "type pretrial_trigno_minutesedittext 90" }, Trials(3, 4, "S01"),
+                new[] { "show", "menu Reset trial settings", "show" });
 
             List<string> screens = Screens(run);
             Assert.DoesNotContain("[dialog]", screens[0]);
             Assert.Equal(new[] { "1", "2", "3" }, Table(run).Skip(1).Select(r => r[0]));
+            // 90 minutes keep their hour, on the countdown and in the dialog opened again.
+            Assert.Contains("#countdownmin \"90:\"", screens[0]);
             Assert.Contains("#countdownsec \"04\"", screens[0]);
             Assert.Contains("Button #pretrial_trigno_savebutton", screens[1]);
+            Assert.Contains("EditText #pretrial_trigno_minutesedittext \"90\"", screens[1]);
             // Exactly two channels are selected: neither the card nor the dialog warns.
             Assert.DoesNotContain("EMG channels detected", run.Output);
             Assert.DoesNotContain("ERROR", run.Output);
