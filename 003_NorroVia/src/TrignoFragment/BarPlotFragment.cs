@@ -445,17 +445,15 @@ namespace NorroVia.TrignoFragment
 
             foreach (SensorTrignoBt somecomp in PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Where(x => x.State == SelectionState.Selected))
             {
-                // FirstOrDefault returns null for a selected sensor missing from the global list,
-                // and the next line would then throw.
+                // FirstOrDefault returns null for a selected sensor missing from the global list;
+                // such a sensor, like one with no configuration, is not locked.
                 SensorItem sensorItem = TrignoGlobal.Singleton.Instance.SensorList.FirstOrDefault(s => s.SensorID.Equals(somecomp.Id));
-                somecomp.SensorConfiguration.SelectSampleMode(sensorItem.SensorMode);
-                somecomp.SensorConfiguration.SetGPIO(sensorItem.SensorGPIO);
-				// This null check comes after SensorConfiguration has already been used on the two
-				// lines above.
-				if (somecomp.SensorConfiguration == null) 
+				if (sensorItem == null || somecomp.SensorConfiguration == null) 
 				{
 	                return null;
 	            }
+                somecomp.SensorConfiguration.SelectSampleMode(sensorItem.SensorMode);
+                somecomp.SensorConfiguration.SetGPIO(sensorItem.SensorGPIO);
 	            // Locking returns null if any selected sensor's first channel is not operation
 	            // type 2. Callers must treat null as not locked.
 	            if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != (DelsysAPI.Configurations.Component.BTCompConfig.OperationType)(2))

@@ -155,8 +155,13 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         protected virtual void UpdateUI()
         {
-            // Unlike StartPlot, this path does not check for a null configuration before arming.
+            // As in StartPlot, a null configuration means no sensor could be locked; the pipeline
+            // and the plot are then left as they are.
             var config = LockSensor();
+            if (config == null)
+            {
+                return;
+            }
             ArmSensor(config);
             GeneratePlotModel();
             ResetPlotModel();
@@ -392,6 +397,13 @@ namespace NorroVia.TrignoFragment
                         // PipelineRunTime; the previous timer object is replaced, not stopped.
                         InitializeTimer();
                         StartPlot();
+                        // A refused start (no sensor could be locked) starts no task: the press then
+                        // counts no trial and records nothing.
+                        if (!mStartFlag)
+                        {
+                            CurrentTrialNumber = CurrentTrialNumber - 1;
+                            return;
+                        }
                         mActivity.StartRecord();
                         mPlayButton.Visibility = ViewStates.Gone;
                         mStopButton.Visibility = ViewStates.Visible;

@@ -234,8 +234,8 @@ namespace NorroVia.TrignoFragment
         #endregion
         /// <summary>
         /// Forces EMG mode and applies each selected sensor's stored sample mode and GPIO. Returns
-        /// null when any selected sensor has no configuration or its first channel is not EMG, so
-        /// the caller can refuse to arm.
+        /// null when any selected sensor has no configuration, is missing from the sensor list or
+        /// its first channel is not EMG, so the caller can refuse to arm.
         /// </summary>
         protected override BTDsConfig LockSensor()
         {
@@ -255,13 +255,13 @@ namespace NorroVia.TrignoFragment
             foreach (var somecomp in PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Where(x => x.State == SelectionState.Selected))
             {
                 SensorItem compItem = TrignoGlobal.Singleton.Instance.SensorList.FirstOrDefault(s => s.SensorID.Equals(somecomp.Id));
-                // The lookup returns null for a sensor missing from SensorList, so compItem would
-                // throw here. The configuration is used before its null check below.
+                // The lookup returns null for a sensor missing from SensorList; such a sensor, like
+                // one with no configuration, is not locked.
+                if (compItem == null || somecomp.SensorConfiguration == null)
+                    return null;
                 somecomp.SensorConfiguration.SelectSampleMode(compItem.SensorMode);
                 somecomp.SensorConfiguration.SetGPIO(compItem.SensorGPIO);
 
-                if (somecomp.SensorConfiguration == null)
-                    return null;
                 if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != BTCompConfig.OperationType.Emg)
                     return null;
             }

@@ -148,6 +148,25 @@ namespace NorroVia.Tests.App
         }
 
         [Fact]
+        public void PlayIsRefusedWhenASelectedSensorIsNotInAnEmgMode()
+        {
+            string storage = HostRun.NewStorage();
+            string sensors = Path.Combine(storage, "sensors.json");
+            File.WriteAllText(sensors, @"{ ""scanSeconds"": 1, ""sensors"": [
+                { ""name"": ""Avanti A"", ""serialNumber"": ""00FF10"", ""sensorType"": ""14"", ""modes"": [ { ""name"": ""EMG RMS"" } ] },
+                { ""name"": ""Avanti B"", ""serialNumber"": ""00FF11"", ""sensorType"": ""14"", ""modes"": [ { ""name"": ""EMG raw"", ""operation"": 0 } ] } ] }");
+            HostRun run = HostRun.StartOn(storage, new Dictionary<string, string> { ["TRIGNO_SENSORS"] = sensors },
+                ToBarPlot.Concat(Trials(1, 2, "S05")).Concat(new[] { "tap playbutton", "wait 1", "show" }).ToArray());
+
+            Assert.Contains("TOAST: No sensor is selected for recording", run.Output);
+            string screen = Screens(run).Last();
+            Assert.Contains("ImageButton #playbutton", screen);
+            Assert.DoesNotContain("ImageButton #stopbutton", screen);
+            Assert.Empty(Recordings(run, "S05_Run2"));
+            Assert.DoesNotContain("ERROR", run.Output);
+        }
+
+        [Fact]
         public void J12_J16_GripPeaksReachTheTableTheRecordingsAndTheSessionSummary()
         {
             HostRun run = Run(true, NormalizeOff, ToBarPlot, Trials(2, 1, "S02"), new[] { "tap playbutton", "wait 2", "tap playbutton", "wait 2", "show", "back", "show" });
