@@ -184,6 +184,14 @@ namespace NorroVia.TrignoFragment
             PACKAGE_NAME = mActivity.PackageName;
         }
 
+        public override void OnDetach()
+        {
+            //unsubscribe what OnAttach subscribed
+            mActivity.TaskComplete -= MActivity_TaskComplete1;
+            mActivity.RequiredNumberOfSamplesReached -= StopStreaming;
+            base.OnDetach();
+        }
+
         private void MActivity_TaskComplete1(object sender, TaskCompleteEventArgs e)
         {
             ResetTimerUI();

@@ -122,6 +122,20 @@ namespace NorroVia.TrignoFragment
 
         }
 
+        /// <summary>
+        /// On detach, removes the event listeners that OnAttach registered
+        /// </summary>
+        public override void OnDetach()
+        {
+            mActivity.TaskStart -= MActivity_TaskStart;
+            mActivity.TaskComplete -= MActivity_TaskComplete;
+            mActivity.ScanComplete -= MActivity_ScanComplete;
+            mActivity.DrawerClose -= MActivity_DrawerClose;
+            mActivity.RecordDataStart -= MActivity_RecordDataStart;
+            mActivity.RecordDataStop -= MActivity_RecordDataStop;
+            base.OnDetach();
+        }
+
         private void InitializeTimer()
         {
             timer = new System.Timers.Timer();
