@@ -122,9 +122,10 @@ namespace NorroVia.ViewModel
         public void Reset()
         {
             // This replaces the collection rather than clearing it, so anything holding the
-            // previous instance keeps its bars. The channel dictionary is left intact.
+            // previous instance keeps its bars. The channel dictionary is left intact, and the new
+            // collection gets a bar for each of its channels, which ReadData goes on to update.
             _BarValue = new ObservableCollection<BarPlotDataPoint>();
-            _BarValue.Clear();
+            Refresh();
         }
 
 
