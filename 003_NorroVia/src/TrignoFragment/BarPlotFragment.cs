@@ -184,6 +184,14 @@ namespace NorroVia.TrignoFragment
             PACKAGE_NAME = mActivity.PackageName;
         }
 
+        public override void OnDetach()
+        {
+            //unsubscribe what OnAttach subscribed
+            mActivity.TaskComplete -= MActivity_TaskComplete1;
+            mActivity.RequiredNumberOfSamplesReached -= StopStreaming;
+            base.OnDetach();
+        }
+
         private void MActivity_TaskComplete1(object sender, TaskCompleteEventArgs e)
         {
             ResetTimerUI();
@@ -381,10 +389,10 @@ namespace NorroVia.TrignoFragment
             if (CountDownSeconds >= 0)
             {
                 TimeSpan timespan = TimeSpan.FromSeconds(CountDownSeconds);
-                int min = timespan.Minutes;
+                int min = (int)timespan.TotalMinutes;
                 int sec = timespan.Seconds;
                 // Minutes and seconds are zero-padded to two digits. 75 seconds shows as "01:15".
-                // Whole hours are dropped by TimeSpan.Minutes, so 3700 seconds shows as "01:40".
+                // Whole hours count as minutes, so 3700 seconds shows as "61:40".
                 minutes = min < 10 ? "0" + min : min.ToString();
                 seconds = sec < 10 ? "0" + sec : sec.ToString();
                 // The timer can fire off the UI thread, so the views are updated through
@@ -417,7 +425,7 @@ namespace NorroVia.TrignoFragment
         {
             //this time is in seconds
             TimeSpan timeSpan = TimeSpan.FromSeconds(TrignoGlobal.Singleton.Instance.PipelineRunTime);
-            int min = timeSpan.Minutes;
+            int min = (int)timeSpan.TotalMinutes;
             int sec = timeSpan.Seconds;
             string minutes = min < 10 ? "0" + min : min.ToString();
             string seconds = sec < 10 ? "0" + sec : sec.ToString();
@@ -445,17 +453,15 @@ namespace NorroVia.TrignoFragment
 
             foreach (SensorTrignoBt somecomp in PipelineController.Instance.PipelineIds[0].TrignoBtManager.Components.Where(x => x.State == SelectionState.Selected))
             {
-                // FirstOrDefault returns null for a selected sensor missing from the global list,
-                // and the next line would then throw.
+                // FirstOrDefault returns null for a selected sensor missing from the global list;
+                // such a sensor, like one with no configuration, is not locked.
                 SensorItem sensorItem = TrignoGlobal.Singleton.Instance.SensorList.FirstOrDefault(s => s.SensorID.Equals(somecomp.Id));
-                somecomp.SensorConfiguration.SelectSampleMode(sensorItem.SensorMode);
-                somecomp.SensorConfiguration.SetGPIO(sensorItem.SensorGPIO);
-				// This null check comes after SensorConfiguration has already been used on the two
-				// lines above.
-				if (somecomp.SensorConfiguration == null) 
+				if (sensorItem == null || somecomp.SensorConfiguration == null) 
 				{
 	                return null;
 	            }
+                somecomp.SensorConfiguration.SelectSampleMode(sensorItem.SensorMode);
+                somecomp.SensorConfiguration.SetGPIO(sensorItem.SensorGPIO);
 	            // Locking returns null if any selected sensor's first channel is not operation
 	            // type 2. Callers must treat null as not locked.
 	            if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != (DelsysAPI.Configurations.Component.BTCompConfig.OperationType)(2))

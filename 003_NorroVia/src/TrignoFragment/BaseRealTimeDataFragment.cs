@@ -122,6 +122,20 @@ namespace NorroVia.TrignoFragment
 
         }
 
+        /// <summary>
+        /// On detach, removes the event listeners that OnAttach registered
+        /// </summary>
+        public override void OnDetach()
+        {
+            mActivity.TaskStart -= MActivity_TaskStart;
+            mActivity.TaskComplete -= MActivity_TaskComplete;
+            mActivity.ScanComplete -= MActivity_ScanComplete;
+            mActivity.DrawerClose -= MActivity_DrawerClose;
+            mActivity.RecordDataStart -= MActivity_RecordDataStart;
+            mActivity.RecordDataStop -= MActivity_RecordDataStop;
+            base.OnDetach();
+        }
+
         private void InitializeTimer()
         {
             timer = new System.Timers.Timer();
@@ -155,8 +169,13 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         protected virtual void UpdateUI()
         {
-            // Unlike StartPlot, this path does not check for a null configuration before arming.
+            // As in StartPlot, a null configuration means no sensor could be locked; the pipeline
+            // and the plot are then left as they are.
             var config = LockSensor();
+            if (config == null)
+            {
+                return;
+            }
             ArmSensor(config);
             GeneratePlotModel();
             ResetPlotModel();
@@ -392,6 +411,13 @@ namespace NorroVia.TrignoFragment
                         // PipelineRunTime; the previous timer object is replaced, not stopped.
                         InitializeTimer();
                         StartPlot();
+                        // A refused start (no sensor could be locked) starts no task: the press then
+                        // counts no trial and records nothing.
+                        if (!mStartFlag)
+                        {
+                            CurrentTrialNumber = CurrentTrialNumber - 1;
+                            return;
+                        }
                         mActivity.StartRecord();
                         mPlayButton.Visibility = ViewStates.Gone;
                         mStopButton.Visibility = ViewStates.Visible;

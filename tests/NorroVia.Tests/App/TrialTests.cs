@@ -90,13 +90,17 @@ namespace NorroVia.Tests.App
         [Fact]
         public void J10_SavedSettingsShapeTheTrialsAndResetReopensTheDialog()
         {
-            HostRun run = Run(false, ToBarPlot, Trials(3, 4, "S01"), new[] { "show", "menu Reset trial settings", "show" });
+            HostRun run = Run(false, ToBarPlot, new[] { "type pretrial_trigno_minutesedittext 90" }, Trials(3, 4, "S01"),
+                new[] { "show", "menu Reset trial settings", "show" });
 
             List<string> screens = Screens(run);
             Assert.DoesNotContain("[dialog]", screens[0]);
             Assert.Equal(new[] { "1", "2", "3" }, Table(run).Skip(1).Select(r => r[0]));
+            // 90 minutes keep their hour, on the countdown and in the dialog opened again.
+            Assert.Contains("#countdownmin \"90:\"", screens[0]);
             Assert.Contains("#countdownsec \"04\"", screens[0]);
             Assert.Contains("Button #pretrial_trigno_savebutton", screens[1]);
+            Assert.Contains("EditText #pretrial_trigno_minutesedittext \"90\"", screens[1]);
             // Exactly two channels are selected: neither the card nor the dialog warns.
             Assert.DoesNotContain("EMG channels detected", run.Output);
             Assert.DoesNotContain("ERROR", run.Output);
@@ -140,6 +144,25 @@ namespace NorroVia.Tests.App
                 // The RMS output runs at 20 Hz: the first trial was stopped after about 1 s, the second ended at 2 s.
                 Assert.InRange(recording.Channels[0].Length, trial == 1 ? 15 : 40, trial == 1 ? 28 : 42);
             }
+            Assert.DoesNotContain("ERROR", run.Output);
+        }
+
+        [Fact]
+        public void PlayIsRefusedWhenASelectedSensorIsNotInAnEmgMode()
+        {
+            string storage = HostRun.NewStorage();
+            string sensors = Path.Combine(storage, "sensors.json");
+            File.WriteAllText(sensors, @"{ ""scanSeconds"": 1, ""sensors"": [
+                { ""name"": ""Avanti A"", ""serialNumber"": ""00FF10"", ""sensorType"": ""14"", ""modes"": [ { ""name"": ""EMG RMS"" } ] },
+                { ""name"": ""Avanti B"", ""serialNumber"": ""00FF11"", ""sensorType"": ""14"", ""modes"": [ { ""name"": ""EMG raw"", ""operation"": 0 } ] } ] }");
+            HostRun run = HostRun.StartOn(storage, new Dictionary<string, string> { ["TRIGNO_SENSORS"] = sensors },
+                ToBarPlot.Concat(Trials(1, 2, "S05")).Concat(new[] { "tap playbutton", "wait 1", "show" }).ToArray());
+
+            Assert.Contains("TOAST: No sensor is selected for recording", run.Output);
+            string screen = Screens(run).Last();
+            Assert.Contains("ImageButton #playbutton", screen);
+            Assert.DoesNotContain("ImageButton #stopbutton", screen);
+            Assert.Empty(Recordings(run, "S05_Run2"));
             Assert.DoesNotContain("ERROR", run.Output);
         }
 
