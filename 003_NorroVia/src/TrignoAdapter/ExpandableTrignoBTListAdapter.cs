@@ -35,7 +35,7 @@ namespace NorroVia.TrignoAdapter
         private Activity mMainActivty;
         private Android.Support.V4.App.Fragment mFragment;
         private List<SensorItem> mGroupItem = new List<SensorItem>();
-        private List<View> mGroupViews = new List<View>();
+        private Dictionary<int, View> mGroupViews = new Dictionary<int, View>();
         private ExpandableListView mExpandableListView;
         /// <summary>
         /// This is used as the log tag for row inflation messages.
@@ -177,115 +177,113 @@ namespace NorroVia.TrignoAdapter
                 mExpandableListView = parent as ExpandableListView;
             }
 
-            // A new row is only built when none was passed in. The icon, name, mode, battery,
-            // signal and check image are set here only, so a reused row keeps the values from when
-            // it was built.
+            // A new row is only built, with its click handlers, when none was passed in. The icon,
+            // tags, name, mode, battery, signal and check image are set on every call, so a reused
+            // row shows the sensor's current values.
             if (row == null)
             {
                 Log.Info(this.PositionTag, "holder is null, groupPosition is " + groupPosition.ToString());
 
                 row = mMainActivty.LayoutInflater.Inflate(Resource.Layout.ExpandableListGroupLayout, null);
-
-                //select the correct image and resource based off the sensor type
-                sensorLogo = row.FindViewById<ImageView>(Resource.Id.trigmico);
-                // Sensor types are matched as strings. Several types share one icon, and any
-                // unlisted type falls back to the same icon as "14".
-                switch (s.SensorType)
-                {
-                    case "14":
-                        sensorLogo.SetImageResource(Resource.Drawable.datalogo);
-                        break;
-
-                    case "16":
-                        sensorLogo.SetImageResource(Resource.Drawable.myologo);
-                        break;
-
-                    case "17":
-                        sensorLogo.SetImageResource(Resource.Drawable.EmgLogo);
-                        break;
-
-                    case "18":
-                        sensorLogo.SetImageResource(Resource.Drawable.q7logo);
-                        break;
-
-                    case "19":
-                        sensorLogo.SetImageResource(Resource.Drawable.syncdiglogo);
-                        break;
-
-                    case "20":
-                        sensorLogo.SetImageResource(Resource.Drawable.trignologo);
-                        break;
-
-                    case "24":
-                        sensorLogo.SetImageResource(Resource.Drawable.icoem);
-                        break;
-
-                    case "27":
-                        sensorLogo.SetImageResource(Resource.Drawable.icoem);
-                        break;
-
-                    case "28":
-                        sensorLogo.SetImageResource(Resource.Drawable.q7logo);
-                        break;
-
-                    default:
-                        sensorLogo.SetImageResource(Resource.Drawable.datalogo);
-                        break;
-                }
-                RelativeLayout tempExpandLayout = row.FindViewById<RelativeLayout>(Resource.Id.list_btn_layout);
-                tempExpandLayout.Click += this.ExpandArea_Click;
-                // The tag carries the group position into ExpandArea_Click. It is set once at
-                // inflation, which holds because a row is never reused for another position.
-                tempExpandLayout.Tag = groupPosition;
-
-                ImageView tempSensorImageView = row.FindViewById<ImageView>(Resource.Id.check_img);
-                tempSensorImageView.Click += this.CheckArea_Click;
-                // As above, CheckArea_Click reads the group position back from this tag.
-                tempSensorImageView.Tag = groupPosition;
-
-                TextView tempSensorTextView = row.FindViewById<TextView>(Resource.Id.sensor_name_text);
-
-                TextView tempModeTextView = row.FindViewById<TextView>(Resource.Id.sensor_mode_text);
-
-                // Only the part before the first comma is shown. Colons and spaces become
-                // non-breaking spaces so the text view does not wrap inside the mode. For example,
-                // "A B:C, D" shows as "A B C" with no break points.
-                tempModeTextView.Text = Regex.Split(s.SensorMode, ",")[0].Replace(':', '\u00A0').Replace(' ', '\u00A0');
-
-                // The alias takes precedence; the sensor name is used only when no alias is set.
-                if (s.AliasName != null)
-                {
-                    tempSensorTextView.Text = s.AliasName;
-                }
-                else
-                {
-                    tempSensorTextView.Text = s.SensorName;
-                }
-
-
-
-                // battery image setting            
-                row.FindViewById<ImageView>(Resource.Id.level_img).SetImageResource(s.BatteryImageResourceId);
-
-                // signal image settings
-                row.FindViewById<ImageView>(Resource.Id.signalstrength_img).SetImageResource(s.SignalImageResourceId);
-
-                // The selection state is read from the global SensorList by the same position as
-                // mGroupItem, so both lists must hold the sensors in the same order.
-                if (TrignoGlobal.Singleton.Instance.SensorList[groupPosition].IsSelected)
-                {
-                    row.FindViewById<ImageView>(Resource.Id.check_img).SetImageResource(Resource.Drawable.ch);
-                   
-                }
-                else
-                {
-                    row.FindViewById<ImageView>(Resource.Id.check_img).SetImageResource(Resource.Drawable.graych);
-                }
-                // Rows are appended as they are first inflated. ExpandArea_Click, CheckArea_Click
-                // and Dialog_OnSaveIdentify look rows up by group position, so the list index must
-                // match the position that built the row.
-                mGroupViews.Add(row);
+                row.FindViewById<RelativeLayout>(Resource.Id.list_btn_layout).Click += this.ExpandArea_Click;
+                row.FindViewById<ImageView>(Resource.Id.check_img).Click += this.CheckArea_Click;
             }
+
+            //select the correct image and resource based off the sensor type
+            sensorLogo = row.FindViewById<ImageView>(Resource.Id.trigmico);
+            // Sensor types are matched as strings. Several types share one icon, and any
+            // unlisted type falls back to the same icon as "14".
+            switch (s.SensorType)
+            {
+                case "14":
+                    sensorLogo.SetImageResource(Resource.Drawable.datalogo);
+                    break;
+
+                case "16":
+                    sensorLogo.SetImageResource(Resource.Drawable.myologo);
+                    break;
+
+                case "17":
+                    sensorLogo.SetImageResource(Resource.Drawable.EmgLogo);
+                    break;
+
+                case "18":
+                    sensorLogo.SetImageResource(Resource.Drawable.q7logo);
+                    break;
+
+                case "19":
+                    sensorLogo.SetImageResource(Resource.Drawable.syncdiglogo);
+                    break;
+
+                case "20":
+                    sensorLogo.SetImageResource(Resource.Drawable.trignologo);
+                    break;
+
+                case "24":
+                    sensorLogo.SetImageResource(Resource.Drawable.icoem);
+                    break;
+
+                case "27":
+                    sensorLogo.SetImageResource(Resource.Drawable.icoem);
+                    break;
+
+                case "28":
+                    sensorLogo.SetImageResource(Resource.Drawable.q7logo);
+                    break;
+
+                default:
+                    sensorLogo.SetImageResource(Resource.Drawable.datalogo);
+                    break;
+            }
+            RelativeLayout tempExpandLayout = row.FindViewById<RelativeLayout>(Resource.Id.list_btn_layout);
+            // The tag carries the group position into ExpandArea_Click.
+            tempExpandLayout.Tag = groupPosition;
+
+            ImageView tempSensorImageView = row.FindViewById<ImageView>(Resource.Id.check_img);
+            // As above, CheckArea_Click reads the group position back from this tag.
+            tempSensorImageView.Tag = groupPosition;
+
+            TextView tempSensorTextView = row.FindViewById<TextView>(Resource.Id.sensor_name_text);
+
+            TextView tempModeTextView = row.FindViewById<TextView>(Resource.Id.sensor_mode_text);
+
+            // Only the part before the first comma is shown. Colons and spaces become
+            // non-breaking spaces so the text view does not wrap inside the mode. For example,
+            // "A B:C, D" shows as "A B C" with no break points.
+            tempModeTextView.Text = Regex.Split(s.SensorMode, ",")[0].Replace(':', '\u00A0').Replace(' ', '\u00A0');
+
+            // The alias takes precedence; the sensor name is used only when no alias is set.
+            if (s.AliasName != null)
+            {
+                tempSensorTextView.Text = s.AliasName;
+            }
+            else
+            {
+                tempSensorTextView.Text = s.SensorName;
+            }
+
+
+
+            // battery image setting            
+            row.FindViewById<ImageView>(Resource.Id.level_img).SetImageResource(s.BatteryImageResourceId);
+
+            // signal image settings
+            row.FindViewById<ImageView>(Resource.Id.signalstrength_img).SetImageResource(s.SignalImageResourceId);
+
+            // The selection state is read from the global SensorList by the same position as
+            // mGroupItem, so both lists must hold the sensors in the same order.
+            if (TrignoGlobal.Singleton.Instance.SensorList[groupPosition].IsSelected)
+            {
+                row.FindViewById<ImageView>(Resource.Id.check_img).SetImageResource(Resource.Drawable.ch);
+               
+            }
+            else
+            {
+                row.FindViewById<ImageView>(Resource.Id.check_img).SetImageResource(Resource.Drawable.graych);
+            }
+            // ExpandArea_Click, CheckArea_Click and Dialog_OnSaveIdentify look rows up by group
+            // position, so the row is kept under the position it shows now.
+            mGroupViews[groupPosition] = row;
 
             return row;
         }
@@ -306,8 +304,7 @@ namespace NorroVia.TrignoAdapter
         public override int GroupTypeCount
         {
             // Every group gets its own view type, so Android only hands back the row that was
-            // built for that same position. That is why an existing row is returned without
-            // rebinding, and why mGroupViews can be indexed by group position.
+            // built for that same position.
             get { return GroupCount; }
         }
 

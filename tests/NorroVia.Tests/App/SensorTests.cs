@@ -137,7 +137,9 @@ namespace NorroVia.Tests.App
         public void IdentifyRenamesTheSensorInTheListAndTheSettingsFile()
         {
             HostRun run = Run("tap sensor_name_text 1", "tap expanded_identify_btn", "show",
-                "type aliasNameEditText Right APB", "tap cancelSettingButton", "wait 0.3", "show");
+                "type aliasNameEditText Right APB", "tap cancelSettingButton", "wait 0.3", "show",
+                "tap sensor_name_text 0", "tap check_img 2", "tap expanded_identify_btn 0", "wait 1.5", "show",
+                "type aliasNameEditText Left FDI", "tap cancelSettingButton", "wait 0.3", "drawer close", "drawer open", "show");
 
             string[] screens = Screens(run);
             Assert.Contains("[dialog]", screens[0]);
@@ -145,6 +147,10 @@ namespace NorroVia.Tests.App
             Assert.DoesNotContain("[dialog]", screens[1]);
             Assert.Contains("#sensor_name_text \"Right APB\"", screens[1]);
             Assert.DoesNotContain("\"Old sensor\"", screens[1]);
+            // Renamed while Duo B dropped out and the list was rebuilt: the refreshed rows show both aliases.
+            Assert.DoesNotContain("\"Duo B\"", screens[3]);
+            Assert.Contains("#sensor_name_text \"Left FDI\"", screens[3]);
+            Assert.Contains("#sensor_name_text \"Right APB\"", screens[3]);
 
             using JsonDocument settings = JsonDocument.Parse(File.ReadAllText(Path.Combine(run.FilesDir, "EMGGripAppSetting.json")));
             JsonElement saved = settings.RootElement.GetProperty("_SensorItemDictionary").EnumerateObject()
