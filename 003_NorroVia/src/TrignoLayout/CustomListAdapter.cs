@@ -82,11 +82,15 @@ namespace NorroVia.TrignoLayout
                 context.GetString(Resource.String.title_name), " ", " ", " ", SensorPropertiesList[position].SensorImage, false);
             }
 
-            // A new handler is added every time the row is bound, and CheckButton is the field set
-            // at the last inflate, not the button of this row when it is recycled.
-            CheckButton.Click += (s, e) => {
-                CheckButtonClicked?.Invoke(this, new CheckButtonClickEventArgs(SensorPropertiesList[position].Name, SensorPropertiesList[position].MACAddress));
-            };
+            // The handler is added once, to the button of a newly inflated row; the button's tag
+            // holds the position the row shows now, which changes when the row is recycled.
+            viewHolder.CheckImage.Tag = position;
+            if (workingView == null) {
+                CheckButton.Click += (s, e) => {
+                    int index = Convert.ToInt32(((View)s).Tag);
+                    CheckButtonClicked?.Invoke(this, new CheckButtonClickEventArgs(SensorPropertiesList[index].Name, SensorPropertiesList[index].MACAddress));
+                };
+            }
 
             return row;
         }
