@@ -24,7 +24,7 @@ namespace NorroVia.Util
         
 
         /// <summary>
-        /// The switch-off, write-completed and dispose callbacks do nothing here.
+        /// The switch-off and write-completed callbacks do nothing here; Dispose releases the Java peer.
         /// </summary>
         public void BluetoothIsSwitchedOff()
         {
@@ -58,7 +58,7 @@ namespace NorroVia.Util
 
         public void Dispose()
         {
-            
+            base.Dispose();
         }
 
         /// <summary>
