@@ -52,13 +52,22 @@ namespace NorroVia.TrignoFragment
         {
             base.OnAttach(activity);
             mActivity = (TopActivity)activity;
-            // The handlers are attached here and never detached in the shown code, so each attach
-            // adds another subscription.
+            // The handlers are attached here and detached in OnDetach, so each attach holds one
+            // subscription.
             mActivity.StartScan += new EventHandler<EventArgs>(MActivity_StartScan);
             mActivity.ScanComplete += new EventHandler<OnSensorScanCompleteEventArgs>(MActivity_ScanComplete);
             mActivity.ComponentLost += new EventHandler<ComponentLostEventArgs>(MActivity_ComponentLost);
             mActivity.ThirdPartyComponentLost += new EventHandler<DeviceEventArgs>(MActivity_ThirdPartyComponentLost);
             PACKAGE_NAME = mActivity.PackageName;
+        }
+
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            mActivity.StartScan -= MActivity_StartScan;
+            mActivity.ScanComplete -= MActivity_ScanComplete;
+            mActivity.ComponentLost -= MActivity_ComponentLost;
+            mActivity.ThirdPartyComponentLost -= MActivity_ThirdPartyComponentLost;
         }
 
         public override void OnCreate(Bundle savedInstanceState)
@@ -173,10 +182,12 @@ namespace NorroVia.TrignoFragment
                         Toast.MakeText(Application.Context, "You sure you want to do this?", ToastLength.Short).Show();
                     }
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     System.Console.WriteLine("scan exception");
                     EnableScanButton(true);
+                    mSwipeRefreshLayout.Refreshing = false;
+                    Toast.MakeText(Application.Context, ex.Message, ToastLength.Short).Show();
                 }
             }
 

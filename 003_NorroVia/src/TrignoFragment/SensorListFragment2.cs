@@ -70,8 +70,8 @@ namespace NorroVia.TrignoFragment
         }
 
         /// <summary>
-        /// The activity must be a TopActivity, or the cast throws. Its events are subscribed here
-        /// and callbacks are created before any view exists.
+        /// The activity must be a TopActivity, or the cast throws. Its events are subscribed here,
+        /// and unsubscribed in OnDetach, and callbacks are created before any view exists.
         /// </summary>
         public override void OnAttach(Context activity)
         {
@@ -89,6 +89,16 @@ namespace NorroVia.TrignoFragment
 
             // Kept in a static field, so the value is shared by every instance of this fragment.
             PACKAGE_NAME = mActivity.PackageName;
+        }
+
+        public override void OnDetach()
+        {
+            base.OnDetach();
+            mActivity.StartScan -= MActivity_StartScan;
+            mActivity.ScanComplete -= MActivity_ScanComplete;
+            mActivity.ComponentLost -= MActivity_ComponentLost;
+            mActivity.ThirdPartyComponentLost -= MActivity_ThirdPartyComponentLost;
+            mActivity.ThirdPartyComponentConnected -= MActivity_ThirdPartyComponentConnected;
         }
 
         public override void OnHiddenChanged(bool hidden)
@@ -202,6 +212,9 @@ namespace NorroVia.TrignoFragment
             {
                 System.Console.WriteLine("scan exception");
                 EnableScanButton(true);
+                DoShowProgressBar(mTrignoProgress, false);
+                DoShowProgressBar(mForceProgress, false);
+                Android.Widget.Toast.MakeText(Android.App.Application.Context, ex.Message, Android.Widget.ToastLength.Long).Show();
             }
         }
 
