@@ -59,26 +59,26 @@ namespace NorroVia.TrignoAdapter
         }
 
         /// <summary>
-        /// Each position is its own view type, so ListView only ever hands back the view first
-        /// built for that position, and the Tag set once at inflation stays correct for every
-        /// handler.
+        /// One view type, and every row's type is ignored, so ListView never hands a row back as
+        /// convertView, whatever the number of sensors, and the Tag set at inflation stays correct
+        /// for every handler.
         /// </summary>
         public override int ViewTypeCount
         {
             get
             {
-                return this.Count;
+                return 1;
             }
         }
 
         public override int GetItemViewType(int position)
         {
-            return position;
+            return InterfaceConsts.IgnoreItemViewType;
         }
 
         /// <summary>
-        /// A row is filled and wired only on first inflation; a recycled view is returned as is, so
-        /// later model changes are not written back into an existing row.
+        /// A row is filled and wired when it is inflated; since no row is recycled, every row
+        /// ListView asks for is built from the sensor's current values.
         /// </summary>
         public override View GetView(int position, View convertView, ViewGroup parent)
         {

@@ -64,9 +64,9 @@ namespace NorroVia.TrignoLayout
         private void adapter_AudioButtonPressed(object sender, TrignoEvent.OnAudioButtonPressedEventArgs e)
         {
             int index = e.Position;
-            // GetChildAt counts only rows currently laid out, from the first visible one. A null
-            // row means no change is made.
-            View view = mMVCListView.GetChildAt(index);
+            // GetChildAt counts only rows currently laid out, from the first visible one, so the
+            // position is taken relative to it. A null row (scrolled out of view) means no change.
+            View view = mMVCListView.GetChildAt(index - mMVCListView.FirstVisiblePosition);
             if (view != null)
             {
                 var audioOn = view.FindViewById<ImageButton>(Resource.Id.btn_speakeron);

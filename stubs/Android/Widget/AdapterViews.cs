@@ -1,6 +1,6 @@
 // Stand-in for android.widget AdapterView, ListView, Spinner and ExpandableListView (Mono.Android).
 // The rows are the adapter's views, built at the first read of the children after the adapter is set
-// or notifies; on a notify the previous row of the same view type comes back as convertView. A host clicks a
+// or notifies; on a notify the previous row of the same view type (unless ignored) comes back as convertView. A host clicks a
 // row with PerformItemClick (a group row of an ExpandableListView expands or collapses) and selects with
 // Spinner.SetSelection; as on Android the spinner reports ItemSelected at its next layout (RunLayout).
 using System;
@@ -35,6 +35,8 @@ namespace Android.Widget
         internal abstract IAdapter RawAdapter { get; }
 
         public virtual int Count => RawAdapter?.Count ?? 0;
+        // Every row is laid out, so the first child is always position 0.
+        public int FirstVisiblePosition => 0;
         public int SelectedItemPosition { get; private protected set; } = InvalidPosition;
         public Java.Lang.Object SelectedItem => GetItemAtPosition(SelectedItemPosition);
 
@@ -186,7 +188,7 @@ namespace Android.Widget
             _rows = rows;
             BuildRows((type, make) =>
             {
-                View convert = pool.TryGetValue(type, out Queue<View> q) && q.Count > 0 ? q.Dequeue() : null;
+                View convert = type >= 0 && pool.TryGetValue(type, out Queue<View> q) && q.Count > 0 ? q.Dequeue() : null;
                 View row = make(convert);
                 if (row != null)
                 {

@@ -30,6 +30,12 @@ namespace Android.Widget
 
     public abstract class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
+        public static class InterfaceConsts
+        {
+            // A row of this type is never handed back as convertView.
+            public const int IgnoreItemViewType = -1;
+        }
+
         public abstract int Count { get; }
         public virtual int ViewTypeCount => 1;
 
