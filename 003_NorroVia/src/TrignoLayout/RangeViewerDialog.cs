@@ -34,8 +34,8 @@ namespace NorroVia.TrignoLayout
         /// </summary>
         private Dictionary<string, List<string>> ChannelList = new Dictionary<string, List<string>>();
         /// <summary>
-        /// Maps a sequential key to "sensor:caption". A button's Id is used as the key here, so
-        /// buttons must be created in the same order these entries were added.
+        /// Maps a sequential key to "sensor:caption". A button's Id is the key of its own
+        /// "sensor:caption", whatever order the header listed the channels in.
         /// </summary>
         private Dictionary<int, string> ButtonText = new Dictionary<int, string>();
         private Activity mMainActivity;
@@ -192,9 +192,9 @@ namespace NorroVia.TrignoLayout
                     mbutton.LayoutParameters = subchild_params;
                     mbutton.Gravity = GravityFlags.CenterVertical;
                     mbutton.SetPadding(2, 2, 2, 2);
-                    // The Id doubles as the ButtonText key that ChangeGraph reads, so it must
-                    // follow the same running counter.
-                    mbutton.Id = counter;
+                    // The Id doubles as the ButtonText key that ChangeGraph reads, so it is the
+                    // key of this button's own "sensor:caption".
+                    mbutton.Id = ButtonText.First(b => b.Value == item.Key + ":" + item.Value[j]).Key;
 
                     // The first button starts highlighted because the first channel is drawn by
                     // default. btn_unfocus is set to it below so the next click can clear it.

@@ -182,10 +182,14 @@ namespace NorroVia.Tests.App
         public void RangeViewerSwitchesGroupsNarrowsAndSavesPdf()
         {
             string storage = NewTree(out string app);
+            // The header lists the channels of two sensors interleaved.
+            Recording.Write(Path.Combine(Folder(app, "M"), "Mixed.shpf"), 100, 50, ("Sensor 1:EMG 1", "Trigno EMG 1", 0, i => i),
+                ("Sensor 2:EMG 1", "Trigno EMG 1", 1, i => i), ("Sensor 1:ACC X", "Trigno ACC X", 2, i => i));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap Trial1", "wait 1", "show",
                 "tap EMG_1_RMS 1", "type sfdateTimeRangeNavigator 1 3", "show",
                 "tap saveButton", "type filename narrow", "button OK", "select filter_spinner 1", "show",
-                "tap Trial1", "wait 1", "tap cancelButton", "show");
+                "tap Trial1", "wait 1", "tap cancelButton", "show",
+                "back", Browser, ShowAll, "tap M", "tap Mixed", "wait 1", "tap ACC", "show");
 
             string[] screens = Screens(run);
             foreach (string group in new[] { "\"Sensor 1:\"", "\"Sensor 2:\"", "\"Activ5 Dynamometer:\"", "Button \"Force\"" })
@@ -200,6 +204,7 @@ namespace NorroVia.Tests.App
             Assert.StartsWith("%PDF-", File.ReadAllText(Path.Combine(app, "S1", "narrow.pdf")));
             Assert.Contains("#fileName \"narrow\"", screens[2]);
             Assert.DoesNotContain("[dialog]", screens[3]);
+            Assert.Contains("series: Sensor 1:ACC X (50)", screens[4]);
         }
 
         [Fact]
