@@ -747,21 +747,20 @@ namespace NorroVia.TrignoFragment
             var colorName = channelItemView.SensorHeadColor.ToString();
 
             var value = $"{muscleListItemTag}_{muscleAcronymfullname}_{colorName}";
-            // Keyed by the muscle's enum name, not by the channel tag used in
-            // AddToChannelMusclePairDict, so in preset mode the keys are muscle names.
-            if (this.ChannelMusclePairDict.ContainsKey(muscleFullName))
+            // Keyed by the channel tag, as AddToChannelMusclePairDict keys it.
+            if (this.ChannelMusclePairDict.ContainsKey(channelListItemTag))
             {
-                ChannelMusclePairDict[muscleFullName] = value;
+                ChannelMusclePairDict[channelListItemTag] = value;
             }
             else
             {
-                this.ChannelMusclePairDict.Add(muscleFullName, value);
+                this.ChannelMusclePairDict.Add(channelListItemTag, value);
             }
         }
 
         /// <summary>
         /// Appends an alias such as "lFCU Channel.A.EMG" to the sensor's list. Remapping a channel
-        /// adds another entry rather than replacing the earlier one.
+        /// replaces its earlier entry.
         /// </summary>
         private void UpdateSensorChannelName(string viewTag, string muscleAcronym)
         {
@@ -776,6 +775,7 @@ namespace NorroVia.TrignoFragment
             {
                 var aliasList = mchannelAliasName[sensorGuid];
 
+                aliasList.RemoveAll(a => a.EndsWith($" {channelStr}"));
                 aliasList.Add($"{muscleAcronym} {channelStr}");
                 mchannelAliasName[sensorGuid] = aliasList;
             }
