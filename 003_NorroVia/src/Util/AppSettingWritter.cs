@@ -22,13 +22,14 @@ namespace NorroVia.Util
         public void SaveSetting(UserSettings setting)
         {
             try {
-                // FileMode.Create truncates any existing file, so a failed write leaves it empty.
-                _fs = new FileStream(_filePath, FileMode.Create, FileAccess.ReadWrite);
-                _sw = new StreamWriter(_fs);
                 if (setting != null) {
                     var list = setting;
                     //Serialize the Object to Json
                     var json = JsonConvert.SerializeObject(list);
+                    // FileMode.Create truncates any existing file, so it is opened only once the
+                    // JSON is ready: a null setting or a failed serialization leaves it as it was.
+                    _fs = new FileStream(_filePath, FileMode.Create, FileAccess.ReadWrite);
+                    _sw = new StreamWriter(_fs);
                     //Write to storage
                     _sw.Write(json);
                     _sw.Flush();
@@ -44,11 +45,11 @@ namespace NorroVia.Util
         }
 
         /// <summary>
-        /// Throws if SaveSetting was never called, since both streams are still null.
+        /// Does nothing for streams that SaveSetting never opened.
         /// </summary>
         public void Close() {
-            _sw.Close();
-            _fs.Close();
+            _sw?.Close();
+            _fs?.Close();
         }
 
     }
