@@ -79,9 +79,9 @@ namespace NorroVia.Util
             if (list.Count <= n) {
                 return list;
             }
-            // Integer step; e.g. 250 items with n 100 gives step 2, keeping 100 items from index 0
-            // and stepping by 2.
-            var interval = list.Count / n;
+            // Integer step rounded up, so at most n items spread over the whole list; e.g. 250
+            // items with n 100 gives step 3, keeping 84 items from index 0 and stepping by 3.
+            var interval = (list.Count + n - 1) / n;
 
             for (int i = 0; i < list.Count; i++) {
                 if (result.Count == (i / interval)) {

@@ -15,7 +15,7 @@ namespace NorroVia.Tests.App
             Assert.Equal("1 GB Available", FileUtils.SystemStorage(1536));
             var ten = Enumerable.Range(0, 10).ToList();
             Assert.Same(ten, ten.DownSampleList(10));
-            Assert.Equal(new[] { 0, 2, 4, 6, 8 }, ten.DownSampleList(4));
+            Assert.Equal(new[] { 0, 3, 6, 9 }, ten.DownSampleList(4));
 
             string folder = Recording.NewFolder();
             string old = Path.Combine(folder, "a.shpf");
