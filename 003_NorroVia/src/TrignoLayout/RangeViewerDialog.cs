@@ -108,11 +108,18 @@ namespace NorroVia.TrignoLayout
             DisplayBusyIndicator(true);
 
             // Reading the file and building the buttons runs off the UI thread, so every view
-            // change inside must go through RunOnUiThread. The indicator is hidden only after
-            // SlowMethod returns.
+            // change inside must go through RunOnUiThread. The indicator is hidden once SlowMethod
+            // returns or fails; a failure shows the file-not-available toast.
             Task.Run(() =>
             {
-                SlowMethod();
+                try
+                {
+                    SlowMethod();
+                }
+                catch (Exception)
+                {
+                    mMainActivity.RunOnUiThread(() => Toast.MakeText(Android.App.Application.Context, GetString(Resource.String.TrignoToast_File_NA), ToastLength.Long).Show());
+                }
 
                 DisplayBusyIndicator(false);
             });
@@ -488,6 +495,7 @@ namespace NorroVia.TrignoLayout
                 sfdtrv.TooltipFormat = "HH:mm:ss";
                 sfdtrv.TooltipDisplayMode = Com.Syncfusion.Rangenavigator.TooltipDisplayMode.Label;
                 sfdtrv.TooltipEnabled = true;
+                sfdtrv.MinorScaleLabelsCreate -= Sfdtrv_MinorScaleLabelsCreate;
                 sfdtrv.MinorScaleLabelsCreate += Sfdtrv_MinorScaleLabelsCreate;
 
                 SfChart chartForRangeNavigator = new SfChart(mMainActivity);
@@ -513,7 +521,9 @@ namespace NorroVia.TrignoLayout
                 }
 
                 sfdtrv.Content = chartForRangeNavigator;
-                // Moving the navigator narrows the top chart's x-axis to the selected window.
+                // Moving the navigator narrows the top chart's x-axis to the selected window. Each
+                // handler is subscribed once, however often the channel is switched.
+                sfdtrv.RangeChanged -= Sfdtrv_RangeChanged;
                 sfdtrv.RangeChanged += Sfdtrv_RangeChanged;
             }
             else if (model.TimeType == TimeRangeType.Relative)
@@ -551,7 +561,7 @@ namespace NorroVia.TrignoLayout
         private void Populate_channel()
         {
 
-            FileStream _DataFileStream = new FileStream(_DataFile, FileMode.Open, FileAccess.Read);
+            using FileStream _DataFileStream = new FileStream(_DataFile, FileMode.Open, FileAccess.Read);
             ShpfFile file = new ShpfFile();
 
             file.LoadShpfFile(_DataFileStream);
@@ -568,8 +578,8 @@ namespace NorroVia.TrignoLayout
                 AddToDict(sensor_name, channel_name);
             }
 
-            // The stream is closed only on the normal path. An exception from the reader leaves it
-            // open and propagates to the worker task.
+            // An exception from the reader propagates to the worker task; the using closes the
+            // stream on that path too.
             _DataFileStream.Close();
 
 
@@ -804,7 +814,7 @@ namespace NorroVia.TrignoLayout
                 document.FinishPage(page);
 
                 // FileMode.Create overwrites an existing file with the same name.
-                FileStream fileStream = new FileStream(filePath, System.IO.FileMode.Create);
+                using FileStream fileStream = new FileStream(filePath, System.IO.FileMode.Create);
                 document.WriteTo(fileStream);
                 fileStream.Flush();
                 document.Close();
