@@ -214,12 +214,15 @@ namespace NorroVia.Tests.App
             Recording.Write(Path.Combine(Folder(app, "O"), "Tilt.shpf"), 100, 50, ("Sensor 1:Pitch", "Trigno Pitch", 0, i => i));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap Trial1", "wait 1",
                 "tap saveButton", "type filename no/such", "button OK",
-                "tap Trial1", "wait 1", "tap saveButton", "type filename Trial1.shpf", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
+                "tap Trial1", "wait 1", "tap saveButton", "type filename Trial1.shpf", "button OK",
+                "tap Trial1", "wait 1", "tap saveButton", "type filename copy.pdf", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
 
             Assert.Contains("TOAST: PDF could not be saved", run.Output);
             // A name that ends in .shpf gets .pdf too: the recording stays.
             Assert.Contains("TOAST: PDF saved: Trial1.shpf.pdf", run.Output);
             Assert.StartsWith("SHPF", File.ReadAllText(Path.Combine(app, "S1", "Trial1.shpf")));
+            // A name that ends in .pdf keeps it as typed.
+            Assert.True(File.Exists(Path.Combine(app, "S1", "copy.pdf")));
             Assert.Contains("TOAST: File not available", run.Output);
         }
 
