@@ -186,10 +186,14 @@ namespace NorroVia.Tests.App
         public void RangeViewerSwitchesGroupsNarrowsAndSavesPdf()
         {
             string storage = NewTree(out string app);
+            // The header lists the channels of two sensors interleaved.
+            Recording.Write(Path.Combine(Folder(app, "M"), "Mixed.shpf"), 100, 50, ("Sensor 1:EMG 1", "Trigno EMG 1", 0, i => i),
+                ("Sensor 2:EMG 1", "Trigno EMG 1", 1, i => i), ("Sensor 1:ACC X", "Trigno ACC X", 2, i => i));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap Trial1", "wait 1", "show",
                 "tap EMG_1_RMS 1", "type sfdateTimeRangeNavigator 1 3", "show",
                 "tap saveButton", "type filename narrow", "button OK", "select filter_spinner 1", "show",
-                "tap Trial1", "wait 1", "tap cancelButton", "show");
+                "tap Trial1", "wait 1", "tap cancelButton", "show",
+                "back", Browser, ShowAll, "tap M", "tap Mixed", "wait 1", "tap ACC", "show");
 
             string[] screens = Screens(run);
             foreach (string group in new[] { "\"Sensor 1:\"", "\"Sensor 2:\"", "\"Activ5 Dynamometer:\"", "Button \"Force\"" })
@@ -204,6 +208,7 @@ namespace NorroVia.Tests.App
             Assert.StartsWith("%PDF-", File.ReadAllText(Path.Combine(app, "S1", "narrow.pdf")));
             Assert.Contains("#fileName \"narrow\"", screens[2]);
             Assert.DoesNotContain("[dialog]", screens[3]);
+            Assert.Contains("series: Sensor 1:ACC X (50)", screens[4]);
         }
 
         [Fact]
@@ -213,12 +218,15 @@ namespace NorroVia.Tests.App
             Recording.Write(Path.Combine(Folder(app, "O"), "Tilt.shpf"), 100, 50, ("Sensor 1:Pitch", "Trigno Pitch", 0, i => i));
             HostRun run = HostRun.StartOn(storage, null, Browser, ShowAll, "tap S1", "tap Trial1", "wait 1",
                 "tap saveButton", "type filename no/such", "button OK",
-                "tap Trial1", "wait 1", "tap saveButton", "type filename Trial1.shpf", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
+                "tap Trial1", "wait 1", "tap saveButton", "type filename Trial1.shpf", "button OK",
+                "tap Trial1", "wait 1", "tap saveButton", "type filename copy.pdf", "button OK", "back", Browser, "tap O", "tap Tilt", "wait 1");
 
             Assert.Contains("TOAST: PDF could not be saved", run.Output);
             // A name that ends in .shpf gets .pdf too: the recording stays.
             Assert.Contains("TOAST: PDF saved: Trial1.shpf.pdf", run.Output);
             Assert.StartsWith("SHPF", File.ReadAllText(Path.Combine(app, "S1", "Trial1.shpf")));
+            // A name that ends in .pdf keeps it as typed.
+            Assert.True(File.Exists(Path.Combine(app, "S1", "copy.pdf")));
             Assert.Contains("TOAST: File not available", run.Output);
         }
 
