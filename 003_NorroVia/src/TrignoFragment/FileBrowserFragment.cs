@@ -954,13 +954,14 @@ namespace NorroVia.TrignoFragment
                     DeleteRecursive(file);
                 }
                 // On any other error, a zip error or a file that cannot be read, the zip is closed
-                // and removed as well.
+                // and removed as well, and the dialog shows the error in place of the progress.
                 else
                 {
                     zipstream.Close();
                     fs.Close();
                     Java.IO.File file = new Java.IO.File(_JointPath);
                     DeleteRecursive(file);
+                    _FilePackagingDialog.UpdateProgress(e.Message);
 
                 }
             }
