@@ -162,11 +162,6 @@ namespace VelleRel.TrignoSummary
         {
             StandardDeviationList = new List<SummaryDeviationPoint>();
 
-            var points = new List<SummaryDataPoint>();
-
-            // Called on an empty list; the value is not used below.
-            double standardDeviation = Statistics.StandardDeviation(new List<double>());
-
             for (int i = 0; i < _AverageData.Count; i++)
             {
                 // Needs every stored cycle to have at least as many points as the average curve,

@@ -53,11 +53,9 @@ namespace VelleRel.TrignoSummary
             DateTime.TryParse(paramlist[0].StartTime, out _StartDateTime);
             _StartDateTime = DateTime.SpecifyKind(_StartDateTime, DateTimeKind.Utc);
 
-            int[] readbuffer = new int[header.SampleNumPerFrame];
+            int[] channelIndex = new int[header.SampleNumPerFrame];
             int[] row_count = new int[header.ChannelNum];
             int cnt = 0;
-            int maxchwidth = 0;
-            maxchwidth = paramlist.Select(t => (int)t.ChannelWidth).Max();
 
             List<List<SummaryDataPoint>> backupList = new List<List<SummaryDataPoint>>();
 
@@ -69,7 +67,7 @@ namespace VelleRel.TrignoSummary
                     // and matches refgroup. An unpaired source adds no channel.
                     if (i + 1 < paramlist.Count && paramlist[i + 1].Name.IndexOf(refgroup, StringComparison.OrdinalIgnoreCase) >= 0)
                     {
-                        string lb = GetAxieLabel(paramlist[i].InternalName);
+                        string lb = GetAxisLabel(paramlist[i].InternalName);
                         SummaryCyclicOnOffChannel tg = new SummaryCyclicOnOffChannel(Guid.NewGuid(), i, i + 1, paramlist[i].PerChannelSampleRate, paramlist[i + 1].PerChannelSampleRate,
                             paramlist[i].Name, (float)paramlist[i].RangeMin, (float)paramlist[i].RangeMax, 0, 1, gain, lb);
                         _ChannelModelList.Add(tg);
@@ -87,7 +85,7 @@ namespace VelleRel.TrignoSummary
                     // Maps each slot of a data frame to its channel index. A channel with
                     // ChannelWidth 3 fills three consecutive slots, so a frame must list channels
                     // in parameter order.
-                    readbuffer[cnt] = i;
+                    channelIndex[cnt] = i;
                     cnt++;
                 }
             }
@@ -99,15 +97,15 @@ namespace VelleRel.TrignoSummary
                 for (int cc = 0; cc < tmpdata.Length; cc++)
                 {
                     // Integer division when PerChannelSampleRate is an integer type: the offset
-                    // becomes whole seconds, so samples within one second share a timestamp. Line
-                    // 100 casts to float to avoid this for the end time.
-                    backupList[readbuffer[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[readbuffer[cc]] / paramlist[readbuffer[cc]].PerChannelSampleRate), tmpdata[cc]));
-                    row_count[readbuffer[cc]]++;
+                    // becomes whole seconds, so samples within one second share a timestamp. The
+                    // end time below casts to float to avoid this.
+                    backupList[channelIndex[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[channelIndex[cc]] / paramlist[channelIndex[cc]].PerChannelSampleRate), tmpdata[cc]));
+                    row_count[channelIndex[cc]]++;
                 }
             }
             // The end time is taken from channel 0's sample count and rate, so every channel is
             // clipped to channel 0's duration in ReadData.
-            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate);
+            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate);
             _EndDateTime = DateTime.SpecifyKind(_EndDateTime, DateTimeKind.Utc);
             for (int index = 0; index < _ChannelModelList.Count; index++)
             {
@@ -116,7 +114,7 @@ namespace VelleRel.TrignoSummary
                 _ChannelModelList[index].ReadData(source, reference, _StartDateTime, _EndDateTime);
             }
 
-            _Line_X_Max = (float)row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate;
+            _Line_X_Max = (float)row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate;
             _Line_X_Min = 0;
 
 
@@ -143,11 +141,9 @@ namespace VelleRel.TrignoSummary
             DateTime.TryParse(paramlist[0].StartTime, out _StartDateTime);
             _StartDateTime = DateTime.SpecifyKind(_StartDateTime, DateTimeKind.Utc);
 
-            int[] readbuffer = new int[header.SampleNumPerFrame];
+            int[] channelIndex = new int[header.SampleNumPerFrame];
             int[] row_count = new int[header.ChannelNum];
             int cnt = 0;
-            int maxchwidth = 0;
-            maxchwidth = paramlist.Select(t => (int)t.ChannelWidth).Max();
 
             List<List<SummaryDataPoint>> backupList = new List<List<SummaryDataPoint>>();
 
@@ -166,7 +162,7 @@ namespace VelleRel.TrignoSummary
                 int s = paramlist.IndexOf(sourceChannel.First());
                 int t = paramlist.IndexOf(triggerChannel.First());
 
-                string lb = GetAxieLabel(paramlist[s].Name);
+                string lb = GetAxisLabel(paramlist[s].Name);
                 // Channel names containing "rms" are scaled by 1000. Other channels keep their
                 // recorded units.
                 float gain = (paramlist[s].Name.IndexOf("rms", StringComparison.OrdinalIgnoreCase) >= 0) ? 1000f : 1f;
@@ -195,7 +191,7 @@ namespace VelleRel.TrignoSummary
                 backupList.Add(tmp);
                 for (int j = 0; j < paramlist[i].ChannelWidth; j++)
                 {
-                    readbuffer[cnt] = i;
+                    channelIndex[cnt] = i;
                     cnt++;
                 }
             }
@@ -206,11 +202,11 @@ namespace VelleRel.TrignoSummary
                 float[] tmpdata = shpf.ReadDataFrame();
                 for (int cc = 0; cc < tmpdata.Length; cc++)
                 {
-                    backupList[readbuffer[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[readbuffer[cc]] / paramlist[readbuffer[cc]].PerChannelSampleRate), tmpdata[cc]));
-                    row_count[readbuffer[cc]]++;
+                    backupList[channelIndex[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[channelIndex[cc]] / paramlist[channelIndex[cc]].PerChannelSampleRate), tmpdata[cc]));
+                    row_count[channelIndex[cc]]++;
                 }
             }
-            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate);
+            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate);
             _EndDateTime = DateTime.SpecifyKind(_EndDateTime, DateTimeKind.Utc);
             for (int index = 0; index < _ChannelModelList.Count; index++)
             {
@@ -219,7 +215,7 @@ namespace VelleRel.TrignoSummary
                 _ChannelModelList[index].ReadData(source, reference, _StartDateTime, _EndDateTime);
             }
 
-            _Line_X_Max = (float)row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate;
+            _Line_X_Max = (float)row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate;
             _Line_X_Min = 0;
 
 
@@ -246,11 +242,9 @@ namespace VelleRel.TrignoSummary
             DateTime.TryParse(paramlist[0].StartTime, out _StartDateTime);
             _StartDateTime = DateTime.SpecifyKind(_StartDateTime, DateTimeKind.Utc);
 
-            int[] readbuffer = new int[header.SampleNumPerFrame];
+            int[] channelIndex = new int[header.SampleNumPerFrame];
             int[] row_count = new int[header.ChannelNum];
             int cnt = 0;
-            int maxchwidth = 0;
-            maxchwidth = paramlist.Select(t => (int)t.ChannelWidth).Max();
 
             List<List<SummaryDataPoint>> backupList = new List<List<SummaryDataPoint>>();
 
@@ -272,7 +266,7 @@ namespace VelleRel.TrignoSummary
                 int s = paramlist.IndexOf(sourceChannel[i]);
                 int t = paramlist.IndexOf(chtrig);
 
-                string lb = GetAxieLabel(paramlist[s].Name);
+                string lb = GetAxisLabel(paramlist[s].Name);
                 float gain = (paramlist[s].Name.IndexOf("rms", StringComparison.OrdinalIgnoreCase) >= 0) ? 1000f : 1f;
 
                 SummaryCyclicOnsetChannel tg2 = new SummaryCyclicOnsetChannel(Guid.NewGuid(), s, t, paramlist[s].PerChannelSampleRate, paramlist[t].PerChannelSampleRate,
@@ -285,7 +279,7 @@ namespace VelleRel.TrignoSummary
                 backupList.Add(tmp);
                 for (int j = 0; j < paramlist[i].ChannelWidth; j++)
                 {
-                    readbuffer[cnt] = i;
+                    channelIndex[cnt] = i;
                     cnt++;
                 }
             }
@@ -296,11 +290,11 @@ namespace VelleRel.TrignoSummary
                 float[] tmpdata = shpf.ReadDataFrame();
                 for (int cc = 0; cc < tmpdata.Length; cc++)
                 {
-                    backupList[readbuffer[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[readbuffer[cc]] / paramlist[readbuffer[cc]].PerChannelSampleRate), tmpdata[cc]));
-                    row_count[readbuffer[cc]]++;
+                    backupList[channelIndex[cc]].Add(new SummaryDataPoint(_StartDateTime.AddSeconds(row_count[channelIndex[cc]] / paramlist[channelIndex[cc]].PerChannelSampleRate), tmpdata[cc]));
+                    row_count[channelIndex[cc]]++;
                 }
             }
-            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate);
+            _EndDateTime = _StartDateTime.AddSeconds(row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate);
             _EndDateTime = DateTime.SpecifyKind(_EndDateTime, DateTimeKind.Utc);
             for (int index = 0; index < _ChannelModelList.Count; index++)
             {
@@ -309,7 +303,7 @@ namespace VelleRel.TrignoSummary
                 _ChannelModelList[index].ReadData(source, reference, _StartDateTime, _EndDateTime);
             }
 
-            _Line_X_Max = (float)row_count[0] / (float)paramlist[readbuffer[0]].PerChannelSampleRate;
+            _Line_X_Max = (float)row_count[0] / (float)paramlist[channelIndex[0]].PerChannelSampleRate;
             _Line_X_Min = 0;
 
 
@@ -345,7 +339,7 @@ namespace VelleRel.TrignoSummary
         /// Units are chosen by substring, and RMS is checked before Acc and Gyro, so a name
         /// containing both gives "mV".
         /// </summary>
-        public string GetAxieLabel(string label)
+        public string GetAxisLabel(string label)
         {
             if (label.IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0)
             {
@@ -383,7 +377,7 @@ namespace VelleRel.TrignoSummary
 
             // x spans [_NormalMin-based 0, _NormalMax) in list.Count steps. Example: 0..1 with 200
             // samples gives a step of 0.005, and the last point is at 0.995.
-            float interval = (_NormalMax - _NormalMin) / (float)(list.Count);
+            float interval = (_NormalMax - _NormalMin) / list.Count;
             List<SummaryDataPoint> templist = new List<SummaryDataPoint>();
             for (int i = 0; i < list.Count; i++)
             {
@@ -423,7 +417,7 @@ namespace VelleRel.TrignoSummary
         {
             // This scales YValue on the shared SummaryDataPoint objects, so the source list passed
             // in also sees the gain. Each source channel must be read only once.
-            _DataList = sourcelist.Where(t => (DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate).Select(foo => { foo.YValue *= _Gain; return foo; }).ToList();
+            _DataList = sourcelist.Where(t => (DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate).Select(point => { point.YValue *= _Gain; return point; }).ToList();
             // The downsampled copy is used for display only. Cycle extraction uses the full-rate
             // _DataBuffer.
             _DownSampleList = Util.FileUtils.DownSampleList<SummaryDataPoint>(_DataList, 1000);
@@ -485,7 +479,7 @@ namespace VelleRel.TrignoSummary
         }
         public override void ReadData(List<SummaryDataPoint> sourcelist, List<SummaryDataPoint> reflist, DateTime startdate, DateTime enddate)
         {
-            _DataList = sourcelist.Where(t => (DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate).Select(foo => { foo.YValue *= _Gain; return foo; }).ToList();
+            _DataList = sourcelist.Where(t => (DateTime)t.XValue >= startdate && (DateTime)t.XValue <= enddate).Select(point => { point.YValue *= _Gain; return point; }).ToList();
             _DownSampleList = Util.FileUtils.DownSampleList<SummaryDataPoint>(_DataList, 1000);
             _DataBuffer.AddRange(_DataList);
 
@@ -546,7 +540,7 @@ namespace VelleRel.TrignoSummary
 
             double maxdata = list.Select(t => t.YValue).Max();
 
-            float interval = (_NormalMax - _NormalMin) / (float)(list.Count);
+            float interval = (_NormalMax - _NormalMin) / list.Count;
             List<SummaryDataPoint> templist = new List<SummaryDataPoint>();
             for (int i = 0; i < list.Count; i++)
             {
