@@ -82,7 +82,7 @@ namespace VelleRel.TrignoSummary
         public abstract void ProcessData(List<SummaryDataPoint> list);
 
         public CycleViewModel(Guid id, Guid sourceid, Guid refid, double sourcefreq, double reffreq, string modelName, float min,
-            float max, int capacity, float normalMin, float normalMax, float gain, string color, bool isTaget, float target)
+            float max, int capacity, float normalMin, float normalMax, float gain, string color, bool isTarget, float target)
         {
             _ID = id;
             _RefID = refid;
@@ -118,7 +118,7 @@ namespace VelleRel.TrignoSummary
             _ObservableDataSeries = new ObservableSummarySeries(id, modelName, "parent name", (float)sourcefreq,
                 false, 0.0f, 1.0f, gain);
 
-            _IsTarget = isTaget;
+            _IsTarget = isTarget;
             _Target = target;
 
             Reset();

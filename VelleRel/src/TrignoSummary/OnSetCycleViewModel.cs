@@ -38,7 +38,7 @@ namespace VelleRel.TrignoSummary
 
             // Spreads the cycle over the normalised range, e.g. a range of 0 to 100 with 50 points
             // gives a step of 2. An empty list makes this step infinite and Max above throws.
-            float fx = (_NormalMax - _NormalMin) / (list.Count);
+            float step = (_NormalMax - _NormalMin) / (list.Count);
             if (_PeakData.Count > 10)
             {
                 _PeakData.RemoveAt(0);
@@ -47,7 +47,7 @@ namespace VelleRel.TrignoSummary
             List<SummaryDataPoint> Points = new List<SummaryDataPoint>();
             for (int i = 0; i < list.Count; i++)
             {
-                Points.Add(new SummaryDataPoint(i * fx, (list[i].YValue * _Gain)));
+                Points.Add(new SummaryDataPoint(i * step, (list[i].YValue * _Gain)));
             }
 
             //Process data to make average curve //
@@ -60,7 +60,7 @@ namespace VelleRel.TrignoSummary
                     _AverageData.Clear();
                     for (int i = 0; i < list.Count; i++)
                     {
-                        _AverageData.Add(new SummaryDataPoint(i * fx,(list[i].YValue) * _Gain));
+                        _AverageData.Add(new SummaryDataPoint(i * step,(list[i].YValue) * _Gain));
                     }
                 }
                 else
@@ -69,7 +69,7 @@ namespace VelleRel.TrignoSummary
                     {
                         // Incremental mean: with an average of 4 over 2 cycles and a new value of
                         // 7, the result is (4*2+7)/3 = 5.
-                        _AverageData[i] = new SummaryDataPoint(i * fx, (((_AverageData[i].YValue) * _RepeatIndex) + (list[i].YValue * _Gain)) / (_RepeatIndex + 1));
+                        _AverageData[i] = new SummaryDataPoint(i * step, (((_AverageData[i].YValue) * _RepeatIndex) + (list[i].YValue * _Gain)) / (_RepeatIndex + 1));
                     }
                 }
                 _PlotQueue.Enqueue(Points);

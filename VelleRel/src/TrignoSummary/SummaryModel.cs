@@ -32,7 +32,7 @@ namespace VelleRel.TrignoSummary
         private Java.Util.Date _StartDate;
         private Java.Util.Date _EndDate;
         private bool _IsMVC;
-        private string _secondaryAxixTitle;
+        private string _secondaryAxisTitle;
         private TimeRangeType _TimeRangeType;
         #endregion
 
@@ -44,7 +44,7 @@ namespace VelleRel.TrignoSummary
 
         public string SecondaryAxisTitle
         {
-            get { return _secondaryAxixTitle; }
+            get { return _secondaryAxisTitle; }
         }
 
         public DateTime StartDateTime
@@ -144,7 +144,7 @@ namespace VelleRel.TrignoSummary
             // string because LastIndexOf returns -1.
             _FileName = filename.Substring(filename.LastIndexOf("/") + 1);
             _IsMVC = isMVC;
-            _secondaryAxixTitle = _IsMVC ? "EMG RMS(%MVC)" : "EMG RMS(mV)";
+            _secondaryAxisTitle = _IsMVC ? "EMG RMS(%MVC)" : "EMG RMS(mV)";
             _ChannelModelList = new List<SummaryChannel>();
             _TimeRangeType = type;
             #endregion
@@ -292,7 +292,7 @@ namespace VelleRel.TrignoSummary
 
             // The line chart's X axis spans the recording length in seconds from channel 0, in
             // either mode.
-            _Line_X_Max = (float)(sampleRateCountList[0] / (float)paramList[channelIndex[0]].PerChannelSampleRate);
+            _Line_X_Max = sampleRateCountList[0] / (float)paramList[channelIndex[0]].PerChannelSampleRate;
             _Line_X_Min = 0;
             UpdateModel();
 
@@ -306,7 +306,7 @@ namespace VelleRel.TrignoSummary
             #region final summary: _FileName, _StartDateTime, _StartDate, _ChannelModelList
             _FileName = filename.Substring(filename.LastIndexOf("/") + 1);
             _IsMVC = isMVC;
-            _secondaryAxixTitle = _IsMVC ? "EMG RMS(%MVC)" : "EMG RMS(mV)";
+            _secondaryAxisTitle = _IsMVC ? "EMG RMS(%MVC)" : "EMG RMS(mV)";
             _ChannelModelList = new List<SummaryChannel>();
             _TimeRangeType = type;
             #endregion
@@ -387,7 +387,7 @@ namespace VelleRel.TrignoSummary
                 }
             }
 
-            _Line_X_Max = (float)(sampleRateCountList[0] / (float)paramList[channelIndex[0]].PerChannelSampleRate);
+            _Line_X_Max = sampleRateCountList[0] / (float)paramList[channelIndex[0]].PerChannelSampleRate;
             _Line_X_Min = 0;
             UpdateModel();
 
@@ -413,11 +413,11 @@ namespace VelleRel.TrignoSummary
                     //+ Line_Max
                     _Line_Y_Max = (float)_ChannelModelList.Select(t => t.RangeMax).Max();
                     //+ Line_Min
-                    _Line_Y_Min = (float)0;
+                    _Line_Y_Min = 0;
                     //+ Bar_Max
                     _BarRangeMax = (float)_ChannelModelList.Select(t => t.RangeMax).Max();
                     //+ Bar_Min
-                    _BarRangeMin = (float)0;
+                    _BarRangeMin = 0;
 
                     //peak EMG ratio
                     _Peak_Sum = (float)_ChannelModelList.Select(t => t.PeakValue).Sum();

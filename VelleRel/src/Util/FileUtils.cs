@@ -47,7 +47,7 @@ namespace VelleRel.Util
             if (list.Count <= n)
                 return list;
 
-            float factor = (float)list.Count / (float)n;
+            float factor = (float)list.Count / n;
 
             for (int t = 0; t < n; t++)
             {
