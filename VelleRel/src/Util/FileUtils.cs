@@ -73,8 +73,7 @@ namespace VelleRel.Util
 
             // Adjust the format string to your preferences. For example "{0:0.#}{1}" would
             // show a single decimal place, and no space.
-            string result = String.Format("{0:0.##} {1}", len, sizes[order]);
-            return result;
+            return String.Format("{0:0.##} {1}", len, sizes[order]);
         }
 
         /// <summary>
@@ -93,8 +92,7 @@ namespace VelleRel.Util
 
             // Adjust the format string to your preferences. For example "{0:0.#}{1}" would
             // show a single decimal place, and no space.
-            string result = String.Format("{0:0.##} {1} Available", len, sizes[order]);
-            return result;
+            return String.Format("{0:0.##} {1} Available", len, sizes[order]);
         }
     }
 }

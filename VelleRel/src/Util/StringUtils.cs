@@ -283,8 +283,7 @@ namespace VelleRel.Util
         public static DateTime FromUndefinedTime(long unixTimeMillis)
         {
             var epoch = new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Unspecified);
-            var t = epoch.AddMilliseconds(unixTimeMillis);
-            return t;
+            return epoch.AddMilliseconds(unixTimeMillis);
         }
 
         #endregion
