@@ -60,7 +60,7 @@ namespace NorroVia.TrignoFragment
         protected bool DoUpdateMaxValue;
         protected List<TransformData[]> DataPacketsList;
         protected double AveragedMax = 0;
-        protected bool el;
+        protected bool isNormalizeEMGGraph;
 
         public abstract int CurrentTrialNumber { get; set; }
         public abstract string MajorFragmentTag { get; }
@@ -83,7 +83,7 @@ namespace NorroVia.TrignoFragment
         {
             // Caches the normalize-EMG setting at plot generation, so a change to it takes effect
             // on the next generation.
-            el = TrignoGlobal.Singleton.Instance.AppSetting.IsNormalizeEMGGraph;
+            isNormalizeEMGGraph = TrignoGlobal.Singleton.Instance.AppSetting.IsNormalizeEMGGraph;
             mDataLineDictionary = new Dictionary<Guid, IPlotDataSeries>();
             mPlotModelDictionary = new Dictionary<Guid, PlotModel>();
             mDynamometerLineDictionary = new Dictionary<Guid, BarPlotChannel>();

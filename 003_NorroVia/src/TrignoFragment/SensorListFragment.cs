@@ -109,8 +109,8 @@ namespace NorroVia.TrignoFragment
             // The list is re-read from the singleton after a scan, because the scan may have
             // replaced the list object.
             mItems = TrignoGlobal.Singleton.Instance.SensorList;
-            var adpater = new ExpandableTrignoBTListAdapter(mActivity, this, mItems, PipelineController.Instance.PipelineIds[0].TrignoBtManager);
-            mExpandableListView.SetAdapter(adpater);
+            var adapter = new ExpandableTrignoBTListAdapter(mActivity, this, mItems, PipelineController.Instance.PipelineIds[0].TrignoBtManager);
+            mExpandableListView.SetAdapter(adapter);
         }
 
         /// <summary>
@@ -175,9 +175,9 @@ namespace NorroVia.TrignoFragment
                     {
                         bool result = await PipelineController.Instance.PipelineIds[0].DisarmPipeline();
                     }
-                    bool val = await PipelineController.Instance.PipelineIds[0].Scan();
+                    bool status = await PipelineController.Instance.PipelineIds[0].Scan();
 
-                    if (!val)
+                    if (!status)
                     {
                         Toast.MakeText(Application.Context, "You sure you want to do this?", ToastLength.Short).Show();
                     }

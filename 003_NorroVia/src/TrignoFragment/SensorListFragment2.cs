@@ -220,9 +220,9 @@ namespace NorroVia.TrignoFragment
 
         private void MForceSensorsExpandListView_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            Android.Views.Animations.Animation aa = new Android.Views.Animations.AlphaAnimation(0.3f, 1);
-            aa.Duration = 1000;
-            e.View.StartAnimation(aa);
+            Android.Views.Animations.Animation animation = new Android.Views.Animations.AlphaAnimation(0.3f, 1);
+            animation.Duration = 1000;
+            e.View.StartAnimation(animation);
         }
 
         private void MActivity_ScanComplete(object sender, OnSensorScanCompleteEventArgs e)
@@ -396,9 +396,9 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         private void Dynamometer_CheckButtonClicked(object sender, CheckButtonClickEventArgs e)
         {
-            string type = e.DeviceName;
+            string deviceName = e.DeviceName;
             string address = e.MACAddress;
-            if (type.ToLower().Contains("evrorex"))
+            if (deviceName.ToLower().Contains("evrorex"))
             {
                 TrignoGlobal.Singleton.Instance.IsEvrorexSelected = true;
             }
@@ -450,19 +450,19 @@ namespace NorroVia.TrignoFragment
                 {
                     if (item.IsSelected == false)
                     {
-                        bool flag = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.SelectComponentAsync(item.Sensor);
+                        bool selected = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.SelectComponentAsync(item.Sensor);
                         // IsSelected follows the manager's result, so a failed select leaves the
                         // sensor unselected.
-                        item.IsSelected = flag;
+                        item.IsSelected = selected;
                     }
                 }
                 else
                 {
                     if (item.IsSelected)
                     {
-                        bool flag = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.DeselectComponentAsync(item.Sensor);
-                        // A successful deselect returns true, so the flag is inverted here.
-                        item.IsSelected = !flag;
+                        bool deselected = await PipelineController.Instance.PipelineIds[0].TrignoBtManager.DeselectComponentAsync(item.Sensor);
+                        // A successful deselect returns true, so the result is inverted here.
+                        item.IsSelected = !deselected;
                     }
                 }
 

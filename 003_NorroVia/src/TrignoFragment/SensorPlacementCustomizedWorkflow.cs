@@ -93,7 +93,7 @@ namespace NorroVia.TrignoFragment
         /// adapter is attached, is ignored and does not rebuild the screen or overwrite the stored
         /// hand.
         /// </summary>
-        private int flag = 0;
+        private int spinnerSelectionCount = 0;
 
         private string Muscle1, Muscle2, MuscleAcronym1, MuscleAcronym2;
 
@@ -298,8 +298,8 @@ namespace NorroVia.TrignoFragment
                         for (int i = 0; i < channellist.Count; i++)
                         {
                             var channelStr = channellist[i];
-                            var sensorType = this.getChannelColor(channelStr);
-                            SensorObjectView view = new SensorObjectView(activity, channelStr, null, sensorType);
+                            var channelColor = this.getChannelColor(channelStr);
+                            SensorObjectView view = new SensorObjectView(activity, channelStr, null, channelColor);
                             // Tag format "{sensorGuid}_{channel}". UpdateSensorChannelName and
                             // PreHighlightViews split on "_", so a channel name that contains "_"
                             // would shift the parts.
@@ -339,17 +339,17 @@ namespace NorroVia.TrignoFragment
 
             // One view per muscle. The full name is reused as the view tag and as the first field
             // of ChannelMusclePairDict values, so it must not contain "_".
-            foreach (var sensor in this.musclesFullNameDict)
+            foreach (var muscle in this.musclesFullNameDict)
             {
-                var sensorGuid = sensor.Value;
+                var muscleFullName = muscle.Value;
                 // Secondary label is the hand letter plus the acronym. It is rebuilt on a hand
                 // change because this container is re-initialized.
-                var sensorAcronym = TrignoGlobal.Singleton.Instance.sagittalPlane.ToString().ToLower()[0].ToString() +
-                                    musclesAcronymDict[sensor.Key];
-                string sensorType = this.forearmMuscles.GetBodyPlane(sensor.Key.ToString());
+                var muscleAcronym = TrignoGlobal.Singleton.Instance.sagittalPlane.ToString().ToLower()[0].ToString() +
+                                    musclesAcronymDict[muscle.Key];
+                string bodyPlane = this.forearmMuscles.GetBodyPlane(muscle.Key.ToString());
 
-                SensorObjectView view = new SensorObjectView(activity, sensorGuid, sensorAcronym, sensorType);
-                view.ViewTag = sensorGuid;
+                SensorObjectView view = new SensorObjectView(activity, muscleFullName, muscleAcronym, bodyPlane);
+                view.ViewTag = muscleFullName;
 
                 if (isCustomized)
                 {
@@ -401,12 +401,12 @@ namespace NorroVia.TrignoFragment
             // Reverse lookup from full name to enum key. An unknown name yields the default
             // KeyValuePair, whose null Key makes ToString throw.
             var muscleFullName = this.musclesFullNameDict.FirstOrDefault(x => x.Value.Equals(notation)).Key.ToString();
-            var muscleAcronymfullname = this.forearmMuscles.GetBodyPlane(muscleFullName);
+            var musclePlane = this.forearmMuscles.GetBodyPlane(muscleFullName);
             var colorName = currentChannelFocusView.SensorHeadColor.ToString();
             // Value format "{muscle}_{Anterior|Posterior}_{colour}", for example
             // "Fcu_Anterior_yellow", which reDrawBitmaps splits back into its three parts.
             this.AddToChannelMusclePairDict(currentChannelFocusView.ViewTag,
-                $"{notation}_{muscleAcronymfullname}_{colorName}");
+                $"{notation}_{musclePlane}_{colorName}");
 
             reDrawBitmaps();
         }
@@ -600,9 +600,9 @@ namespace NorroVia.TrignoFragment
 
         private void MRightLeftSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
-            if (flag == 0)
+            if (spinnerSelectionCount == 0)
             {
-                flag++;
+                spinnerSelectionCount++;
                 return;
             }
             else
@@ -743,10 +743,10 @@ namespace NorroVia.TrignoFragment
         private void PreFillMuscleDict(SensorObjectView channelItemView, string channelListItemTag, string muscleListItemTag)
         {
             var muscleFullName = this.musclesFullNameDict.FirstOrDefault(x => x.Value.Equals(muscleListItemTag)).Key.ToString();
-            var muscleAcronymfullname = this.forearmMuscles.GetBodyPlane(muscleFullName);
+            var musclePlane = this.forearmMuscles.GetBodyPlane(muscleFullName);
             var colorName = channelItemView.SensorHeadColor.ToString();
 
-            var value = $"{muscleListItemTag}_{muscleAcronymfullname}_{colorName}";
+            var value = $"{muscleListItemTag}_{musclePlane}_{colorName}";
             // Keyed by the channel tag, as AddToChannelMusclePairDict keys it.
             if (this.ChannelMusclePairDict.ContainsKey(channelListItemTag))
             {

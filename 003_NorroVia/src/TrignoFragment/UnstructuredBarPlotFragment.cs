@@ -313,7 +313,7 @@ namespace NorroVia.TrignoFragment
             //Get the Maximum Channel Max
             double maxChannelMax = rmsChannels.Select(x => x.MaxValue).Max();
 
-            if (el)
+            if (isNormalizeEMGGraph)
             {
                 formatType = DataFormat.EmgMillimetersVoltage;
 
@@ -328,34 +328,34 @@ namespace NorroVia.TrignoFragment
                 formatType = DataFormat.EmgRmsmV;
             }
 
-            PlotModel tmpDynFrag = new PlotModel(Guid.NewGuid(), Guid.NewGuid(), formatType, "Trigno Avanti Sensor", chartType,true);
-            tmpDynFrag.OnTargetRatioChange -= TmpPlotModel_OnTargetRatioChange;
-            tmpDynFrag.OnTargetRatioChange += TmpPlotModel_OnTargetRatioChange;
+            PlotModel emgPlotModel = new PlotModel(Guid.NewGuid(), Guid.NewGuid(), formatType, "Trigno Avanti Sensor", chartType,true);
+            emgPlotModel.OnTargetRatioChange -= TmpPlotModel_OnTargetRatioChange;
+            emgPlotModel.OnTargetRatioChange += TmpPlotModel_OnTargetRatioChange;
 
             foreach (TrignoChannel channelItem in rmsChannelsOrdered)
             {
                 SensorItem parentSensorItem = TrignoGlobal.Singleton.Instance.SensorList.First(t => t.SensorID.Equals(channelItem.ParentGuid));
 
                 // In normalized mode the target is fixed at 100, matching the percentage scale.
-                mDataLineDictionary.Add(channelItem.ChannelGuid, new LineSeries(channelItem.ChannelGuid, parentSensorItem.SensorID, channelItem.ChannelName ,channelItem.ParentName, Convert.ToSingle(channelItem.Frequency), parentSensorItem.IsTarget, el ? 100.0f : Convert.ToSingle(parentSensorItem.TargetMVC), parentSensorItem.MVCRatio, 1000.0f, false, false, channelItem.ChannelIndex));
-                tmpDynFrag.AddSeries(channelItem.ChannelGuid, mDataLineDictionary[channelItem.ChannelGuid]);
+                mDataLineDictionary.Add(channelItem.ChannelGuid, new LineSeries(channelItem.ChannelGuid, parentSensorItem.SensorID, channelItem.ChannelName ,channelItem.ParentName, Convert.ToSingle(channelItem.Frequency), parentSensorItem.IsTarget, isNormalizeEMGGraph ? 100.0f : Convert.ToSingle(parentSensorItem.TargetMVC), parentSensorItem.MVCRatio, 1000.0f, false, false, channelItem.ChannelIndex));
+                emgPlotModel.AddSeries(channelItem.ChannelGuid, mDataLineDictionary[channelItem.ChannelGuid]);
                 numberofEMG++;
 
                 // Peak-hold series are only created in the non-normalized mode.
                 // mMaxValueSeriesDictionary maps each data channel to its peak series, and
                 // InvalidateFragment and the table depend on that mapping.
-                if (!el)
+                if (!isNormalizeEMGGraph)
                 {
                     Guid seriesGuid = Guid.NewGuid();
                     mDataLineDictionary.Add(seriesGuid, new LineSeries(seriesGuid, parentSensorItem.SensorID, channelItem.ChannelName, channelItem.ParentName, Convert.ToSingle(channelItem.Frequency), parentSensorItem.IsTarget, Convert.ToSingle(parentSensorItem.TargetMVC), parentSensorItem.MVCRatio, 1000.0f, true, false, channelItem.ChannelIndex));
-                    tmpDynFrag.AddSeries(mDataLineDictionary[seriesGuid].SeriesKey, mDataLineDictionary[seriesGuid]);
+                    emgPlotModel.AddSeries(mDataLineDictionary[seriesGuid].SeriesKey, mDataLineDictionary[seriesGuid]);
                     mMaxValueSeriesDictionary.Add(channelItem.ChannelGuid, mDataLineDictionary[seriesGuid].SeriesKey);
 
                 }
             }
 
 
-            mPlotModelDictionary.Add(tmpDynFrag.ID, tmpDynFrag);
+            mPlotModelDictionary.Add(emgPlotModel.ID, emgPlotModel);
 
 
             // Only one dynamometer model is built. The Evrorex device is used when selected,
@@ -365,9 +365,9 @@ namespace NorroVia.TrignoFragment
             {
                 BarPlotViewModel tmpDyn = new BarPlotViewModel(Guid.NewGuid(), "Dynamometer", 0, 70.0f,1,false);
                 tmpDyn.YaxisTitle = "Grip Strength (KG)";
-                IDevice tmpDyn2Guid = TrignoGlobal.Singleton.Instance.ThirdPartyBLEDevice;
+                IDevice bleDevice = TrignoGlobal.Singleton.Instance.ThirdPartyBLEDevice;
                 Guid seriesGuid = Guid.NewGuid();
-                BarPlotChannel tmpDynSeries = new BarPlotChannel(seriesGuid, tmpDyn2Guid.Id, "Evrorex Dynamometer", 333.33, 1, 2);
+                BarPlotChannel tmpDynSeries = new BarPlotChannel(seriesGuid, bleDevice.Id, "Evrorex Dynamometer", 333.33, 1, 2);
 
                 mDynamometerLineDictionary.Add(seriesGuid, tmpDynSeries);
                 tmpDyn.AddSeries(seriesGuid, tmpDynSeries);
@@ -375,7 +375,7 @@ namespace NorroVia.TrignoFragment
             }
             else if (TrignoGlobal.Singleton.Instance.Activ5Device != null && !TrignoGlobal.Singleton.Instance.IsEvrorexSelected)
             {
-                A5Device tmpDyn2Guid = TrignoGlobal.Singleton.Instance.Activ5Device;
+                A5Device activ5Device = TrignoGlobal.Singleton.Instance.Activ5Device;
                 BarPlotViewModel tmpDyn = new BarPlotViewModel(Guid.NewGuid(), "Dynamometer", 0, 100, 1,false);
                 tmpDyn.YaxisTitle = "Grip Strength (KG)";
                 Guid seriesGuid = Guid.NewGuid();
@@ -551,12 +551,12 @@ namespace NorroVia.TrignoFragment
 
             circleGaugeObject.CircularScales = csCollection;// Each Circle
 
-            Android.Widget.FrameLayout Axis = new Android.Widget.FrameLayout(mActivity);
-            Axis.AddView(circleGaugeObject);
-            Axis.SetPadding(15, 15, 15, 15);
-            Axis.SetBackgroundColor(Android.Graphics.Color.White);
+            Android.Widget.FrameLayout frameLayout = new Android.Widget.FrameLayout(mActivity);
+            frameLayout.AddView(circleGaugeObject);
+            frameLayout.SetPadding(15, 15, 15, 15);
+            frameLayout.SetBackgroundColor(Android.Graphics.Color.White);
 
-            return Axis;
+            return frameLayout;
         }
         protected SfChart CreateChart(TopActivity mActivity, List<BarPlotViewModel> PM_List, String title)
         {
@@ -597,19 +597,19 @@ namespace NorroVia.TrignoFragment
             chart.Series.Clear();
             foreach (var tmpSeries in tmpPM._ChannelDict.Values)
             {
-                ColumnSeries lineSeries = new ColumnSeries();
-                lineSeries.EnableAnimation = false;
-                lineSeries.Label = tmpSeries.ChannelName;
-                lineSeries.LegendIcon = ChartLegendIcon.SeriesType;
-                lineSeries.ItemsSource = tmpSeries.BarData;
-                lineSeries.XBindingPath = "XValue";
-                lineSeries.YBindingPath = "YValue";
-                lineSeries.TooltipEnabled = true;
-                lineSeries.DataMarker.ShowLabel = true;
-                lineSeries.Spacing = 0.5;
-                lineSeries.Width = 0.3;
-                lineSeries.ListenPropertyChange = true;
-                chart.Series.Add(lineSeries);
+                ColumnSeries columnSeries = new ColumnSeries();
+                columnSeries.EnableAnimation = false;
+                columnSeries.Label = tmpSeries.ChannelName;
+                columnSeries.LegendIcon = ChartLegendIcon.SeriesType;
+                columnSeries.ItemsSource = tmpSeries.BarData;
+                columnSeries.XBindingPath = "XValue";
+                columnSeries.YBindingPath = "YValue";
+                columnSeries.TooltipEnabled = true;
+                columnSeries.DataMarker.ShowLabel = true;
+                columnSeries.Spacing = 0.5;
+                columnSeries.Width = 0.3;
+                columnSeries.ListenPropertyChange = true;
+                chart.Series.Add(columnSeries);
 
 
             }
@@ -793,7 +793,7 @@ namespace NorroVia.TrignoFragment
             DataPoint maxValue = new DataPoint(0, 0);
 
             //used to store the averaged max
-            if (el)
+            if (isNormalizeEMGGraph)
             {
                 DataPacketsList.Add(datapacket);
 
@@ -817,7 +817,7 @@ namespace NorroVia.TrignoFragment
                         maxValue = mDataLineDictionary[seriesGuid].MaxValue;
                     }
 
-                    if (el) //Normalize Value when EL is enabled
+                    if (isNormalizeEMGGraph) //Normalize Value when normalization is enabled
                     {
                         for (int j = 0; j < tmpData.Count; j++)
                         {
@@ -860,7 +860,7 @@ namespace NorroVia.TrignoFragment
                         float averageY = tmpDataPoints.Average(item => item.Y);
                         foreach (DataPoint item in tmpDataPoints)
                         {
-                            item.Y = Convert.ToSingle(Math.Round((double)averageY));
+                            item.Y = Convert.ToSingle(Math.Round(averageY));
                         }
                     }
                     else //Normal Plot
@@ -1035,18 +1035,18 @@ namespace NorroVia.TrignoFragment
                     // The backup is keyed by SeriesTag, not by series key. Series keys are new
                     // Guids each time the plot model is rebuilt, but the tag stays the same, so
                     // values can be restored after the table is recreated.
-                    string _tmp_evrorex_cell_index = kvp.Value.SeriesTag + _tmp_trialnumber;
+                    string _tmp_backup_cell_index = kvp.Value.SeriesTag + _tmp_trialnumber;
 
-                    if(BackupSummaryTableDict.ContainsKey(_tmp_evrorex_cell_index))
+                    if(BackupSummaryTableDict.ContainsKey(_tmp_backup_cell_index))
                     {
-                        BackupSummaryTableDict[_tmp_evrorex_cell_index] = _tmp_maxvalue;
+                        BackupSummaryTableDict[_tmp_backup_cell_index] = _tmp_maxvalue;
                     }
                 }
             }
 
             // The grip cell shows the peak rounded up to a whole kg. For example, 31.2 shows as
             // 32.
-            double _tmp_dynamometemermaxvalue = Math.Ceiling(DynamometerMaxValue);
+            double _tmp_dynamometermaxvalue = Math.Ceiling(DynamometerMaxValue);
 
             //update cell in UI
             foreach (KeyValuePair<string, string> kvp in CellTempDictionary)
@@ -1068,20 +1068,20 @@ namespace NorroVia.TrignoFragment
 
                 // This matches by suffix on the trial number alone, so for trial 1 a key ending in
                 // "_trial_11" would also match. The first hit is taken.
-                List<KeyValuePair<string, Android.Widget.TextView>> tmp_dum = JamarsummaryTableTextViewDict.Where(x => x.Key.EndsWith(trialnumber.ToString())).ToList();
+                List<KeyValuePair<string, Android.Widget.TextView>> gripCells = JamarsummaryTableTextViewDict.Where(x => x.Key.EndsWith(trialnumber.ToString())).ToList();
 
-                if (tmp_dum.Count() > 0)
+                if (gripCells.Count() > 0)
                 {
-                    Android.Widget.TextView dummy = tmp_dum[0].Value;
+                    Android.Widget.TextView gripCell = gripCells[0].Value;
 
                     // This TextView is written directly, not through RunOnUiThread. From
                     // UpdateDynamometerData the call is already on the UI thread, but from
                     // InvalidateFragment it may not be.
-                    dummy.Text = _tmp_dynamometemermaxvalue.ToString();
+                    gripCell.Text = _tmp_dynamometermaxvalue.ToString();
 
                     if (BackupSummaryTableDict.ContainsKey("Evrorex Dynamometer" + _tmp_trialnumber))
                     {
-                        BackupSummaryTableDict["Evrorex Dynamometer" + _tmp_trialnumber] = _tmp_dynamometemermaxvalue.ToString();
+                        BackupSummaryTableDict["Evrorex Dynamometer" + _tmp_trialnumber] = _tmp_dynamometermaxvalue.ToString();
                     }
                 }
             }
