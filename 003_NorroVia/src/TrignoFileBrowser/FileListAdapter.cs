@@ -132,9 +132,9 @@ namespace NorroVia.TrignoFileBrowser
             // a new view.
             moreButton.Click += (s, e) =>
             {
-                ImageView aa = s as ImageView;
+                ImageView clickedButton = s as ImageView;
                 
-                menu = new PopupMenu(_context, aa);
+                menu = new PopupMenu(_context, clickedButton);
           
                 // Reflection reaches the popup's inner helper so icons in the menu are shown; it
                 // depends on the platform field and method names and throws if they differ.

@@ -54,10 +54,10 @@ namespace NorroVia.TrignoFileBrowser
         {
             if (((fsi != null) && (fsi.Exists)))
             {
-                // Despite its name, this flag is true when the entry is hidden; the method returns
-                // its negation, so only non-hidden existing entries count as visible.
-                Boolean notHidden = ((fsi.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden);
-                return (!(notHidden));
+                // The method returns the negation of isHidden, so only non-hidden existing entries
+                // count as visible.
+                Boolean isHidden = ((fsi.Attributes & FileAttributes.Hidden) == FileAttributes.Hidden);
+                return (!(isHidden));
             }
             return false;
         }

@@ -254,11 +254,11 @@ namespace NorroVia.TrignoFragment
                     {
                         Java.IO.File file = new Java.IO.File(datafile);
                         file.SetReadable(true);
-                        var apkURI = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
+                        var fileUri = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
                         var pdfIntent = new Intent(Intent.ActionView);
                         pdfIntent.AddFlags(ActivityFlags.ClearTop);
                         pdfIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                        pdfIntent.SetDataAndType(apkURI, "application/pdf");
+                        pdfIntent.SetDataAndType(fileUri, "application/pdf");
                         try
                         {
                             StartActivity(pdfIntent);
@@ -272,11 +272,11 @@ namespace NorroVia.TrignoFragment
                     {
                         Java.IO.File file = new Java.IO.File(datafile);
                         file.SetReadable(true);
-                        var apkURI = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
+                        var fileUri = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
                         var csvIntent = new Intent(Intent.ActionView);
                         csvIntent.AddFlags(ActivityFlags.ClearTop);
                         csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                        csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                        csvIntent.SetDataAndType(fileUri, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
                             ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                         try
                         {
@@ -412,8 +412,8 @@ namespace NorroVia.TrignoFragment
             {
                 if (_Uris.Count != 0)
                 {
-                    LayoutInflater inflater1 = LayoutInflater.From(mActivity);
-                    View view = inflater1.Inflate(Resource.Layout.rename_file_dialog, null);
+                    LayoutInflater inflater = LayoutInflater.From(mActivity);
+                    View view = inflater.Inflate(Resource.Layout.rename_file_dialog, null);
                     TextView tx = view.FindViewById<TextView>(Resource.Id.rename_file_tx);
                     EditText filename = view.FindViewById<EditText>(Resource.Id.filename_ed);
                     filename.Hint = displayName.Split('.')[0];
@@ -436,8 +436,8 @@ namespace NorroVia.TrignoFragment
                             // .shpf depending on the old one. The record-table update below uses
                             // the bare typed name without that extension.
                             bool isDirectory = new Java.IO.File(filesysteminfo).IsDirectory;
-                            var flag = RenameFile(filename.Text, filesysteminfo);
-                            if (!flag)
+                            var renamed = RenameFile(filename.Text, filesysteminfo);
+                            if (!renamed)
                             {
                                 alertbuilder.Dispose();
                                 if (isDirectory)
@@ -525,11 +525,11 @@ namespace NorroVia.TrignoFragment
                 {
                     Java.IO.File file = new Java.IO.File(datafile);
                     file.SetReadable(true);
-                    var apkURI = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
+                    var fileUri = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
                     var pdfIntent = new Intent(Intent.ActionView);
                     pdfIntent.AddFlags(ActivityFlags.ClearTop);
                     pdfIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                    pdfIntent.SetDataAndType(apkURI, "application/pdf");
+                    pdfIntent.SetDataAndType(fileUri, "application/pdf");
                     try
                     {
                         StartActivity(pdfIntent);
@@ -543,11 +543,11 @@ namespace NorroVia.TrignoFragment
                 {
                     Java.IO.File file = new Java.IO.File(datafile);
                     file.SetReadable(true);
-                    var apkURI = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
+                    var fileUri = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
                     var csvIntent = new Intent(Intent.ActionView);
                     csvIntent.AddFlags(ActivityFlags.ClearTop);
                     csvIntent.AddFlags(ActivityFlags.GrantReadUriPermission);
-                    csvIntent.SetDataAndType(apkURI, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
+                    csvIntent.SetDataAndType(fileUri, datafile.EndsWith("csv") ? "text/csv" : datafile.EndsWith("xlsx")
                         ? "application/vnd.openxmlformats-officedocument.spreadsheetml.sheet" : "application/vnd.ms-excel");
                     try
                     {
@@ -596,20 +596,20 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         private void _FilePackagingDialog_OnFilePackaingUpload(object sender, OnFilePackaingUploadEventArgs e)
         {
-            Java.IO.File jointPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
+            Java.IO.File downloadsDir = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
             string finalName = e.OutputFileName;
             if (!e.OutputFileName.EndsWith(".zip"))
                 finalName = finalName + ".zip";
-            string shareString = System.IO.Path.Combine(jointPath.AbsolutePath, finalName);
+            string shareString = System.IO.Path.Combine(downloadsDir.AbsolutePath, finalName);
 
             // The renamed file must exist before the FileProvider URI is built below. If the
             // rename fails, the shared URI points at a file that is not there.
             FileUtils.RenameFileName(_JointPath, finalName);
             Intent intent = new Intent(Intent.ActionSend);
             Java.IO.File file = new Java.IO.File(shareString);
-            var apkURI = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
+            var fileUri = Android.Support.V4.Content.FileProvider.GetUriForFile(mActivity, "com.delsys.emggrip.fileprovider", file);
             intent.AddFlags(ActivityFlags.GrantReadUriPermission);
-            intent.PutExtra(Intent.ExtraStream, apkURI);
+            intent.PutExtra(Intent.ExtraStream, fileUri);
             intent.SetType("*/*");
             StartActivityForResult(Intent.CreateChooser(intent, "Share file"), SEND_REQUEST_CODE);
         }
@@ -629,8 +629,8 @@ namespace NorroVia.TrignoFragment
         private void MFileFilterSpinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             var spinner = (Spinner)sender;
-            string toast = spinner.GetItemAtPosition(e.Position).ToString();
-            currentFileFilter = toast;
+            string selectedFilter = spinner.GetItemAtPosition(e.Position).ToString();
+            currentFileFilter = selectedFilter;
             TrignoGlobal.Singleton.Instance.CurrentFileFilter = currentFileFilter;
             RefreshFilesList(_CurrentPath);
         }
@@ -729,9 +729,9 @@ namespace NorroVia.TrignoFragment
                     }
                     return false;
                 }
-                var newFile_csv = newFilename + ".shpf";
-                Java.IO.File newFile_J_csv = new Java.IO.File(_CurrentPath + "/" + newFile_csv);
-                if (fsi.RenameTo(newFile_J_csv))
+                var newFile_shpf = newFilename + ".shpf";
+                Java.IO.File newFile_J_shpf = new Java.IO.File(_CurrentPath + "/" + newFile_shpf);
+                if (fsi.RenameTo(newFile_J_shpf))
                 {
                     return true;
                 }
@@ -914,8 +914,8 @@ namespace NorroVia.TrignoFragment
         /* Function that package files and save as file */
         private void PackageFile(CancellationToken ct, string inputFileNmae)
         {
-            Java.IO.File jointPath = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
-            _JointPath = System.IO.Path.Combine(jointPath.AbsolutePath, inputFileNmae);
+            Java.IO.File downloadsDir = Android.OS.Environment.GetExternalStoragePublicDirectory(Android.OS.Environment.DirectoryDownloads);
+            _JointPath = System.IO.Path.Combine(downloadsDir.AbsolutePath, inputFileNmae);
             // FileMode.Create truncates any zip of the same name that is already there.
             FileStream fs = new FileStream(_JointPath, FileMode.Create, FileAccess.ReadWrite);
             ZipOutputStream zipstream = new ZipOutputStream(fs);
@@ -1077,7 +1077,7 @@ namespace NorroVia.TrignoFragment
         /// writes one worksheet with a time/value column pair per channel. A cancelled token stops
         /// it with OperationCanceledException before the output file is created.
         /// </summary>
-        private void ExportFile(CancellationToken _Cts, string path, string outputname,string shpfFileName)
+        private void ExportFile(CancellationToken ct, string path, string outputname,string shpfFileName)
         {
             double sampleRate;
             List<Double> dataIntervalList = new List<Double>();
@@ -1166,7 +1166,7 @@ namespace NorroVia.TrignoFragment
                 List<float> data_List = dataList[index];
                 for (int d_index = 0; d_index < data_List.Count; d_index++)
                 {
-                    _Cts.ThrowIfCancellationRequested();
+                    ct.ThrowIfCancellationRequested();
 
                     // first_row points at the channel's time column for the whole inner loop. It
                     // steps right to write the value and then steps back.
@@ -1191,7 +1191,7 @@ namespace NorroVia.TrignoFragment
             workbook.Close();
             excelEngine.Dispose();
             stream.Position = 0;
-            _Cts.ThrowIfCancellationRequested();
+            ct.ThrowIfCancellationRequested();
 
             FileStream fs;
             // The bytes are an Excel 2013 workbook, so a name gets .xlsx unless it ends in it.
@@ -1215,20 +1215,20 @@ namespace NorroVia.TrignoFragment
         /// </summary>
         private string GetColNameFromIndex(int columnNumber)
         {
-            var num = columnNumber;
-            var val = string.Empty;
-            while (num > 0)
+            var dividend = columnNumber;
+            var columnName = string.Empty;
+            while (dividend > 0)
             {
                 // Subtracting 1 first makes the digits run 1..26 instead of 0..25. For 28 the
-                // remainder is 1, giving 'B', and num becomes (28-1)/26 = 1, giving 'A', so the
+                // remainder is 1, giving 'B', and dividend becomes (28-1)/26 = 1, giving 'A', so the
                 // result is "AB".
-                var reminder = (num - 1) % 26;
-                val = Convert.ToChar(65 + reminder).ToString() + val;
+                var reminder = (dividend - 1) % 26;
+                columnName = Convert.ToChar(65 + reminder).ToString() + columnName;
                 // Subtracting the remainder first makes the division exact. For 26 the remainder
-                // is 25 and num becomes (26-25)/26 = 0, so the loop stops at "Z".
-                num = (num - reminder) / 26;
+                // is 25 and dividend becomes (26-25)/26 = 0, so the loop stops at "Z".
+                dividend = (dividend - reminder) / 26;
             }
-            return val;
+            return columnName;
         }
 
         private void _FileExportingDialog_OnDismissed(object sender, System.EventArgs e)

@@ -293,22 +293,22 @@ namespace NorroVia.TrignoLayout
         private void UpdateHandPosition(object sender, EventArgs e) {
 
             Button submitButton = sender as Button;
-            string yo = submitButton.Tag.ToString();
+            string positionName = submitButton.Tag.ToString();
 
 
             // The button tag must equal the enum name of the position.
-            if (yo.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Left)))
+            if (positionName.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Left)))
             {
                 TrignoGlobal.Singleton.Instance.IsAlternateHandPositionSelected = false;
                 TrignoGlobal.Singleton.Instance.HandPosition = EvrorexHandPosition.Position.Left;
                 setFocus(positionBtnUnfocus, submitButton, false);
             }
-            else if(yo.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Right)))
+            else if(positionName.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Right)))
             {
                 TrignoGlobal.Singleton.Instance.IsAlternateHandPositionSelected = false;
                 TrignoGlobal.Singleton.Instance.HandPosition = EvrorexHandPosition.Position.Right;
                 setFocus(positionBtnUnfocus, submitButton, false);
-            } else if (yo.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Alternate))) {
+            } else if (positionName.Equals(Enum.GetName(typeof(EvrorexHandPosition.Position), EvrorexHandPosition.Position.Alternate))) {
                 // alternate position is the same as right position, but have different image (tester instruction)
                 TrignoGlobal.Singleton.Instance.IsAlternateHandPositionSelected = true;
                 TrignoGlobal.Singleton.Instance.HandPosition = EvrorexHandPosition.Position.Right;

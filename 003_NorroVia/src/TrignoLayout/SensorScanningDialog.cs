@@ -65,14 +65,14 @@ namespace NorroVia.TrignoLayout
 
         void SetVideoURI()
         {
-            CustomMediaPlayer player1 = new CustomMediaPlayer();
+            CustomMediaPlayer player = new CustomMediaPlayer();
             // android.resource URIs address a raw resource by package name and integer resource
             // id.
-            string path1 = "android.resource://" + Activity.PackageName + "/" + Resource.Raw.emg_sensor_onoff_demo;
-            videoView.SetVideoURI(Android.Net.Uri.Parse(path1));
+            string path = "android.resource://" + Activity.PackageName + "/" + Resource.Raw.emg_sensor_onoff_demo;
+            videoView.SetVideoURI(Android.Net.Uri.Parse(path));
             // Looping can only be set on the MediaPlayer, which exists once preparation finishes.
             // Start may be called earlier; playback begins when prepared.
-            videoView.SetOnPreparedListener(player1);
+            videoView.SetOnPreparedListener(player);
             videoView.Start();
         }
     }
