@@ -169,7 +169,7 @@ namespace NorroVia.TrignoAdapter
         public override View GetGroupView(int groupPosition, bool isExpanded, View convertView, ViewGroup parent)
         {
             View row = convertView;
-            SensorItem s = (SensorItem) mGroupItem[groupPosition];
+            SensorItem s = mGroupItem[groupPosition];
 
 
             if (mExpandableListView == null)
@@ -325,8 +325,8 @@ namespace NorroVia.TrignoAdapter
             ImageButton tempSender = sender as ImageButton;
             // The button tag holds the sensor GUID as a string, set in GetChildView. The sensor is
             // looked up by ID rather than by position.
-            Guid tempIndex = Guid.Parse(tempSender.Tag.ToString());
-            SensorItem si = mGroupItem[mGroupItem.FindIndex(x => x.SensorID == tempIndex)];
+            Guid sensorId = Guid.Parse(tempSender.Tag.ToString());
+            SensorItem si = mGroupItem[mGroupItem.FindIndex(x => x.SensorID == sensorId)];
 
             try
             {
@@ -399,10 +399,10 @@ namespace NorroVia.TrignoAdapter
                 return;
             }
             ImageButton tempSender = sender as ImageButton;
-            Guid temp = Guid.Parse(tempSender.Tag.ToString());
-            SensorItem si = mGroupItem[mGroupItem.FindIndex(x => x.SensorID == temp)];
+            Guid sensorId = Guid.Parse(tempSender.Tag.ToString());
+            SensorItem si = mGroupItem[mGroupItem.FindIndex(x => x.SensorID == sensorId)];
 
-            int tempIndex = mGroupItem.FindIndex(x => x.SensorID == temp);
+            int tempIndex = mGroupItem.FindIndex(x => x.SensorID == sensorId);
             // The first pipeline is disarmed only when it is ARMED or RUNNING; in any other state
             // it is left as is before the sensor is identified.
             if (PipelineController.Instance.PipelineIds[0].CurrentState == ProcessState.ARMED || 
@@ -441,7 +441,7 @@ namespace NorroVia.TrignoAdapter
 
             // The sensor is returned to idle after the dialog saves, ending the blink and
             // vibration started by IdentifyComponent.
-            bool tempResult = await mComponentManager.IdleComponentAsync(mGroupItem[e.Index].Sensor);
+            await mComponentManager.IdleComponentAsync(mGroupItem[e.Index].Sensor);
         }
 
         /// <summary>
@@ -451,9 +451,7 @@ namespace NorroVia.TrignoAdapter
         /// <returns></returns>
         public async Task<bool> IdentifyComponent(SensorItem si)
         {
-            bool tempResult = 
-                await this.mComponentManager.IdentifyComponentAsync((DelsysAPI.Components.Component)si.Sensor);
-            return tempResult;
+            return await this.mComponentManager.IdentifyComponentAsync(si.Sensor);
         }
 
         private async void SettingButton_Click(object sender, EventArgs e)
@@ -514,8 +512,7 @@ namespace NorroVia.TrignoAdapter
         /// <returns>A bool depicting of the method successfully deselected the sensor</returns>
         public async Task<bool> DeselectComponent(SensorItem si)
         {
-            bool tempResult = await this.mComponentManager.DeselectComponentAsync((Component)si.Sensor);
-            return tempResult;
+            return await this.mComponentManager.DeselectComponentAsync(si.Sensor);
         }
 
         /// <summary>
@@ -525,8 +522,7 @@ namespace NorroVia.TrignoAdapter
         /// <returns>A bool depicting of the method successfully selected the sensor</returns>
         public async Task<bool> SelectComponent(SensorItem si)
         {
-            bool tempResult = await this.mComponentManager.SelectComponentAsync((Component)si.Sensor);
-            return tempResult;
+            return await this.mComponentManager.SelectComponentAsync(si.Sensor);
         }
 
         /// <summary>

@@ -396,16 +396,12 @@ namespace NorroVia.TrignoAdapter
         /// </summary>
         public async Task<bool> DeselectComponent(SensorItem si)
         {
-            var result = await this.mComponentManager.DeselectComponentAsync(si.Sensor);
-
-            return result;
+            return await this.mComponentManager.DeselectComponentAsync(si.Sensor);
         }
 
         public async Task<bool> SelectComponent(SensorItem si)
         {
-            var result = await this.mComponentManager.SelectComponentAsync(si.Sensor);
-
-            return result;
+            return await this.mComponentManager.SelectComponentAsync(si.Sensor);
         }
     }
 }

@@ -363,7 +363,7 @@ namespace NorroVia.TrignoFragment
 
         protected override void DisplayTrialSettingDialog()
         {
-            FragmentTransaction ft = ((Activity)mActivity).FragmentManager.BeginTransaction();
+            FragmentTransaction ft = mActivity.FragmentManager.BeginTransaction();
 
             //create new pre trial setting
             PreTrialSettings PreTriallayout = new PreTrialSettings(mActivity);
@@ -462,9 +462,9 @@ namespace NorroVia.TrignoFragment
 	            }
                 somecomp.SensorConfiguration.SelectSampleMode(sensorItem.SensorMode);
                 somecomp.SensorConfiguration.SetGPIO(sensorItem.SensorGPIO);
-	            // Locking returns null if any selected sensor's first channel is not operation
-	            // type 2. Callers must treat null as not locked.
-	            if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != (DelsysAPI.Configurations.Component.BTCompConfig.OperationType)(2))
+	            // Locking returns null if any selected sensor's first channel is not of the EMG
+	            // operation type. Callers must treat null as not locked.
+	            if (somecomp.SensorConfiguration.GetChanOperationTypeEnum(0) != DelsysAPI.Configurations.Component.BTCompConfig.OperationType.EMG)
 	            {
 	                return null;
 	            }

@@ -191,8 +191,7 @@ namespace NorroVia.TrignoLayout
                     // inserted, which splits long RMS captions over two lines.
                     if (item.Value[j].IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0 && item.Value[j].Length > 10)
                     {
-                        var split = channel.Insert(8, "\n");
-                        channel = split;
+                        channel = channel.Insert(8, "\n");
                     }
                     mbutton.SetText(channel, TextView.BufferType.Normal);
                     mbutton.SetBackgroundColor(Color.Rgb(207, 207, 207));
@@ -279,7 +278,7 @@ namespace NorroVia.TrignoLayout
         {
             Button button = (Button)sender;
             // The button Id is the ButtonText key assigned when the buttons were built.
-            int tag = (int)button.Id;
+            int tag = button.Id;
 
             mMainActivity.RunOnUiThread(() =>
             {
@@ -352,47 +351,47 @@ namespace NorroVia.TrignoLayout
             string newType = Regex.Replace(grouptype, @"\s", "");
             // Whitespace is removed first. The caption must contain a colon, because the part
             // after the first colon picks the units.
-            string[] stringSeparators = newType.Split(':');
-            string s1 = stringSeparators[1];
+            string[] captionParts = newType.Split(':');
+            string channelPart = captionParts[1];
             // The checks run in order and the first match wins, so a caption containing both EMG
             // and ACC gets mV.
-            if (s1.IndexOf("EMG", StringComparison.OrdinalIgnoreCase) >= 0 || s1.IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0)
+            if (channelPart.IndexOf("EMG", StringComparison.OrdinalIgnoreCase) >= 0 || channelPart.IndexOf("RMS", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "mV";
             }
-            else if (s1.IndexOf("ANALOG", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("ANALOG", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "Hz";
             }
-            else if (s1.IndexOf("ACC", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("ACC", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "g";
             }
-            else if (s1.IndexOf("GYRO", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("GYRO", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "°/s (degrees per second)";
             }
-            else if (s1.IndexOf("MAG", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("MAG", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "uT";
             }
-            else if (s1.IndexOf("ROLL", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("ROLL", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "°/s (degrees per second)";
             }
-            else if (s1.IndexOf("PITCH", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("PITCH", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "°/s (degrees per second)";
             }
-            else if (s1.IndexOf("YAW", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("YAW", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "°/s (degrees per second)";
             }
-            else if (s1.IndexOf("ORIENTATION", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("ORIENTATION", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 units = "°/s (degrees per second)";
             }
-            else if (s1.IndexOf("GripStrength", StringComparison.OrdinalIgnoreCase) >= 0)
+            else if (channelPart.IndexOf("GripStrength", StringComparison.OrdinalIgnoreCase) >= 0)
             {
                 // Grip-strength units come from the first channel of the model, so the list must
                 // not be empty here.
@@ -696,8 +695,7 @@ namespace NorroVia.TrignoLayout
             // a large negative span.
             DateTime isdt;
             DateTime.TryParse(e.AxisLabel.LabelContent.ToString(), out isdt);
-            var temp = (isdt - _OffsetDateTime);
-            e.AxisLabel.LabelContent = temp;
+            e.AxisLabel.LabelContent = isdt - _OffsetDateTime;
         }
 
         private void Sfdtrv_MinorScaleLabelsCreate(object sender, SfDateTimeRangeNavigator.MinorScaleLabelsCreateEventArgs e)
@@ -712,8 +710,7 @@ namespace NorroVia.TrignoLayout
                     DateTime.TryParse(t.LabelContent.ToString(), out isdt);
                     // Picks the offset that matches how the label's hour reads, the 24-hour offset
                     // when the hour is after 12 or 0 and the folded offset otherwise.
-                    var temp = (isdt - (isdt.Hour > 12 || isdt.Hour == 0 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime));
-                    t.LabelContent = temp;
+                    t.LabelContent = isdt - (isdt.Hour > 12 || isdt.Hour == 0 ? _OffsetDateTime_forRangeNavigator : _OffsetDateTime);
                 }
             });
         }
@@ -735,8 +732,7 @@ namespace NorroVia.TrignoLayout
 
         private void _SaveButton_Click(object sender, EventArgs e)
         {
-            var view = _ChartTop;
-            RenameDialog(mMainActivity, _DataFile, view);
+            RenameDialog(mMainActivity, _DataFile, _ChartTop);
         }
 
         public void RenameDialog(Context context, string src, View rootView)

@@ -23,9 +23,8 @@ namespace NorroVia.Util
         {
             try {
                 if (setting != null) {
-                    var list = setting;
                     //Serialize the Object to Json
-                    var json = JsonConvert.SerializeObject(list);
+                    var json = JsonConvert.SerializeObject(setting);
                     // FileMode.Create truncates any existing file, so it is opened only once the
                     // JSON is ready: a null setting or a failed serialization leaves it as it was.
                     _fs = new FileStream(_filePath, FileMode.Create, FileAccess.ReadWrite);

@@ -11,7 +11,6 @@ namespace NorroVia.Util
     {
         private static string FilePath {
             get {
-                string result = string.Empty;
                 string fileName = "HandPerformanceAppCrash.txt";
                 // Creates the Exception folder on first use so the write below does not fail for a
                 // missing directory.
@@ -20,8 +19,7 @@ namespace NorroVia.Util
                     return Path.Combine(path, fileName);
                 }
                 //otherwise path don't exist, should create first.
-                result = Path.Combine(Directory.CreateDirectory(path).FullName, fileName);
-                return result;
+                return Path.Combine(Directory.CreateDirectory(path).FullName, fileName);
             }
         }
 

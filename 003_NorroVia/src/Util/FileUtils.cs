@@ -101,8 +101,7 @@ namespace NorroVia.Util
                 unitIndex++;
                 len /= 1024;
             }
-            String result = String.Format("{0:0.##} {1}", len, units[unitIndex]);
-            return result;
+            return String.Format("{0:0.##} {1}", len, units[unitIndex]);
         }
 
         /// <summary>
@@ -116,8 +115,7 @@ namespace NorroVia.Util
                 unitIndex++;
                 len /= 1024;
             }
-            String result = String.Format("{0:0.##} {1} Available", len, units[unitIndex]);
-            return result;
+            return String.Format("{0:0.##} {1} Available", len, units[unitIndex]);
         }
 
     }
